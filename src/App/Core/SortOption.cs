@@ -1,0 +1,11 @@
+namespace App.Core
+{
+	/// <summary>
+	/// Sort direction.
+	/// </summary>
+	internal enum SortOption
+	{
+		Ascending,
+		Descending
+	}
+}

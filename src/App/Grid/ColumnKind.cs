@@ -1,0 +1,13 @@
+namespace App.Grid
+{
+	/// <summary>
+	/// Role of a column in the grid.
+	/// </summary>
+	internal enum ColumnKind
+	{
+		Id,
+		Caption,
+		Color,
+		Image
+	}
+}

@@ -1,0 +1,24 @@
+namespace ColumnMapping
+{
+	//different sources of data which can be imported into mapper
+
+	public enum DataSourceType
+	{
+		/// <summary>
+		/// Kinds of source that can be imported into the mapper.
+		/// </summary>
+		Excel,
+		Excel2007,
+		Access,
+		Access2007,
+		DBase,
+		CSV,
+		FixedWidthTextFile,
+		XML,
+		SqlServer,
+		MySql,
+		Odbc,
+		DB2,
+		OleUniversal
+	}
+}
