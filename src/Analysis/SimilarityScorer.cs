@@ -4,8 +4,7 @@ using Matching;
 using App.Core;
 using App.Grid;
 using Dialogs;
-using SimMetricsApi;
-using SimMetricsMetricUtilities;
+using SimMetrics.Net.Metric;
 
 namespace Analysis
 {

@@ -205,7 +205,7 @@ namespace ColumnMapping
         public string GetModeLabel(MergeMode method)
         {
             // Labels are fixed English strings that ParseModeLabel matches exactly.
-            string ret = UiText.EmptyText();
+            string ret = UiText.EmptyText;
 
             switch (method)
             {

@@ -134,17 +134,17 @@ namespace ColumnMapping
 
             this.Prefix = this.DecodeSecret((string)row[ProjectDocument.SourceColumns.SourceKindColumn]);
 
-            this.Suffix = row[ProjectDocument.SourceColumns.StorageColumn] != DBNull.Value ? (string)row[ProjectDocument.SourceColumns.StorageColumn] : UiText.EmptyText();
+            this.Suffix = row[ProjectDocument.SourceColumns.StorageColumn] != DBNull.Value ? (string)row[ProjectDocument.SourceColumns.StorageColumn] : UiText.EmptyText;
 
-            this.DataType = row[ProjectDocument.SourceColumns.ConnectionColumn] != DBNull.Value ? (string)row[ProjectDocument.SourceColumns.ConnectionColumn] : UiText.EmptyText();
+            this.DataType = row[ProjectDocument.SourceColumns.ConnectionColumn] != DBNull.Value ? (string)row[ProjectDocument.SourceColumns.ConnectionColumn] : UiText.EmptyText;
 
-            this.ReplaceText = row[ProjectDocument.SourceColumns.QueryColumn] != DBNull.Value ? (string)row[ProjectDocument.SourceColumns.QueryColumn] : UiText.EmptyText();
+            this.ReplaceText = row[ProjectDocument.SourceColumns.QueryColumn] != DBNull.Value ? (string)row[ProjectDocument.SourceColumns.QueryColumn] : UiText.EmptyText;
 
             // Stored queries hold a token instead of the common data folder, and the token is
             // swapped for this machine's folder on load. SaveToRow does the reverse.
             this.ReplaceText = this.ReplaceText.Replace(this.TempFolderToken, StoragePaths.GetCommonDataFolder());
 
-            this.DefaultValue = row[ProjectDocument.SourceColumns.DisplayNameColumn] != DBNull.Value ? (string)row[ProjectDocument.SourceColumns.DisplayNameColumn] : UiText.EmptyText();
+            this.DefaultValue = row[ProjectDocument.SourceColumns.DisplayNameColumn] != DBNull.Value ? (string)row[ProjectDocument.SourceColumns.DisplayNameColumn] : UiText.EmptyText;
 
             this.Table = (DataTable)row[ProjectDocument.SourceColumns.FieldsColumn];
         }

@@ -150,11 +150,11 @@ namespace ColumnMapping
             }
             else if (format == DataSourceType.Access)
             {
-                reader = new clsAccess(filename, UiText.EmptyText());
+                reader = new clsAccess(filename, UiText.EmptyText);
             }
             else if (format == DataSourceType.Access2007)
             {
-                reader = new clsAccess2007(filename, UiText.EmptyText());
+                reader = new clsAccess2007(filename, UiText.EmptyText);
             }
             else if (format == DataSourceType.DBase)
             {

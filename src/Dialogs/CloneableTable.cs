@@ -151,7 +151,7 @@ namespace Dialogs
 
         public string GetColumnName(int index)
         {
-            string ret = UiText.EmptyText();
+            string ret = UiText.EmptyText;
             // An index at or past the column count returns the empty text.
             if (this.ColumnCount > 0 && index < this.ColumnCount)
             {

@@ -6,7 +6,7 @@ using App.Core;
 using App.Index;
 using ColumnMapping;
 using cymetix.Data.Format;
-using SimMetricsMetricUtilities;
+using SimMetrics.Net.Metric;
 
 namespace Matching
 {

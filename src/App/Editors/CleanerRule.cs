@@ -63,8 +63,8 @@ namespace App.Editors
             // replacements, match position, caption, label, name, mapping and parent keep their
             // values.
             SetUppercase(false);
-            SetPrefix(UiText.EmptyText());
-            SetSuffix(UiText.EmptyText());
+            SetPrefix(UiText.EmptyText);
+            SetSuffix(UiText.EmptyText);
             SetHighlighted(false);
             SetActive(false);
             SetCapitalized(false);
@@ -75,7 +75,7 @@ namespace App.Editors
             SetUseDefaultValue(false);
             SetSorted(false);
             SetHidden(false);
-            SetDefaultValue(UiText.EmptyText());
+            SetDefaultValue(UiText.EmptyText);
             SetReversed(false);
             SetLowercase(false);
             // Inheritance is switched on last, so a rule with a parent reads its parent's values
@@ -397,7 +397,7 @@ namespace App.Editors
             this.useDefaultValue = value;
             if (this.useDefaultValue == true)
             {
-                this.defaultValue = UiText.EmptyText();
+                this.defaultValue = UiText.EmptyText;
             }
         }
 
@@ -409,7 +409,7 @@ namespace App.Editors
         public void SetDefaultValue(string value)
         {
             this.defaultValue = value;
-            if (this.defaultValue != UiText.EmptyText())
+            if (this.defaultValue != UiText.EmptyText)
             {
                 // Aufruf einer set-Methode ändert den Wert auf false.
                 // Der Wert für "defaultValue" wurde aber vorher im privaten Feld schon zugewiesen.

@@ -151,11 +151,11 @@ namespace App.Editors
             DataTable ret = new DataTable(UiText.FieldItemsTableName());
             // LoadEntries reads with this same table, so stored columns map back by these names. A
             // renamed column no longer matches files written under the previous name.
-            DataColumn col = new DataColumn(StoreColumn.Label.ToString(), typeof(string), UiText.EmptyText(), MappingType.Element);
+            DataColumn col = new DataColumn(StoreColumn.Label.ToString(), typeof(string), UiText.EmptyText, MappingType.Element);
             ret.Columns.Add(col);
-            col = new DataColumn(StoreColumn.Children.ToString(), typeof(DataTable), UiText.EmptyText(), MappingType.Element);
+            col = new DataColumn(StoreColumn.Children.ToString(), typeof(DataTable), UiText.EmptyText, MappingType.Element);
             ret.Columns.Add(col);
-            col = new DataColumn(StoreColumn.Source.ToString(), typeof(string), UiText.EmptyText(), MappingType.Element);
+            col = new DataColumn(StoreColumn.Source.ToString(), typeof(string), UiText.EmptyText, MappingType.Element);
             ret.Columns.Add(col);
             return ret;
         }

@@ -5,8 +5,7 @@ using Matching;
 using Dialogs;
 using App.Core;
 using App.Editors;
-using SimMetricsApi;
-using SimMetricsMetricUtilities;
+using SimMetrics.Net.Metric;
 
 namespace cymetix.Data.Format
 {

@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using ColumnMapping;
+using Dialogs;
+using ICSharpCode.SharpZipLib.Zip;
+using App.Grid;
+using Xunit;
+
+namespace App.Tests
+{
+    public class FoundationTests
+    {
+        internal static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "apptests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        [Fact]
+        public void ExternalSorterMergesRunsAndFindsDistinctValuesPerPair()
+        {
+            var sorter = new ExternalSorter(3, NewFolder());
+            sorter.Add(2, 5, 30);
+            sorter.Add(1, 1, 10);
+            sorter.Add(2, 5, 20);
+            sorter.Add(2, 5, 30);
+            sorter.Add(1, 1, 11);
+            Assert.Equal(new[] { 20, 30 }, sorter.Find(2, 5).ToArray());
+            Assert.Equal(new[] { 10, 11 }, sorter.Find(1, 1).ToArray());
+            Assert.Empty(sorter.Find(9, 9));
+            Assert.True(sorter.IsSorted());
+        }
+
+        [Fact]
+        public void ZipExtractorExtractsOneEntryAndSkipsOthers()
+        {
+            string folder = NewFolder();
+            string zipPath = Path.Combine(folder, "a.zip");
+            using (var zip = ZipFile.Create(zipPath))
+            {
+                zip.BeginUpdate();
+                File.WriteAllText(Path.Combine(folder, "one.txt"), "first");
+                File.WriteAllText(Path.Combine(folder, "two.txt"), "second");
+                zip.Add(Path.Combine(folder, "one.txt"), "one.txt");
+                zip.Add(Path.Combine(folder, "two.txt"), "two.txt");
+                zip.CommitUpdate();
+            }
+            string target = Path.Combine(folder, "out");
+            string extracted;
+            Assert.True(ZipExtractor.ExtractFile(zipPath, "TWO.txt", target, null, out extracted));
+            Assert.Equal("second", File.ReadAllText(extracted));
+            Assert.False(File.Exists(Path.Combine(target, "one.txt")));
+
+            Assert.True(ZipExtractor.ExtractFile(zipPath, "none.txt", target, null, out extracted));
+            Assert.Equal("", extracted);
+            Assert.Throws<FileNotFoundException>(() => ZipExtractor.ExtractFile(Path.Combine(folder, "missing.zip"), "x", target, null, out extracted));
+        }
+
+        [Fact]
+        public void GeometricScaleGivesCloseNumbersASharedLabel()
+        {
+            var scale = new GeometricScale();
+            var a = scale.GetNeighbourLabels(100.0);
+            var b = scale.GetNeighbourLabels(101.0);
+            var far = scale.GetNeighbourLabels(1000.0);
+            Assert.Equal(3, a.Count);
+            Assert.Contains(a[0], b);
+            Assert.DoesNotContain(a[0], far);
+            Assert.NotEqual(scale.GetNeighbourLabels(-100.0)[0], a[0]);
+        }
+    }
+}
