@@ -195,8 +195,10 @@ public static class UiText
     public static string aCb() { return "aCb"; }
     public static string aCC() { return "aCC"; }
     public static string aCc() { return "aCc"; }
-    public static string Access2007Extension() { return "Access2007Extension"; }
-    public static string AccessExtension() { return "AccessExtension"; }
+    // file extension (SourceFactory.DetectSourceType)
+    public static string Access2007Extension() { return "accdb"; }
+    // file extension (SourceFactory.DetectSourceType)
+    public static string AccessExtension() { return "mdb"; }
     public static string aCD() { return "aCD"; }
     public static string aCd() { return "aCd"; }
     public static string aCE() { return "aCE"; }
@@ -401,7 +403,8 @@ public static class UiText
     public static string ah() { return "ah"; }
     public static string ahQ() { return "ahQ"; }
     public static string aI() { return "aI"; }
-    public static string aiJ() { return "aiJ"; }
+    // number-format date marker (DataSourceBase.IsDateFormat)
+    public static string aiJ() { return "m"; }
     public static string aje() { return "aje"; }
     public static string ajF() { return "ajF"; }
     public static string ajf() { return "ajf"; }
@@ -409,7 +412,8 @@ public static class UiText
     public static string aJU() { return "aJU"; }
     public static string aJu() { return "aJu"; }
     public static string aK() { return "aK"; }
-    public static string akD() { return "akD"; }
+    // number-format date marker (DataSourceBase.IsDateFormat)
+    public static string akD() { return "y"; }
     public static string aL() { return "aL"; }
     public static string al() { return "al"; }
     public static string aLA() { return "aLA"; }
@@ -563,7 +567,8 @@ public static class UiText
     public static string aq() { return "aq"; }
     public static string aR() { return "aR"; }
     public static string ar() { return "ar"; }
-    public static string arA() { return "arA"; }
+    // OOXML element (DataSourceBase.LoadContent)
+    public static string arA() { return "t"; }
     public static string aRg() { return "aRg"; }
     public static string aRH() { return "aRH"; }
     public static string aRh() { return "aRh"; }
@@ -590,20 +595,35 @@ public static class UiText
     public static string aRS() { return "aRS"; }
     public static string aRs() { return "aRs"; }
     public static string aRT() { return "aRT"; }
-    public static string aRt() { return "aRt"; }
-    public static string aRU() { return "aRU"; }
-    public static string aRu() { return "aRu"; }
-    public static string aRV() { return "aRV"; }
-    public static string aRv() { return "aRv"; }
-    public static string aRW() { return "aRW"; }
-    public static string aRw() { return "aRw"; }
-    public static string aRX() { return "aRX"; }
-    public static string aRx() { return "aRx"; }
-    public static string aRY() { return "aRY"; }
-    public static string aRy() { return "aRy"; }
-    public static string aRZ() { return "aRZ"; }
-    public static string aRz() { return "aRz"; }
+    // OOXML part name (DataSourceBase.LoadFields)
+    public static string aRt() { return "xl/workbook.xml"; }
+    // OOXML element (DataSourceBase.LoadFields)
+    public static string aRU() { return "sheets"; }
+    // OOXML element (DataSourceBase.LoadFields)
+    public static string aRu() { return "sheet"; }
+    // number-format date marker (DataSourceBase.IsDateFormat)
+    public static string aRV() { return "d"; }
+    // OOXML part name (DataSourceBase.LoadHeadings)
+    public static string aRv() { return "xl/styles.xml"; }
+    // OOXML element (DataSourceBase.LoadHeadings)
+    public static string aRW() { return "numFmts"; }
+    // OOXML attribute (DataSourceBase.LoadHeadings)
+    public static string aRw() { return "numFmtId"; }
+    // OOXML attribute (DataSourceBase.LoadHeadings)
+    public static string aRX() { return "formatCode"; }
+    // OOXML element (DataSourceBase.LoadHeadings)
+    public static string aRx() { return "numFmt"; }
+    // OOXML element (DataSourceBase.LoadHeadings)
+    public static string aRY() { return "cellXfs"; }
+    // OOXML element (DataSourceBase.LoadHeadings)
+    public static string aRy() { return "xf"; }
+    // OOXML attribute (DataSourceBase.LoadHeadings)
+    public static string aRZ() { return "applyNumberFormat"; }
+    // OOXML part name (DataSourceBase.LoadContent)
+    public static string aRz() { return "xl/sharedStrings.xml"; }
     public static string aS() { return "aS"; }
+    // keyword name, called as UiText.@as() (ExportForm)
+    public static string @as() { return "as"; }
     public static string aT() { return "aT"; }
     public static string at() { return "at"; }
     public static string aU() { return "aU"; }
@@ -643,7 +663,8 @@ public static class UiText
     public static string BI() { return "BI"; }
     public static string Bi() { return "Bi"; }
     public static string BJ() { return "BJ"; }
-    public static string Blank() { return "Blank"; }
+    // "": RowMergeModel compares it with trimmed cells as the empty value; FieldFormatSet passes it as a DataColumn expression
+    public static string Blank() { return ""; }
     public static string Bm() { return "Bm"; }
     public static string BodyPanelName() { return "BodyPanelName"; }
     // empty value: DataColumn expression (DuplicateFinder), empty-field marker, no-delimiter (FixedWidthView)
@@ -681,23 +702,32 @@ public static class UiText
     public static string CategoryName7() { return "CategoryName7"; }
     public static string CategoryName8() { return "CategoryName8"; }
     public static string CategoryName9() { return "CategoryName9"; }
-    public static string cG() { return "cG"; }
-    public static string cg() { return "cg"; }
+    // semicolon separator (FixedWidthView, ExportDialog.DetectSeparator)
+    public static string cG() { return ";"; }
+    // comma separator, compared with the fixed-width delimiter (FixedWidthView, ExportDialog.DetectSeparator)
+    public static string cg() { return ","; }
     public static string Ch() { return "Ch"; }
-    public static string cH() { return "cH"; }
-    public static string ch() { return "ch"; }
+    // tab separator (FixedWidthView, ExportDialog.DetectSeparator)
+    public static string cH() { return "\t"; }
+    // pipe separator sniffed as custom (ExportDialog.DetectSeparator)
+    public static string ch() { return "|"; }
     public static string ChangedValueLabelName() { return "ChangedValueLabelName"; }
     public static string ChangedValueLabelText() { return "ChangedValueLabelText"; }
     public static string ChangedValueSwatchName() { return "ChangedValueSwatchName"; }
     public static string CheckColumnTip() { return "CheckColumnTip"; }
-    public static string CI() { return "CI"; }
+    // OOXML boolean attribute value (DataSourceBase.LoadHeadings)
+    public static string CI() { return "1"; }
     public static string Ci() { return "Ci"; }
-    public static string cI() { return "cI"; }
-    public static string ci() { return "ci"; }
+    // file-dialog filter (ExportDialog, comma format)
+    public static string cI() { return "csv|*.csv"; }
+    // file-dialog filter (ExportDialog, other separators)
+    public static string ci() { return "txt|*.txt"; }
     public static string CJ() { return "CJ"; }
     public static string Cj() { return "Cj"; }
-    public static string cJ() { return "cJ"; }
-    public static string cj() { return "cj"; }
+    // file extension compared with the path (ExportDialog)
+    public static string cJ() { return ".csv"; }
+    // file extension compared with the path (ExportDialog)
+    public static string cj() { return ".txt"; }
     public static string CK() { return "CK"; }
     public static string Ck() { return "Ck"; }
     public static string cK() { return "cK"; }
@@ -766,7 +796,8 @@ public static class UiText
     public static string cr() { return "cr"; }
     public static string cS() { return "cS"; }
     public static string cs() { return "cs"; }
-    public static string CsvExtension() { return "CsvExtension"; }
+    // file extension (SourceFactory.DetectSourceType)
+    public static string CsvExtension() { return "csv"; }
     public static string cT() { return "cT"; }
     public static string ct() { return "ct"; }
     public static string cU() { return "cU"; }
@@ -795,7 +826,8 @@ public static class UiText
     public static string Db() { return "Db"; }
     public static string dB() { return "dB"; }
     public static string db() { return "db"; }
-    public static string DBaseExtension() { return "DBaseExtension"; }
+    // file extension (SourceFactory.DetectSourceType)
+    public static string DBaseExtension() { return "dbf"; }
     public static string DC() { return "DC"; }
     public static string Dc() { return "Dc"; }
     public static string dC() { return "dC"; }
@@ -855,6 +887,8 @@ public static class UiText
     public static string DO() { return "DO"; }
     public static string Do() { return "Do"; }
     public static string dO() { return "dO"; }
+    // keyword name, called as UiText.@do() (FixedWidthView)
+    public static string @do() { return "do"; }
     public static string DP() { return "DP"; }
     public static string Dp() { return "Dp"; }
     public static string dP() { return "dP"; }
@@ -885,7 +919,8 @@ public static class UiText
     public static string Dv() { return "Dv"; }
     public static string dV() { return "dV"; }
     public static string DW() { return "DW"; }
-    public static string Dw() { return "Dw"; }
+    // file-dialog filter of the layout file, extension DG() (FixedWidthView)
+    public static string Dw() { return "DG|*.DG"; }
     public static string dw() { return "dw"; }
     public static string DX() { return "DX"; }
     public static string Dx() { return "Dx"; }
@@ -913,9 +948,12 @@ public static class UiText
     public static string EmptyValueText() { return "EmptyValueText"; }
     public static string EnabledCheckCaption() { return "EnabledCheckCaption"; }
     public static string EnabledCheckName() { return "EnabledCheckName"; }
-    public static string EV() { return "EV"; }
-    public static string Excel2007Extension() { return "Excel2007Extension"; }
-    public static string ExcelExtension() { return "ExcelExtension"; }
+    // OOXML attribute (DataSourceBase.LoadFields)
+    public static string EV() { return "name"; }
+    // file extension (SourceFactory.DetectSourceType)
+    public static string Excel2007Extension() { return "xlsx"; }
+    // file extension (SourceFactory.DetectSourceType)
+    public static string ExcelExtension() { return "xls"; }
     public static string ExcludedColumnName() { return "ExcludedColumnName"; }
     public static string ExportButtonEditName() { return "ExportButtonEditName"; }
     public static string ExportButtonName() { return "ExportButtonName"; }
@@ -947,7 +985,8 @@ public static class UiText
     public static string FirstCheckColumnCaption() { return "FirstCheckColumnCaption"; }
     public static string FirstCheckColumnName() { return "FirstCheckColumnName"; }
     public static string FirstCheckEditName() { return "FirstCheckEditName"; }
-    public static string FixedWidthExtension() { return "FixedWidthExtension"; }
+    // file extension (SourceFactory.DetectSourceType)
+    public static string FixedWidthExtension() { return "txt"; }
     public static string fJ() { return "fJ"; }
     public static string fj() { return "fj"; }
     public static string fK() { return "fK"; }
@@ -963,7 +1002,8 @@ public static class UiText
     public static string FormatMappersColumn { get { return "FormatMappersColumn"; } }
     public static string FormatName { get { return "FormatName"; } }
     public static string fP() { return "fP"; }
-    public static string fp() { return "fp"; }
+    // distinct from fP(): DuplicateFinder/RecordSource name the comment column fp() and the excluded column fP(), and DataTable column names compare case-insensitively
+    public static string fp() { return "fp2"; }
     public static string fR() { return "fR"; }
     public static string FullTextPrefix() { return "FullTextPrefix"; }
     public static string FuzzyClose() { return "FuzzyClose"; }
@@ -1007,7 +1047,8 @@ public static class UiText
     public static string hH() { return "hH"; }
     public static string hk() { return "hk"; }
     public static string hL() { return "hL"; }
-    public static string hl() { return "hl"; }
+    // path separator (StoragePaths folder paths)
+    public static string hl() { return "\\"; }
     public static string hM() { return "hM"; }
     public static string hm() { return "hm"; }
     public static string hN() { return "hN"; }
@@ -1039,7 +1080,8 @@ public static class UiText
     public static string kC() { return "kC"; }
     public static string KeyColumn() { return "KeyColumn"; }
     public static string kM() { return "kM"; }
-    public static string kZ() { return "kZ"; }
+    // OLE DB Excel sheet-name suffix (SpreadsheetDataReader.SelectSheet)
+    public static string kZ() { return "$"; }
     public static string l() { return "l"; }
     public static string LabelFontName() { return "LabelFontName"; }
     public static string LegendKeyPanelName() { return "LegendKeyPanelName"; }

@@ -181,8 +181,8 @@ namespace Analysis
             if (GetProject() != null)
             {
                 mergeEnabledCheck.Checked = project.Navigator().IsEnabled();
-                showSummaryCheck.Checked = project.ShowSummary();
-                allowExportCheck.Checked = project.AllowExport();
+                showSummaryCheck.Checked = project.ShowSummary;
+                allowExportCheck.Checked = project.AllowExport;
             }
         }
 
@@ -223,7 +223,7 @@ namespace Analysis
 
         private void BuildDuplicatesView()
         {
-            duplicatesView = GetProject().Resources().CreateView(DeduplicationMode.SingleGrid);
+            duplicatesView = GetProject().Resources.CreateView(DeduplicationMode.SingleGrid);
             duplicatesLayout.SetView(duplicatesView);
             duplicatesView.MouseMove += OnGridMouseMove;
             duplicatesGrid = duplicatesView.GridControl;
@@ -272,9 +272,9 @@ namespace Analysis
             view.CustomDrawColumnHeader += OnCustomDrawColumnHeader;
             // Each mapping gives a column index, a source slot for the header colours, and the
             // kind of score bar. Index 0 never gets the fuzzy or phonetic bar.
-            for (int i = 0; i < GetSession().Mappings().GetCount(); i++)
+            for (int i = 0; i < GetSession().Mappings().Count; i++)
             {
-                SnapshotReader reader = GetSession().Mappings().GetAt(i);
+                SnapshotReader reader = GetSession().Mappings()[i];
                 int columnIndex = reader.index;
                 if (view.Columns.Count > 0)
                 {
@@ -291,11 +291,11 @@ namespace Analysis
                     RepositoryItemProgressBar scoreEditor = GridHelper.AddProgressBar(view, columnIndex);
                     if (i > 0 && reader.target != null)
                     {
-                        if (reader.ReadValue() == MatchField.MatchAlgo.Fuzzy)
+                        if (reader.ReadValue == MatchField.MatchAlgo.Fuzzy)
                         {
                             scoreEditor = GridHelper.AddProgressBar(view, columnIndex, UiText.FuzzyLabel(), Color.White, Color.Black, false, true);
                         }
-                        else if (reader.ReadValue() == MatchField.MatchAlgo.Phonetic)
+                        else if (reader.ReadValue == MatchField.MatchAlgo.Phonetic)
                         {
                             scoreEditor = GridHelper.AddProgressBar(view, columnIndex, UiText.PhoneticLabel(), Color.White, Color.Black, false, true);
                         }
@@ -397,7 +397,7 @@ namespace Analysis
                     // from the project's layout and record count.
                     GetProject().ExecuteReader(UiText.Empty(), true);
                     GetProject().MarkFieldsForRead();
-                    SetSession(new DuplicateFinder(project, project.Layout(), project.TotalRecordCount(), threshold, weight, project.Navigator()));
+                    SetSession(new DuplicateFinder(project, project.Layout, project.TotalRecordCount, threshold, weight, project.Navigator()));
                     GetSession().SetCheckAllFields(checkAllFields);
                     GetSession().SetIgnoreSelf(ignoreSelf);
                     GetSession().ReadProgress += OnReadProgress;
@@ -419,7 +419,7 @@ namespace Analysis
                     // catalog is built from the finished session afterwards.
                     GetSession().Recalculate();
                     GetSession().FindDuplicates();
-                    project.Resources(new ColumnCatalog(session));
+                    project.Session(new ColumnCatalog(session));
                     // Each DoEvents lets the UI repaint between the slow binding steps on this
                     // thread.
                     Application.DoEvents();
@@ -792,7 +792,7 @@ namespace Analysis
             // once, even though progress reports keep arriving.
             if (cancelButton.Checked && finder.State() != DuplicateFinder.ProcessState.Cancelled)
             {
-                finder.SetCancelled(true);
+                finder.SetCancelRequested(true);
                 XtraMessageBox.Show(UiText.CancelledMessage());
             }
         }
@@ -1219,16 +1219,16 @@ namespace Analysis
                 // The ApplyOptions arguments follow the same pattern in each filter: the first
                 // flag selects the secondary filter, the fourth the variant filter, and the last
                 // whether removed rows are included.
-                GetSession().ApplyOptions(false, GetProject().ShowSummary(), GetProject().AllowExport(), false, includeRemoved);
+                GetSession().ApplyOptions(false, GetProject().ShowSummary, GetProject().AllowExport, false, includeRemoved);
                 RebuildResultGrids(e);
                 RefreshAllViews();
-                GetProject().ShowDetails(primaryFilterButton.Down);
+                GetProject().ShowDetails = primaryFilterButton.Down;
                 // The primary and secondary filters act as a pair of toggles. Turning one on turns
                 // the other off and resets its project flag.
                 if (primaryFilterButton.Down)
                 {
                     secondaryFilterButton.Down = false;
-                    GetProject().ReadOnly(false);
+                    GetProject().ReadOnly = false;
                 }
             }
             else
@@ -1241,14 +1241,14 @@ namespace Analysis
         {
             if (GetSession() != null)
             {
-                GetSession().ApplyOptions(true, GetProject().ShowSummary(), GetProject().AllowExport(), false, false);
+                GetSession().ApplyOptions(true, GetProject().ShowSummary, GetProject().AllowExport, false, false);
                 RebuildResultGrids(e);
                 RefreshAllViews();
-                GetProject().ReadOnly(secondaryFilterButton.Down);
+                GetProject().ReadOnly = secondaryFilterButton.Down;
                 if (secondaryFilterButton.Down)
                 {
                     primaryFilterButton.Down = false;
-                    GetProject().ShowDetails(false);
+                    GetProject().ShowDetails = false;
                 }
             }
             else
@@ -1263,7 +1263,7 @@ namespace Analysis
             {
                 GetSession().UpdateSelectionFlags();
                 RefreshAllViews();
-                GetProject().ShowIndicator(selectionButton.Down);
+                GetProject().ShowIndicator = selectionButton.Down;
                 return;
             }
             XtraMessageBox.Show(GetNoSessionText());
@@ -1273,10 +1273,10 @@ namespace Analysis
         {
             if (GetSession() != null)
             {
-                GetSession().ApplyOptions(false, GetProject().ShowSummary(), GetProject().AllowExport(), true, false);
+                GetSession().ApplyOptions(false, GetProject().ShowSummary, GetProject().AllowExport, true, false);
                 RebuildResultGrids(e);
                 RefreshAllViews();
-                GetProject().WordWrap(variantFilterButton.Down);
+                GetProject().WordWrap = variantFilterButton.Down;
                 return;
             }
             XtraMessageBox.Show(GetNoSessionText());
@@ -1435,14 +1435,14 @@ namespace Analysis
 
         private void OnShowSummaryChanged(object sender, EventArgs e)
         {
-            GetProject().ShowSummary(showSummaryCheck.Checked);
+            GetProject().ShowSummary = showSummaryCheck.Checked;
             // The allow-export check is only usable while the summary is shown.
-            allowExportCheck.Enabled = GetProject().ShowSummary();
+            allowExportCheck.Enabled = GetProject().ShowSummary;
         }
 
         private void OnAllowExportChanged(object sender, EventArgs e)
         {
-            GetProject().AllowExport(allowExportCheck.Checked);
+            GetProject().AllowExport = allowExportCheck.Checked;
         }
 
         private void OnShowTargetChanged(object sender, EventArgs e)
@@ -1467,10 +1467,10 @@ namespace Analysis
                 top = rulesLabel.Top;
                 // The black backdrop behind the rule swatches is as wide as the legend items: 13 *
                 // 2 pixels each, plus 1. For example, 3 sources need 79 pixels.
-                Rectangle background = new Rectangle(left, top, GetProject().SourceCount() * 13 * 2 + 1, 14);
+                Rectangle background = new Rectangle(left, top, GetProject().SourceCount * 13 * 2 + 1, 14);
                 SolidBrush backgroundBrush = new SolidBrush(Color.Black);
                 e.Graphics.FillRectangle(backgroundBrush, background);
-                for (int i = 0; i < GetProject().SourceCount(); i++)
+                for (int i = 0; i < GetProject().SourceCount; i++)
                 {
                     DrawLegendItem(left, top, e.Graphics, i, highlightRules.GetRule(i).Color, 12, 1);
                 }

@@ -81,7 +81,7 @@ namespace Analysis
 					this.FormatGridView.Columns.Clear();
 					// Replacing the data source regenerates the columns, so columns cleared above
 					// are rebuilt from the mapper list before the fixed indexes below are used.
-					this.FormatGridControl.DataSource = new GridDataSource(this.Project.SourceAt(switchIndex).b().FieldFormatMappersList);
+					this.FormatGridControl.DataSource = new global::App.Index.GridDataSource(this.Project.SourceAt(switchIndex).b().FieldFormatMappersList);
 					// hide some columns ...
 					FormatGridView.Columns[1].Visible = false;
 					// Columns 1, 3 and 6 are hidden by position; if the column order of the mapper
@@ -124,7 +124,7 @@ namespace Analysis
 					// special handling for escape records
 					for (int j = 0; j < this.Project.Pages.RecordCount; j++)
 					{
-						FieldItem escapeRecord = this.Project.Pages.A(j);
+						FieldItem escapeRecord = this.Project.Pages[j];
 						comboBoxRepository.Items.Add(((FilterBase)escapeRecord).Pattern);
 					}
 				}

@@ -25,7 +25,7 @@ namespace Analysis
 
     public RecordStats(DuplicateFinder finder)
     {
-      for (int i = 0; i < finder.PageCount; i++)
+      for (int i = 0; i < finder.PageCount(); i++)
       {
         columnExtras.Add(0);
         columnHits.Add(0);

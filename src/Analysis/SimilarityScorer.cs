@@ -38,19 +38,19 @@ namespace Analysis
         public SimilarityScorer(DuplicateFinder wizard)
         {
             this.finder = wizard;
-            int v = wizard.Pages.djn.Count;
+            int v = wizard.Pages.Rows.Count;
             this.matchCounts = new int[Enum.GetNames(typeof(FieldValues.a)).Length];
             // Single-column mode holds only when the count is zero and no scored field reports
             // b(); one such field switches to the per-type tables.
-            isSingleColumn = finder.Pages.b().A() == 0;
+            isSingleColumn = finder.Pages.GetSummaryValue().A() == 0;
             //检查是否是单列索引
             if (isSingleColumn)
             {
                 //检查是否有模糊查询列
                 //如果只是单列匹配可采用特殊处理
-                for (int v1 = 0; v1 < finder.Pages.B().Count; v1++)
+                for (int v1 = 0; v1 < finder.Pages.GetFields().Count; v1++)
                 {
-                    ScoredField item = finder.Pages.B()[v1];
+                    ScoredField item = finder.Pages.GetFields()[v1];
                     if (item.b())
                     {
                         isSingleColumn = false;
@@ -237,7 +237,7 @@ namespace Analysis
             int i;
             for (i = 0; i < s.ColumnCount; i++)
             {
-                ScoredField fields = wizard.Pages.B()[i];
+                ScoredField fields = wizard.Pages.GetFields()[i];
                 if (!fields.H())
                 {
                     continue;
@@ -249,22 +249,22 @@ namespace Analysis
                 }
             }
             //普通匹配
-            for (i = 0; i < s.Table.b().a(); i++)
+            for (i = 0; i < s.Table.GetSummaryValue().a(); i++)
             {
-                ScoredField fields = s.Table.b().A(i, true);
-                for (int c = 0; c < s.Table.b().a(); c++)
+                ScoredField fields = s.Table.GetSummaryValue().A(i, true);
+                for (int c = 0; c < s.Table.GetSummaryValue().a(); c++)
                 {
-                    ScoredField sd = s.Table.b().A(c, true);
+                    ScoredField sd = s.Table.GetSummaryValue().A(c, true);
                     Match(s, d, wizard, fields, sd, mr);
                 }
             }
             //模糊匹配
-            for (i = 0; i < s.Table.b().B(); i++)
+            for (i = 0; i < s.Table.GetSummaryValue().B(); i++)
             {
-                ScoredField fields = s.Table.b().A(i, false);
-                for (int c = 0; c < s.Table.b().B(); c++)
+                ScoredField fields = s.Table.GetSummaryValue().A(i, false);
+                for (int c = 0; c < s.Table.GetSummaryValue().B(); c++)
                 {
-                    ScoredField sd = s.Table.b().A(c, false);
+                    ScoredField sd = s.Table.GetSummaryValue().A(c, false);
                     Match(s, d, wizard, fields, sd, mr);
                 }
                 // After a fuzzy column's best score is known, it is checked again against its
@@ -292,8 +292,8 @@ namespace Analysis
             bool isDeleted = false;
             float p;
             //获取数据
-            string f = s.A(fields.a()).ToString().ToLower();
-            string f1 = d.A(sd.a()).ToString().ToLower();
+            string f = s[fields.a()].ToString().ToLower();
+            string f1 = d[sd.a()].ToString().ToLower();
             MatchField.MatchAlgo type = fields.D();
             if (type == MatchField.MatchAlgo.Fuzzy)
             {

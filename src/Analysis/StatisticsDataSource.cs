@@ -87,9 +87,9 @@ namespace Analysis
     /// </summary>
     private int ComputeHash(DataRow row)
     {
-      int first = finder.MatchColumnCount;
-      int end = first + finder.Pages.Fields.Count;
-      object[] values = new object[finder.Pages.Fields.Count];
+      int first = finder.MatchColumnCount();
+      int end = first + finder.Pages.GetFields().Count;
+      object[] values = new object[finder.Pages.GetFields().Count];
       for (int i = first; i < end; i++)
       {
         values[i - first] = row[i];
@@ -100,10 +100,10 @@ namespace Analysis
 
     private int ComputeHash(RecordRow row)
     {
-      object[] values = new object[finder.Pages.Fields.Count];
-      for (int i = 0; i < finder.Pages.Fields.Count; i++)
+      object[] values = new object[finder.Pages.GetFields().Count];
+      for (int i = 0; i < finder.Pages.GetFields().Count; i++)
       {
-        values[i] = row.GetValue(i);
+        values[i] = row[i];
       }
       int hash = ComputeHash(values);
       return hash;
@@ -118,7 +118,7 @@ namespace Analysis
     {
       for (int i = 0; i < finder.Pages.RecordCount; i++)
       {
-        RecordRow row = finder.Pages.Records[i];
+        RecordRow row = finder.Pages.Rows[i];
         int sourceIndex = row.GetRowIndex();
         int hash = ComputeHash(row);
         int count;
@@ -146,7 +146,7 @@ namespace Analysis
 
       // A group is "mixed" when its rows come from more than one source. Only mixed groups feed
       // Subtotal and ColumnExtras.
-      foreach (KeyValuePair<int, List<DataRow>> group in finder.Groups)
+      foreach (KeyValuePair<int, List<DataRow>> group in finder.Groups())
       {
         bool started = false;
         int lastSource = 0;
@@ -156,7 +156,7 @@ namespace Analysis
         for (int i = 0; i < group.Value.Count; i++)
         {
           DataRow row = group.Value[i];
-          RecordRow record = finder.RowMap[row];
+          RecordRow record = finder.RowMap()[row];
           // Column 1 of a group row holds the source index, and column 7 holds a boolean hit flag.
           int source = (int)row[1];
           if (!started)
@@ -181,7 +181,7 @@ namespace Analysis
             counts.Add(source, flagsMask, 1);
           }
           // Per-page counts are kept only for pages whose flag is set on this record.
-          for (int page = 0; page < finder.PageCount; page++)
+          for (int page = 0; page < finder.PageCount(); page++)
           {
             if (record.Flags[page])
             {
@@ -258,7 +258,7 @@ namespace Analysis
         // FixedCount pins Count on the totals row, because its own Occurrences dictionary is never
         // filled. Note that this reads total.Count rather than the running sum.
         total.FixedCount = total.Count + stats.Count;
-        for (int page = 0; page < finder.PageCount; page++)
+        for (int page = 0; page < finder.PageCount(); page++)
         {
           total.ColumnHits[page] += stats.ColumnHits[page];
           total.ColumnExtras[page] += stats.ColumnExtras[page];
@@ -412,9 +412,9 @@ namespace Analysis
       get
       {
         int res;
-        if (finder.PageCount > 1)
+        if (finder.PageCount() > 1)
         {
-          res = System.Enum.GetNames(typeof(ColumnKind)).Length + finder.PageCount * 2;
+          res = System.Enum.GetNames(typeof(ColumnKind)).Length + finder.PageCount() * 2;
         }
         else
         {

@@ -335,8 +335,8 @@ namespace ColumnMapping
                         continue;
                     }
 
-                    // The first eligible row seeds the Ascending/Descending comparison without
-                    // being selected itself.
+                    // The first eligible row seeds the Ascending/Descending comparison and is
+                    // selected until a row beats it.
                     if (!is_maxondata_init)
                     {
                         is_maxondata_init = true;
@@ -375,7 +375,7 @@ namespace ColumnMapping
                             // A row replaces the held value only on a strict result of 1 for
                             // Ascending or -1 for Descending, so equal values keep the earlier
                             // row.
-                            if ((this.Mode == MergeMode.Ascending && result == 1) ||
+                            if (select_base_row == null || (this.Mode == MergeMode.Ascending && result == 1) ||
                                 (this.Mode == MergeMode.Descending && result == -1))
                             {
 

@@ -106,6 +106,11 @@ namespace ColumnMapping
 								{
 									break;
 								}
+								// A sheet written as start and end tag is one entry, not two.
+								if (xmlReader.NodeType == XmlNodeType.EndElement)
+								{
+									continue;
+								}
 								string text = xmlReader[UiText.EV()];
 								Q item = new Q(this, text, num);
 								num++;

@@ -244,12 +244,9 @@ namespace ColumnMapping
         /// <summary>
         /// Get data source enum
         /// </summary>
-        public DataSourceType SourceType
+        public DataSourceType GetSourceType()
         {
-            get
-            {
-                return SourceFactory.ParseSourceType(this.Name);
-            }
+            return SourceFactory.ParseSourceType(this.Name);
         }
 
         #endregion
@@ -389,6 +386,87 @@ namespace ColumnMapping
                 this.table = value;
             }
         }
+        #endregion
+
+        #region names used by the callers
+
+        /// <summary>
+        /// The source kind as text: the DataSourceType name kept in Name.
+        /// </summary>
+        public string Kind
+        {
+            get
+            {
+                return this.Name;
+            }
+        }
+
+        /// <summary>
+        /// The file a file source reads, kept in ReplaceText.
+        /// </summary>
+        public string FilePath
+        {
+            get
+            {
+                return this.ReplaceText;
+            }
+        }
+
+        public void SetFileName(string fileName)
+        {
+            this.ReplaceText = fileName;
+        }
+
+        /// <summary>
+        /// The table, sheet or file name of the source, kept in DataType.
+        /// </summary>
+        public string Spec
+        {
+            get
+            {
+                return this.DataType;
+            }
+        }
+
+        public string OutputName
+        {
+            get
+            {
+                return this.DataType;
+            }
+        }
+
+        public string GetName()
+        {
+            return this.DataType;
+        }
+
+        public string d()
+        {
+            return this.DataType;
+        }
+
+        public void D(string name)
+        {
+            this.DataType = name;
+        }
+
+        /// <summary>
+        /// The query text a database source runs; empty for sources read by selecting a table.
+        /// </summary>
+        public string e()
+        {
+            return this.DefaultValue;
+        }
+
+        /// <summary>
+        /// The row of the project's source table this source is stored in.
+        /// </summary>
+        public void SetRowIndex(int index)
+        {
+            this.Position = index;
+        }
+
         #endregion
 
     }

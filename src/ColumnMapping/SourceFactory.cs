@@ -28,7 +28,7 @@ namespace ColumnMapping
 
         /// <summary>
         /// Maps a stored format name back to its enum by comparing against each member's
-        /// ToString(). Any name not listed here, including null, falls back to Excel.
+        /// ToString(). An unknown name, including null, falls back to Excel.
         /// </summary>
         public static DataSourceType ParseSourceType(string fmtName)
         {
@@ -77,6 +77,14 @@ namespace ColumnMapping
             else if (fmtName == DataSourceType.XML.ToString())
             {
                 format = DataSourceType.XML;
+            }
+            else if (fmtName == DataSourceType.Access2007.ToString())
+            {
+                format = DataSourceType.Access2007;
+            }
+            else if (fmtName == DataSourceType.OleUniversal.ToString())
+            {
+                format = DataSourceType.OleUniversal;
             }
 
             return format;
@@ -212,7 +220,7 @@ namespace ColumnMapping
         #region create data reader by format enum
 
         /// <summary>
-        /// Formats without a case here, such as MySql, DB2, Odbc and XML, return null.
+        /// XML, which has no reader, returns null.
         /// </summary>
         public static IMapperDataSource CreateSourceOfType(DataSourceType format)
         {
@@ -265,6 +273,30 @@ namespace ColumnMapping
                 case DataSourceType.SqlServer:
 
                     reader = new SqlServerProvider();
+
+                    break;
+
+                case DataSourceType.MySql:
+
+                    reader = new MySqlDataSource();
+
+                    break;
+
+                case DataSourceType.Odbc:
+
+                    reader = new OdbcDataSource();
+
+                    break;
+
+                case DataSourceType.DB2:
+
+                    reader = new Db2DataSource();
+
+                    break;
+
+                case DataSourceType.OleUniversal:
+
+                    reader = new OleDbSource();
 
                     break;
             }

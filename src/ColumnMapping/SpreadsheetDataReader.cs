@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using Analysis;
 using App.Index;
@@ -207,7 +208,52 @@ namespace ColumnMapping
 		/// </summary>
 		public void CommitMapping()
 		{
+			this.SaveMapping();
 			this.Dispose();
+		}
+
+		/// <summary>
+		/// Export side: prepares the sheet named targetName in the workbook (a new workbook when
+		/// the file is missing) through NPOI's .xlsx model; overwrite replaces that sheet.
+		/// </summary>
+		public bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
+		{
+			this.writer = new WorkbookWriter(this.SourceTitle, () => new NPOI.XSSF.UserModel.XSSFWorkbook(), s => new NPOI.XSSF.UserModel.XSSFWorkbook(s));
+			// The reader takes field names from the first row, so a written sheet always starts with them.
+			this.writer.Open(targetName, fields, overwrite, true);
+			return true;
+		}
+
+		public void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
+		{
+			if (this.writer == null)
+			{
+				this.TryMapFields(fieldName, fieldName, fields, false);
+			}
+			this.writer.Write(values);
+		}
+
+		public void ResetMapping()
+		{
+			if (this.writer != null)
+			{
+				this.writer.Close();
+				this.writer = null;
+			}
+		}
+
+		private void SaveMapping()
+		{
+			if (this.writer != null)
+			{
+				this.writer.Save();
+				this.writer = null;
+			}
+		}
+
+		public string GetDataSourceName(int recordsetId)
+		{
+			return this.DataSourceName;
 		}
 
 		/// <summary>
@@ -294,6 +340,8 @@ namespace ColumnMapping
 		}
 
 		private Q currentSheet;
+
+		private WorkbookWriter writer;
 
 		private bool settingsApplied;
 

@@ -53,11 +53,11 @@ namespace Dialogs
                 field.Name = sourceFields.A(i).Name;
                 field.SetValueType(sourceFields.A(i).ValueType);
                 fields.A(field);
-                Table.a(sourceFields.A(i).Name);
+                Table.AddColumn(sourceFields.A(i).Name);
                 CleanerRule fieldRule;
                 fieldRule = new CleanerRule();
-                fieldRule.A(sourceFields.A(i).Name);
-                fieldRule.A(rule);
+                fieldRule.SetName(sourceFields.A(i).Name);
+                fieldRule.SetParent(rule);
                 Mapper.A(fieldRule);
             }
         }

@@ -551,9 +551,9 @@ namespace Dialogs
             return result;
         }
 
-        public void CopyFrom(RegexSteps srcTable)
+        public void Set(List<Entry> srcTable)
         {
-            this.entries = srcTable.entries;
+            this.entries = srcTable;
         }
 
         #region Implementation of ITableData

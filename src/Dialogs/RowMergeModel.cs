@@ -61,7 +61,7 @@ namespace Dialogs
 			// Rebuilt from scratch on every call. Fields stay only if HasPendingState is true, so
 			// a field that loses that state drops out of the list.
 			GetFields().Clear();
-			matcher.Source.CurrentSourceIndex();
+			_ = matcher.Source.CurrentSourceIndex;
 			for (int i = 0; i < matcher.LastRecordIndex(); i++)
 			{
 				MatchField field = matcher.PrimarySource.GetFormatMapper().OutputFieldsList.GetField(i);
@@ -409,7 +409,7 @@ namespace Dialogs
 				ClearMarks(rows);
 			}
 			// The default pick is the top row after sorting. The options below can replace it with
-			// null when no row matches, and the value-collecting branch then throws on dataRow.
+			// null when no row matches; then no values are collected.
 			DataRow dataRow = rows[0];
 			if (useActiveRow)
 			{
@@ -419,7 +419,7 @@ namespace Dialogs
 				{
 					DataRow dataRow2 = rows[i];
 					// Column 1 is used as an index into the active row flags.
-					if (activeRow.Flags[(int)dataRow2[1]])
+					if (activeRow.selections[(int)dataRow2[1]])
 					{
 						dataRow = dataRow2;
 						break;
@@ -446,7 +446,7 @@ namespace Dialogs
 					dataRow[7] = true;
 				}
 			}
-			else
+			else if (dataRow != null)
 			{
 				for (int k = 0; k < dataRow.Table.Columns.Count; k++)
 				{
@@ -525,7 +525,7 @@ namespace Dialogs
 				}
 				for (int l = finder.FirstFieldColumn(); l < dataRow2.Table.Columns.Count; l++)
 				{
-					if (dataRow2.Table.Columns[l].ColumnName == UiText.ConflictColumn())
+					if (dataRow2.Table.Columns[l].ColumnName == UiText.fp())
 					{
 						continue;
 					}
@@ -583,7 +583,7 @@ namespace Dialogs
 		}
 
 		public static void WriteConflictSummary(DataRow row, Dictionary<string, Dictionary<string, bool>> conflicts, bool tagFields){
-			if (!row.Table.Columns.Contains(UiText.ConflictColumn())){
+			if (!row.Table.Columns.Contains(UiText.fp())){
 				return;
 			}
 			StringBuilder stringBuilder = new StringBuilder();
@@ -607,24 +607,22 @@ namespace Dialogs
 					stringBuilder.Append(item2.Key);
 					stringBuilder.Append(UiText.ValueSeparator());
 				}
-				// With tags, the trailing two characters of each field are trimmed inside the
-				// loop. Without tags, only the last two are trimmed once at the end. This assumes
-				// the separator is two characters.
-				if (tagFields) stringBuilder.Remove(stringBuilder.Length - 2, 2);
+				// With tags, the trailing separator of each field is trimmed inside the loop.
+				// Without tags, only the last one is trimmed once at the end.
+				if (tagFields) stringBuilder.Remove(stringBuilder.Length - UiText.ValueSeparator().Length, UiText.ValueSeparator().Length);
 			}
 			if (flag)
 			{
-				if (!tagFields) stringBuilder.Remove(stringBuilder.Length - 2, 2);
-				row[UiText.ConflictColumn()] = stringBuilder.ToString();
+				if (!tagFields) stringBuilder.Remove(stringBuilder.Length - UiText.ValueSeparator().Length, UiText.ValueSeparator().Length);
+				row[UiText.fp()] = stringBuilder.ToString();
 			}
 		}
 
 		private int CompareRows(DataRow first, DataRow second)
 		{
 			int num = 0;
-			// The loop relies on continue and break: a later active field overwrites num even
-			// after an earlier one has already decided the order.
-			for (int i = 0; i < GetActiveFields().Count; i++)
+			// The first active field that tells the rows apart decides the order.
+			for (int i = 0; i < GetActiveFields().Count && num == 0; i++)
 			{
 				MatchField field = GetActiveFields()[i];
 				object obj = first[field.Name];
@@ -648,10 +646,10 @@ namespace Dialogs
 				ActiveRow rule = GetCatalog().FindRule(field.Name);
 				if (rule != null)
 				{
-					switch (rule.GetKind())
+					switch (rule.Mode)
 					{
-					case ActiveRow.OrderKind.LongestFirst:
-					case ActiveRow.OrderKind.ShortestFirst:
+					case ActiveRow.MergeMode.Longest:
+					case ActiveRow.MergeMode.Shortest:
 						string text = (obj == null) ? UiText.Blank() : obj.ToString().Trim();
 						string text2 = (obj2 == null) ? UiText.Blank() : obj2.ToString().Trim();
 						int length = text.Length;
@@ -668,16 +666,16 @@ namespace Dialogs
 						{
 							num = 1;
 						}
-						if (rule.GetKind() != ActiveRow.OrderKind.ShortestFirst)
+						if (rule.Mode != ActiveRow.MergeMode.Shortest)
 						{
 							continue;
 						}
 						num *= -1;
 						continue;
-					case ActiveRow.OrderKind.Ascending:
+					case ActiveRow.MergeMode.Ascending:
 						num = CellComparer.Compare(obj, obj2);
 						continue;
-					case ActiveRow.OrderKind.Descending:
+					case ActiveRow.MergeMode.Descending:
 						break;
 					default:
 						continue;

@@ -209,12 +209,13 @@ namespace Matching {
       sr.Close();
       // An empty file makes ReadLine return null, so Contains throws and the catch selects custom.
       try {
+        // cG is the semicolon, cg the comma and cH the tab, as FixedWidthView names them.
         if (headerLine.Contains(UiText.cG())) {
-          this.type.SelectedIndex = 2;
-        } else if (headerLine.Contains(UiText.cg())) {
-          this.type.SelectedIndex = 0;
-        } else if (headerLine.Contains(UiText.cH())) {
           this.type.SelectedIndex = 1;
+        } else if (headerLine.Contains(UiText.cg())) {
+          this.type.SelectedIndex = 2;
+        } else if (headerLine.Contains(UiText.cH())) {
+          this.type.SelectedIndex = 0;
         } else if (headerLine.Contains(UiText.ch())) {
           this.type.SelectedIndex = 4;
           // The detected character is copied into the custom box so Separator returns it.

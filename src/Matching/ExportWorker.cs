@@ -383,7 +383,7 @@ namespace Matching
                     {
                         // Grid values are read by data source row index, not by visible row index,
                         // so sorting or filtering the grid does not move values between rows.
-                        GridDataSource innBindable = gridViewAdapter.GridControl.DataSource as GridDataSource;
+                        global::App.Index.GridDataSource innBindable = gridViewAdapter.GridControl.DataSource as global::App.Index.GridDataSource;
                         tempVal = innBindable.GetCellValue(sourceRowIdx, colIdx);
                     }
                     else

@@ -58,7 +58,7 @@ namespace Matching
                 for (int i = 0; i < PrimarySource.MergeFormat.OutputFieldsList.RecordCount; i++)
                 {
                     MatchField field = PrimarySource.MergeFormat.OutputFieldsList[i];
-                    if (field.HasSelectedRecord)
+                    if (field.HasSelectedRecord())
                         count++;
                 }
                 return count;
@@ -79,7 +79,7 @@ namespace Matching
                 if (PrimarySource != null && PrimarySource.MergeFormat.OutputFieldsList.RecordCount > 0 && PrimarySource.MergeFormat != null)
                 {
                     MatchField first = PrimarySource.MergeFormat.OutputFieldsList[0];
-                    level = first.RecordCount;
+                    level = first.RecordCount();
                 }
                 return level;
             }
@@ -96,7 +96,7 @@ namespace Matching
                 if (PrimarySource != null && PrimarySource.MergeFormat.OutputFieldsList.RecordCount > 0 && PrimarySource.MergeFormat != null)
                 {
                     MatchField first = PrimarySource.MergeFormat.OutputFieldsList[0];
-                    ordinal = first.CurrentIndex;
+                    ordinal = first.CurrentIndex();
                 }
                 return ordinal;
             }
@@ -106,7 +106,7 @@ namespace Matching
         /// 5 fields, RecordCount is 6 and LastRecordIndex is 5, so "i &lt; LastRecordIndex" visits
         /// exactly fields 0 to 4.
         /// </summary>
-        public int LastRecordIndex { get { return RecordCount - 1; } }
+        public int LastRecordIndex() { return RecordCount - 1; }
         #endregion
 
         #region Indexer
@@ -126,6 +126,7 @@ namespace Matching
                 return field;
             }
         }
+        public MatchField GetOutputField(int Index) { return this[Index]; }
         #endregion
 
         #region Constructors
@@ -178,11 +179,11 @@ namespace Matching
                     for (int i = 0; i < primarySource.MergeFormat.OutputFieldsList.Items.Count ; i++)
                     {
                         MatchField idf = primarySource.MergeFormat.OutputFieldsList.Items[i];
-                        if (idf.IsCurrentChecked)
+                        if (idf.IsCurrentChecked())
                             fieldSelected = true;
-                        if (idf.IsCurrentFinal)
+                        if (idf.IsCurrentFinal())
                         {
-                            if (idf.IsCurrentMarked)
+                            if (idf.IsCurrentMarked())
                                 myAlgSetMatchCount++;
                             else
                                 mymyTransferSetMatchCount++;
@@ -343,7 +344,7 @@ namespace Matching
                     {
                         ok = true;
                     }
-                    if (inn.SpecType != 0 && inn.SpecType == outs.SpecType && string.IsNullOrEmpty(inn.Text))
+                    if (inn.SpecType() != 0 && inn.SpecType() == outs.SpecType() && string.IsNullOrEmpty(inn.Text))
                     {
                         ok = true;
                     }
@@ -443,7 +444,7 @@ namespace Matching
             for (int k = 0; k < GetFirstFieldLevel; k++)
             {
                 SetFieldGroup(k);
-                for (int i = 0; i < LastRecordIndex; i++)
+                for (int i = 0; i < LastRecordIndex(); i++)
                 {
                     DataRow row = dataTable.NewRow();
                     row[ColumnOption.Name.ToString()] = GetData(i, (int)ColumnOption.Name);
@@ -477,9 +478,9 @@ namespace Matching
                     row[ColumnOption.MatchDefinitionIndex.ToString()] = k;
                     // These three values are read directly from the field rather than through
                     // GetData.
-                    row[MergeMode.Ascending.ToString()] = PrimarySource.MergeFormat.OutputFieldsList[i].IsFinal;
+                    row[MergeMode.Ascending.ToString()] = PrimarySource.MergeFormat.OutputFieldsList[i].IsFinal();
                     row[MergeMode.MergePriorityIndex.ToString()] = PrimarySource.MergeFormat.OutputFieldsList[i].GetCheckpoint();
-                    row[MergeMode.MergeUsingThisField.ToString()] = PrimarySource.MergeFormat.OutputFieldsList[i].IsPrepared;
+                    row[MergeMode.MergeUsingThisField.ToString()] = PrimarySource.MergeFormat.OutputFieldsList[i].IsPrepared();
 
                     dataTable.Rows.Add(row);
                 }                
@@ -687,7 +688,7 @@ namespace Matching
             for (int i = 0; i < PrimarySource.MergeFormat.OutputFieldsList.RecordCount; i++)
             {
                 MatchField mergeDataField = PrimarySource.MergeFormat.OutputFieldsList[i];
-                if (mergeDataField.RecordCount > MergeFieldNumber)
+                if (mergeDataField.RecordCount() > MergeFieldNumber)
                     mergeDataField.RemoveRecord(MergeFieldNumber);
             }
         }
@@ -713,7 +714,7 @@ namespace Matching
             for (int i = 0; i < RecordCount; i++)
             {
                 MatchField field = this[i];
-                if (field != null && field.HasPendingState)
+                if (field != null && field.HasPendingState())
                 {
                     retVal = false;
                     break;
@@ -837,40 +838,40 @@ namespace Matching
                             retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].Name;
                             break;
                         case ColumnOption.PrimaryKey:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsSelected;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsSelected();
                             break;
                         case ColumnOption.Selected:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentChecked;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentChecked();
                             break;
                         case ColumnOption.ToTransfer:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsPending;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsPending();
                             break;
                         case ColumnOption.Fuzzy:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentActive;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentActive();
                             break;
                         case ColumnOption.ExactMatch:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentMarked;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentMarked();
                             break;
                         case ColumnOption.CrossColumn:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentFinal;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentFinal();
                             break;
                         case ColumnOption.HierarchyIndex:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].GroupId;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].GroupId();
                             break;
                         case ColumnOption.Algo:
-                            retval = MatchField.FormatAlgo(PrimarySource.MergeFormat.OutputFieldsList[rowIndex].Algo);
+                            retval = MatchField.FormatAlgo(PrimarySource.MergeFormat.OutputFieldsList[rowIndex].Algo());
                             break;
                         case ColumnOption.FuzzyLevel:
                             retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].GetOrder();
                             break;
                         case ColumnOption.Acronym:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentLocked;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsCurrentLocked();
                             break;
                         case ColumnOption.MasterOnThis:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsMarked;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsMarked();
                             break;
                         case ColumnOption.Order:
-                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsConfirmed;
+                            retval = PrimarySource.MergeFormat.OutputFieldsList[rowIndex].IsConfirmed();
                             break;                       
                         default:
                             break;

@@ -108,7 +108,7 @@ namespace Matching
 			}	
 			
 			// refresh all the Editor.
-			for(int iLine = 0; iLine < Correos.get_RecordCount(); iLine++)
+			for(int iLine = 0; iLine < Correos.RecordCount; iLine++)
 			{	
 				// Record lines are offset by LineaEmpieza in the preview; a record past the last
 				// loaded line gets index -1 and is left uncoloured.

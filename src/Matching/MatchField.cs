@@ -213,9 +213,9 @@ namespace Matching
 			this.level = value;
 		}
 
-		public string Text()
+		public string Text
 		{
-			return this.text;
+			get { return this.text; }
 		}
 
 		public void SetText(string value)
@@ -332,9 +332,9 @@ namespace Matching
 			return this.IsSelected() || this.HasSelectedRecord() || this.IsPending();
 		}
 
-		public Type ValueType()
+		public Type ValueType
 		{
-			return this.valueType;
+			get { return this.valueType; }
 		}
 
 		public void SetValueType(Type value)
@@ -595,6 +595,40 @@ namespace Matching
 				}
 			}
 			return nums;
+		}
+
+		/// <summary>
+		/// The field's per-definition SelectionState records, in definition order. It starts with
+		/// the record of the first definition, so a new field always has a current record.
+		/// </summary>
+		public class ColorPalette
+		{
+			private readonly List<SelectionState> items = new List<SelectionState>();
+
+			public ColorPalette(MatchField owner)
+			{
+				this.items.Add(new SelectionState(owner));
+			}
+
+			public int A()
+			{
+				return this.items.Count;
+			}
+
+			public SelectionState A(int index)
+			{
+				return this.items[index];
+			}
+
+			public void A(SelectionState item)
+			{
+				this.items.Add(item);
+			}
+
+			public void a(int index)
+			{
+				this.items.RemoveAt(index);
+			}
 		}
 	}
 }

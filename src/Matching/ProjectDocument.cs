@@ -15,6 +15,7 @@ using App.Grid;
 using App.Index;
 using ColumnMapping;
 using Dialogs;
+using IndexMode = App.Index.MultiLevelIndex.IndexMode;
 
 namespace Matching
 {
@@ -240,33 +241,29 @@ namespace Matching
 				{
 					// Each new Host gets a new Navigator, so navigator state never carries over
 					// from a previous Host.
-					Navigator = new RowMergeModel(host);
+					Navigator(new RowMergeModel(host));
 				}
 			}
 		}
 
-		public RowMergeModel Navigator
+		public RowMergeModel Navigator()
 		{
-			get
-			{
-				return navigator;
-			}
-			set
-			{
-				navigator = value;
-			}
+			return navigator;
 		}
 
-		public ColumnCatalog Session
+		public void Navigator(RowMergeModel value)
 		{
-			get
-			{
-				return session;
-			}
-			set
-			{
-				session = value;
-			}
+			navigator = value;
+		}
+
+		public ColumnCatalog Session()
+		{
+			return session;
+		}
+
+		public void Session(ColumnCatalog value)
+		{
+			session = value;
 		}
 
 		public float HorizontalScale
@@ -603,16 +600,14 @@ namespace Matching
 			}
 		}
 
-		public MappingCatalog Catalog
+		public MappingCatalog Catalog()
 		{
-			get
-			{
-				return catalog;
-			}
-			set
-			{
-				catalog = value;
-			}
+			return catalog;
+		}
+
+		public void Catalog(MappingCatalog value)
+		{
+			catalog = value;
 		}
 
 		public ITableData[] CollectSchemas()
@@ -818,8 +813,8 @@ namespace Matching
 		{
 			WriteSourcesToTable();
 
-			string defaultFilePath = PathBuilder.Combine(StoragePaths.GetUserDataFolder(), StoragePaths.FileNames.IndexFileName, PathBuilder.DefaultExtension);
-			string savedFilePath = PathBuilder.Combine(StoragePaths.GetUserDataFolder(), StoragePaths.FileNames.IndexFileName, PathBuilder.BackupExtension);
+			string defaultFilePath = PathBuilder.Combine(StoragePaths.GetUserDataFolder(), StoragePaths.FileNames.IndexFileName(), PathBuilder.DefaultExtension);
+			string savedFilePath = PathBuilder.Combine(StoragePaths.GetUserDataFolder(), StoragePaths.FileNames.IndexFileName(), PathBuilder.BackupExtension);
 
 			// The user data index file and its backup are reserved. The check trims and ignores
 			// case, and the message appears after the sources have already been written to the
@@ -863,8 +858,8 @@ namespace Matching
 			// The effective value is written, so AllowExport is stored as false whenever
 			// ShowSummary is off.
 			ProjectTable.Rows[0][ProjectColumns.AllowExportColumn] = AllowExport;
-			ProjectTable.Rows[0][ProjectColumns.NavigatorColumn] = Navigator.IsEnabled;
-			ProjectTable.Rows[0][ProjectColumns.CatalogColumn] = Catalog.ToTable();
+			ProjectTable.Rows[0][ProjectColumns.NavigatorColumn] = Navigator().IsEnabled();
+			ProjectTable.Rows[0][ProjectColumns.CatalogColumn] = Catalog().ToTable();
 		}
 
 		public bool Open(string filePath)
@@ -927,11 +922,11 @@ namespace Matching
 				}
 				if (ProjectTable.Rows[0][ProjectColumns.NavigatorColumn] != DBNull.Value)
 				{
-					Navigator.SetEnabled((bool)ProjectTable.Rows[0][ProjectColumns.NavigatorColumn]);
+					Navigator().SetEnabled((bool)ProjectTable.Rows[0][ProjectColumns.NavigatorColumn]);
 				}
 				if (ProjectTable.Rows[0][ProjectColumns.CatalogColumn] != DBNull.Value)
 				{
-					Catalog.FromTable((DataTable)ProjectTable.Rows[0][ProjectColumns.CatalogColumn]);
+					Catalog().FromTable((DataTable)ProjectTable.Rows[0][ProjectColumns.CatalogColumn]);
 				}
 
 				foreach (DataRow dr in ActiveTable.Rows)
@@ -948,7 +943,7 @@ namespace Matching
 						{
 							if (!ds.IsOpen)
 							{
-								if (ds.Open(ds.ConnectionString, ExportDialog.SharedLookAndFeel))
+								if (ds.Open(ds.ConnectionString, App.Index.ExportDialog.SharedLookAndFeel))
 								{
 									if (ds.Connector != null)
 									{
@@ -1061,9 +1056,9 @@ namespace Matching
 				// Grid controls are placed on a throwaway form and their columns are cleared
 				// before a new GridDataSource is bound, so the columns are generated from the new
 				// binding.
-				ds.Cleaner.GridControl.DataSource = new GridDataSource(ds.Cleaner);
+				ds.Cleaner.GridControl.DataSource = new global::App.Index.GridDataSource(ds.Cleaner);
 				ds.Data.GridView.Columns.Clear();
-				ds.Data.GridControl.DataSource = new GridDataSource(ds.Data);
+				ds.Data.GridControl.DataSource = new global::App.Index.GridDataSource(ds.Data);
 			}
 		}
 
@@ -1203,7 +1198,7 @@ namespace Matching
 				for (int i = 0; i < selected.Data.OutputFieldsList.TransposedFields.Count; i++)
 				{
 					MatchField field = selected.Data.OutputFieldsList.TransposedFields[i];
-					transposedFieldLevels[i] = field.Level;
+					transposedFieldLevels[i] = field.Level();
 				}
 
 				MatchField sourceField = new MatchField();
@@ -1308,7 +1303,7 @@ namespace Matching
 					// rebinding the data source would otherwise drop it.
 					string filter = gridView.ActiveFilterString;
 					gridView.Columns.Clear();
-					gridView.GridControl.DataSource = new GridDataSource(cleaner);
+					gridView.GridControl.DataSource = new global::App.Index.GridDataSource(cleaner);
 					GridHelper.RefreshColumns(gridView.GridControl, null);
 					gridView.ActiveFilterString = filter;
 				}
@@ -1506,7 +1501,7 @@ namespace Matching
 				{
 					// A field's Level is its position in the selected source's output list.
 					// fieldSelector turns that position into a column of the current source.
-					int level = mergedFields.GetField(index).Level;
+					int level = mergedFields.GetField(index).Level();
 					obj = sources[CurrentIndex].Data.Value(fieldSelector[level]);
 				}
 				else if (index == mergedFields.RecordCount - 2)

@@ -816,7 +816,7 @@ namespace App.Core
     public class DataGridPanel : XtraUserControl
     {
         // Fields
-        private GridDataSource dataSource;
+        private global::App.Index.GridDataSource dataSource;
         /// <summary>
         /// Stays null unless the designer adds components; Dispose checks for that before releasing
         /// it.
@@ -835,7 +835,7 @@ namespace App.Core
         }
 
         // Properties
-        public GridDataSource DataSource {
+        public global::App.Index.GridDataSource DataSource {
             get {
                 return this.dataSource;
             }

@@ -414,7 +414,7 @@ namespace App.Core
             for (int i = 0; i < GetFields().Count; i++)
             {
                 ScoredField m = GetFields()[i];
-                m.F().A();
+                m.F().Reinitialize();
             }
             for (int k = 0; k < Rows.Count; k++)
             {

@@ -358,7 +358,7 @@ namespace App.Data
                 // from it as soon as the grid paints.
                 this.ReportContext = this.DataSource.CopyPages();
                 
-                GridHelper.BindDataSource(this.gridControl_, new GridDataSource(this.ReportContext));
+                GridHelper.BindDataSource(this.gridControl_, new global::App.Index.GridDataSource(this.ReportContext));
 
 
                 // Best fit measures only the first 100 rows to bound its cost on large results.
@@ -510,7 +510,7 @@ namespace App.Data
                     // DataSource is assigned after LoadLayout so the grid's data replaces whatever
                     // source the template file stored.
                     rReport.LoadLayout(this.openFileDialog1.FileName);
-                    rReport.DataSource = new GridDataSource(this.GridView);
+                    rReport.DataSource = new global::App.Index.GridDataSource(this.GridView);
 
                     if (!ApplicationState.IsRegistered)
                     {
@@ -537,7 +537,7 @@ namespace App.Data
             {
                 // SharedDataSource is static, so it stays set for any DataReport created later,
                 // not just this one.
-                DataReport.SharedDataSource = new GridDataSource(this.GridView);
+                DataReport.SharedDataSource = new global::App.Index.GridDataSource(this.GridView);
                 DataReport rReport = new DataReport();
                 ReportPrintTool printTool = rReport.GetPrintTool();
                 if (!ApplicationState.IsRegistered)

@@ -87,7 +87,7 @@ namespace App.Data
 			// Every Position set below must stay between 0 and this trial length.
 			this.progressBarControl1.Properties.Maximum = this.State.GetTrialDays();
 			DateTime supportEnd;
-			if ( this.state.IsRegistered(out supportEnd) )
+			if ( this.state.IsRegisteredUntil(out supportEnd) )
 			{
 				if ( this.State.IsExpired() )
 				{
@@ -543,7 +543,7 @@ namespace App.Data
 				// The splash closes only if the dialog left the copy registered or in an active
 				// trial. Otherwise it stays open.
 				DateTime supportEnd;
-				if ( this.state.IsRegistered(out supportEnd) )
+				if ( this.state.IsRegisteredUntil(out supportEnd) )
 				{
 					this.Close();
 					return;

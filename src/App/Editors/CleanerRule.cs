@@ -27,7 +27,7 @@ namespace App.Editors
         private bool reversed = false;
         private bool flagged = false;
         private bool highlighted = false;
-        private ColumnMapping.ReplacementTable replacements = new ColumnMapping.ReplacementTable();
+        private cymetix.Data.Format.WordReplacements replacements = new cymetix.Data.Format.WordReplacements(null, -1);
         private FieldFormatMapper.SpecTypes specType;
         private string caption = "";
         private bool contains = false;
@@ -135,7 +135,7 @@ namespace App.Editors
         /// Diese Methode ändert die Universal-Property-Gruppen-Einstellungen der übergebenen Feld/Datei-Format-Mapper-Mapper-Instanz auf ein Firmenadministrationsprofil.
         /// </summary>
         /// <param name="ffm"></param>
-        public void ApplyCompanySpec(FieldFormatMapper ffm)
+        public void SetCompanyFilter(FieldFormatMapper ffm)
         {
             ffm.SpecType = FieldFormatMapper.SpecTypes.Company;
             ffm.UseParentMapper = false;
@@ -161,7 +161,7 @@ namespace App.Editors
         /// Diese Methode ändert die Universal-Property-Gruppen-Einstellungen der übergebenen Feld/Datei-Format-Mapper-Mapper-Instanz auf ein Telefonfeldprofil.
         /// </summary>
         /// <param name="ffm"></param>
-        public void ApplyTelephoneSpec(FieldFormatMapper ffm)
+        public void SetTelephoneFilter(FieldFormatMapper ffm)
         {
             ffm.SpecType = FieldFormatMapper.SpecTypes.Telephone;
 
@@ -521,12 +521,12 @@ namespace App.Editors
             this.highlighted = value;
         }
 
-        public ColumnMapping.ReplacementTable GetReplacements()
+        public cymetix.Data.Format.WordReplacements GetReplacements()
         {
             return this.GetEffectiveRule().replacements;
         }
 
-        public void SetReplacements(ColumnMapping.ReplacementTable value)
+        public void SetReplacements(cymetix.Data.Format.WordReplacements value)
         {
             this.replacements = value;
         }

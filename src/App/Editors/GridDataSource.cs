@@ -32,7 +32,7 @@ namespace App.Editors
         {
             pairs.Clear();
 
-            foreach (KeyValuePair<int, List<System.Data.DataRow>> group in finder.Groups)
+            foreach (KeyValuePair<int, List<System.Data.DataRow>> group in finder.Groups())
             {
                 // The seen set is per group, so the same row can still appear in pairs from
                 // different groups.
@@ -44,9 +44,9 @@ namespace App.Editors
                     if (row.RowState != System.Data.DataRowState.Detached)
                     {
                         System.Data.DataRow primary;
-                        // Column 4 of a row is used as an index into finder.Pages.djn to find the
+                        // Column 4 of a row is used as an index into finder.Pages.Rows to find the
                         // row it is paired with.
-                        primary = finder.Pages.djn[((int)row[4])].B();
+                        primary = finder.Pages.Rows[((int)row[4])].GetDataRow();
                         if (primary == null)
                         {
                             // Returns, not continues: one missing partner stops pair building for
@@ -102,11 +102,11 @@ namespace App.Editors
         }
         public int DetailRowCount
         {
-            get { return finder.Pages.B().Count; }
+            get { return finder.Pages.GetFields().Count; }
         }
         public int SummaryCount
         {
-            get { return finder.ExtraFieldCount; }
+            get { return finder.ExtraFieldCount(); }
         }
         /// <summary>
         /// The fixed columns 0 to 5 are hard coded in GetData, so this offset equals the
@@ -210,14 +210,14 @@ namespace App.Editors
                 if (column < DetailColumnStart)
                 {
                     int fieldIndex;
-                    fieldIndex = finder.FirstFieldColumn + column - FixedColumnEnd;
+                    fieldIndex = finder.FirstFieldColumn() + column - FixedColumnEnd;
 
                     value = pairs[record].Left[fieldIndex];
                 }
                 else if (column < SummaryColumnStart)
                 {
                     int fieldIndex;
-                    fieldIndex = finder.ExtraColumnStart + column - DetailColumnStart;
+                    fieldIndex = finder.ExtraColumnStart() + column - DetailColumnStart;
                     value = pairs[record].Left[fieldIndex];
                 }
                 else
@@ -225,7 +225,7 @@ namespace App.Editors
                     if (column < TotalColumnCount)
                     {
                         int fieldIndex;
-                        fieldIndex = finder.FirstFieldColumn + column - SummaryColumnStart;
+                        fieldIndex = finder.FirstFieldColumn() + column - SummaryColumnStart;
                         value = pairs[record].Right[fieldIndex];
                     }
                     else
@@ -233,7 +233,7 @@ namespace App.Editors
                         // Columns at or beyond TotalColumnCount read the right row's extra
                         // columns; ColumnCount bounds how far that reaches.
                         int fieldIndex;
-                        fieldIndex = finder.ExtraColumnStart + column - TotalColumnCount;
+                        fieldIndex = finder.ExtraColumnStart() + column - TotalColumnCount;
                         value = pairs[record].Right[fieldIndex];
                     }
                 }
@@ -343,13 +343,13 @@ namespace App.Editors
                 if (index < DetailColumnStart)
                 {
                     int fieldIndex;
-                    fieldIndex = finder.FirstFieldColumn + index - FixedColumnEnd;
+                    fieldIndex = finder.FirstFieldColumn() + index - FixedColumnEnd;
                     name = finder.Duplicates.Columns[fieldIndex].ColumnName + UiText.aoV();
                 }
                 else if (index < SummaryColumnStart)
                 {
                     int fieldIndex;
-                    fieldIndex = finder.ExtraColumnStart + index - DetailColumnStart;
+                    fieldIndex = finder.ExtraColumnStart() + index - DetailColumnStart;
                     name = finder.Duplicates.Columns[fieldIndex].ColumnName+ UiText.aoV();
                 }
                 else
@@ -357,13 +357,13 @@ namespace App.Editors
                     if (index < TotalColumnCount)
                     {
                         int fieldIndex;
-                        fieldIndex = finder.FirstFieldColumn + index - SummaryColumnStart;
+                        fieldIndex = finder.FirstFieldColumn() + index - SummaryColumnStart;
                         name = finder.Duplicates.Columns[fieldIndex].ColumnName + UiText.aov();
                     }
                     else
                     {
                         int fieldIndex;
-                        fieldIndex = finder.ExtraColumnStart + index - TotalColumnCount;
+                        fieldIndex = finder.ExtraColumnStart() + index - TotalColumnCount;
                         name = finder.Duplicates.Columns[fieldIndex].ColumnName + UiText.aov();
                     }
                 }

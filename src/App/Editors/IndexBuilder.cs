@@ -54,7 +54,7 @@ namespace App.Editors
                 RemoveSearchOption();
                 RemoveMultiRow();
                 ApplyIndicate();
-                if (!this.finder.IsDirty)
+                if (!this.finder.IsDirty())
                 {
                     this.CollectIndicate(this.finder);
                     // Groups are not rebuilt after this second filter, so they can still hold
@@ -84,7 +84,7 @@ namespace App.Editors
                     if (percent > last)
                     {
                         ProgressChanged(null, last);
-                        last += DuplicateFinder.ProgressStep;
+                        last += DuplicateFinder.ProgressStep();
                     }
                 }
                 ii++;
@@ -141,7 +141,7 @@ namespace App.Editors
                     if (percent > last)
                     {
                         ProgressChanged(null, last);
-                        last += DuplicateFinder.ProgressStep;
+                        last += DuplicateFinder.ProgressStep();
                     }
                 }
 
@@ -175,7 +175,7 @@ namespace App.Editors
                     if (percent > last)
                     {
                         ProgressChanged(null, last);
-                        last += DuplicateFinder.ProgressStep;
+                        last += DuplicateFinder.ProgressStep();
                     }
                 }
                 IndexEntry da = this.Entries[r];
@@ -212,13 +212,13 @@ namespace App.Editors
                 if (qy)
                 {
                     keyRows[k] = this.rowCounter;
-                    k.BindRow(ke);
+                    k.SetDataRow(ke);
                 }
             }
             else
             {
                 keyRows.Add(k, this.rowCounter);
-                k.BindRow(ke);
+                k.SetDataRow(ke);
             }
             this.rowCounter++;
         }
@@ -250,7 +250,7 @@ namespace App.Editors
                     if (percent > last)
                     {
                         ProgressChanged(null, last);
-                        last += DuplicateFinder.ProgressStep;
+                        last += DuplicateFinder.ProgressStep();
                     }
                 }
 
@@ -277,7 +277,7 @@ namespace App.Editors
                     if (percent > last)
                     {
                         ProgressChanged(null, last);
-                        last += DuplicateFinder.ProgressStep;
+                        last += DuplicateFinder.ProgressStep();
                     }
                 }
                 IndexEntry val = this.Entries[r];

@@ -68,7 +68,7 @@ namespace App.Editors
                 // This is an exact, case-sensitive comparison; the first item with that name wins,
                 // and null means none. The cast selects FilterBase.Pattern, which holds the item
                 // name, while FieldItem's own Pattern members hold other data.
-                if (((FilterBase)cC).Pattern() == columnName)
+                if (((FilterBase)cC).Pattern == columnName)
                 {
                     ret = cC;
                     break;
@@ -132,7 +132,7 @@ namespace App.Editors
                 FieldItem cC = this.FindEntry(name);
                 if (cC == null)
                 {
-                    ((FilterBase)t).Pattern(name);
+                    ((FilterBase)t).Pattern = name;
                     break;
                 }
                 name = cN + i.ToString();
@@ -170,7 +170,7 @@ namespace App.Editors
                 if (t.isFromDefault == true)
                 {
                     DataRow row = dt.NewRow();
-                    row[StoreColumn.Label.ToString()] = ((FilterBase)t).Pattern();
+                    row[StoreColumn.Label.ToString()] = ((FilterBase)t).Pattern;
                     row[StoreColumn.Children.ToString()] = t.Pattern().ToDataTable();
                     row[StoreColumn.Source.ToString()] = t.GetFileName();
                     dt.Rows.Add(row);
@@ -210,8 +210,8 @@ namespace App.Editors
                         // AddEntry assigns a unique placeholder name, which the stored label
                         // replaces right after.
                         FieldItem t = this.AddEntry();
-                        ((FilterBase)t).Pattern((string)row[StoreColumn.Label.ToString()]);
-                        t.Pattern().LoadFromTable((DataTable)row[StoreColumn.Children.ToString()]);
+                        ((FilterBase)t).Pattern = (string)row[StoreColumn.Label.ToString()];
+                        t.Pattern().LoadTable((DataTable)row[StoreColumn.Children.ToString()]);
                         t.Pattern((string)row[StoreColumn.Source.ToString()]);
                     }
                 }
@@ -227,7 +227,7 @@ namespace App.Editors
             switch ((ItemField)column)
             {
                 case ItemField.Name:
-                    ret = ((FilterBase)t).Pattern();
+                    ret = ((FilterBase)t).Pattern;
                     break;
                 case ItemField.Enabled:
                     ret = t.isFromDefault;
@@ -252,7 +252,7 @@ namespace App.Editors
                     FieldItem ot = this.FindEntry(columnName);
                     if (ot == null || ot == t)
                     {
-                        ((FilterBase)t).Pattern(columnName);
+                        ((FilterBase)t).Pattern = columnName;
                     }
                     else
                     {

@@ -20,7 +20,7 @@ namespace App.Editors
 			for (int i = 0; i < this.Count(); i++)
 			{
 				// From GetFirstFieldLevel on, validation is reset before each set is configured.
-				if (i > matcher.GetFirstFieldLevel() - 1)
+				if (i > matcher.GetFirstFieldLevel - 1)
 				{
 					matcher.ResetFieldValidation();
 					matcher.AllFieldsValid();

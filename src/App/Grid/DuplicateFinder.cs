@@ -104,9 +104,9 @@ namespace App.Grid
 
 		private int sourceId;
 
-		public Dialogs.p Duplicates = new Dialogs.p("Duplicates");
+		public Dialogs.CloneableTable Duplicates = new Dialogs.CloneableTable("Duplicates");
 
-		public Dialogs.p Summary = new Dialogs.p("Summary");
+		public Dialogs.CloneableTable Summary = new Dialogs.CloneableTable("Summary");
 
 		public ReadProgressHandler ReadProgress;
 
@@ -151,7 +151,7 @@ namespace App.Grid
 			this.Duplicates.ColumnChanged += this.OnDuplicateColumnChanged;
 		}
 
-		public void LoadRecords()
+		public void ReadPages()
 		{
 			this.state = ProcessState.Idle;
 			SetGlobalLock(true);
@@ -314,7 +314,7 @@ namespace App.Grid
 				ScoredField field = this.Pages.GetFields()[i];
 				// The field columns take their types from the aux data and are added contiguously
 				// from firstFieldColumn. GetOrCreateRow walks them by that position.
-				DataColumn dataColumn = new DataColumn(field.A(), this.Pages.GetAuxData().A(i).A(), null, MappingType.Element);
+				DataColumn dataColumn = new DataColumn(field.A(), this.Pages.GetAuxData().ColumnAt(i).A(), null, MappingType.Element);
 				this.Tracker().A(new ColumnDetails(field, this.Duplicates.Columns.Count));
 				this.Duplicates.Columns.Add(dataColumn);
 			}
@@ -363,7 +363,7 @@ namespace App.Grid
 			for (int i = 0; i < this.Pages.GetFields().Count; i++)
 			{
 				ScoredField field = this.Pages.GetFields()[i];
-				dataColumn = new DataColumn(field.A(), this.Pages.GetAuxData().A(i).A(), null, MappingType.Element);
+				dataColumn = new DataColumn(field.A(), this.Pages.GetAuxData().ColumnAt(i).A(), null, MappingType.Element);
 				this.Summary.Columns.Add(dataColumn);
 			}
 		}
@@ -379,11 +379,11 @@ namespace App.Grid
 					Type dataType;
 					if (extra)
 					{
-						dataType = this.Pages.GetPrimaryData().A(field.Name).A();
+						dataType = this.Pages.GetPrimaryData().ColumnByName(field.Name).A();
 					}
 					else
 					{
-						dataType = this.Pages.GetAuxData().A(field.Name).A();
+						dataType = this.Pages.GetPrimaryData().ColumnByName(field.Name).A();
 					}
 					string text = field.Name;
 					// The name is suffixed repeatedly until it is unique among the duplicate
@@ -481,7 +481,7 @@ namespace App.Grid
 					}
 					if (field.H())
 					{
-						string text = ((RecordBase)row).A(i).ToString();
+						string text = row[i].ToString();
 						if (string.IsNullOrEmpty(text))
 						{
 							if (!field.c())
@@ -520,7 +520,7 @@ namespace App.Grid
 					if (field.H())
 					{
 						string text = null;
-						text = ((RecordBase)row).A(i).ToString().ToLower();
+						text = row[i].ToString().ToLower();
 						MatchField.MatchAlgo algo = this.Pages.GetFields()[i].D();
 						if (algo == MatchField.MatchAlgo.Fuzzy)
 						{
@@ -531,7 +531,7 @@ namespace App.Grid
 						{
 							if (algo == MatchField.MatchAlgo.Phonetic)
 							{
-								tokens = field.f().A(((RecordBase)row).A(i));
+								tokens = field.f().GetNeighbourLabels(row[i]);
 							}
 							else
 							{
@@ -586,12 +586,12 @@ namespace App.Grid
 											for (int k = 0; k < this.Pages.GetSummaryValue().A(); k++)
 											{
 												ScoredField linked = this.Pages.GetSummaryValue().A(k);
-												linked.F().A(keys, hashCode, index);
+												linked.F().AddValues(keys, hashCode, index);
 											}
 										}
 										else
 										{
-											field.F().A(keys, hashCode, index);
+											field.F().AddValues(keys, hashCode, index);
 										}
 									}
 								}
@@ -622,7 +622,7 @@ namespace App.Grid
 						ScoredField field = this.Pages.GetFields()[k];
 						if (field.H())
 						{
-							field.F().A();
+							field.F().Reinitialize();
 						}
 					}
 				}
@@ -725,7 +725,7 @@ namespace App.Grid
 					ScoredField field = this.Pages.GetFields()[j];
 					if (field.H())
 					{
-						string text = ((RecordBase)record).A(j).ToString().ToLower();
+						string text = record[j].ToString().ToLower();
 						MatchField.MatchAlgo algo = this.Pages.GetFields()[j].D();
 						if (algo == MatchField.MatchAlgo.Fuzzy)
 						{
@@ -738,7 +738,7 @@ namespace App.Grid
 								List<string> tokens;
 								if (algo == MatchField.MatchAlgo.Phonetic)
 								{
-									tokens = field.f().A(((RecordBase)record).A(j));
+									tokens = field.f().GetNeighbourLabels(record[j]);
 								}
 								else
 								{
@@ -808,7 +808,7 @@ namespace App.Grid
 
 		private static void AddCandidate(int key, List<FieldValues> candidates, RecordBase record, ScoredField field, string token, FieldValues.a kind)
 		{
-			List<int> list = field.F().A(key, token);
+			List<int> list = field.F().FindByName(key, token);
 			if (list != null)
 			{
 				FieldValues item = new FieldValues(record, field, token.Length, list, kind);
@@ -882,11 +882,11 @@ namespace App.Grid
 						case MatchField.MatchAlgo.Exact:
 							if (field.e())
 							{
-								tokenCount = CharacterSets.C(((RecordBase)record).A(i).ToString()).Length;
+								tokenCount = CharacterSets.C(record[i].ToString()).Length;
 							}
 							else
 							{
-								string text = ((RecordBase)record).A(i).ToString();
+								string text = record[i].ToString();
 								int ignored;
 								tokenCount = Analysis.j.A(ref text, this.DefaultWeight(), field.D(), out ignored);
 							}
@@ -975,7 +975,7 @@ namespace App.Grid
 			{
 				if (!this.IgnoreSelf() || ((RecordBase)record).GetRowIndex() != ((RecordBase)other).GetRowIndex())
 				{
-					Analysis.N score = SimilarityScorer.Match(record, other, this);
+					Analysis.MatchResult score = SimilarityScorer.Match(record, other, this);
 					float value = score.a();
 					if (value >= this.MatchThreshold())
 					{
@@ -1029,7 +1029,7 @@ namespace App.Grid
 				dataRow[8] = false;
 				for (int i = 0; i < this.Pages.GetFields().Count; i++)
 				{
-					object value = ((RecordBase)record).A(i);
+					object value = record[i];
 					ScoredField field = record.Table.GetFields()[i];
 					string columnName = field.A();
 					Type dataType = dataRow.Table.Columns[column].DataType;
@@ -1049,7 +1049,7 @@ namespace App.Grid
 			return dataRow;
 		}
 
-		private void AddMatch(int group, Analysis.N score, RecordRow record, RecordRow other, bool isFirst)
+		private void AddMatch(int group, Analysis.MatchResult score, RecordRow record, RecordRow other, bool isFirst)
 		{
 			bool seen;
 			if (!this.processedRecords.TryGetValue(record.DisplayOrder, this.PageSourceId(), out seen))
@@ -1063,7 +1063,7 @@ namespace App.Grid
 			this.UpdateRowScores(score, other, record, column, dataRow2);
 		}
 
-		private void UpdateRowScores(Analysis.N score, RecordRow record, RecordRow other, int column, DataRow dataRow)
+		private void UpdateRowScores(Analysis.MatchResult score, RecordRow record, RecordRow other, int column, DataRow dataRow)
 		{
 			// The stored and new scores are both rounded to 2 decimals before comparing, so only a
 			// clearly better match replaces the best match and its distance.
@@ -1125,9 +1125,9 @@ namespace App.Grid
 			{
 				if (!this.Source.Fields.B()[j].HasSelectedRecord())
 				{
-					string columnName = this.Source.Fields.B()[j].Name;
-					object data = this.Pages.GetPrimaryData().GetData(record.DisplayOrder, j);
-					Type dataType = dataRow.Table.Columns[column].DataType;
+					string columnName = this.Source.Fields.B()[j].Alias();
+					object data = this.Pages.GetPrimaryData().GetData(record.DisplayOrder, copied);
+					Type dataType = dataRow.Table.Columns[columnName].DataType;
 					dataRow[columnName] = DbProvider.A(data, dataType);
 					column++;
 					copied++;
@@ -1157,13 +1157,16 @@ namespace App.Grid
 				scored.A(new MultiLevelIndex(scored, this.indexMode, 100000, StoragePaths.GetTempFolder()));
 				scored.A(i);
 				records.GetFields().Add(scored);
-				records.GetAuxData().a(field.Name);
+				records.GetAuxData().AddColumn(field.Name);
 			}
 			records.GetColumnNames().Clear();
 			for (int j = 0; j < source.Fields.B().Count; j++)
 			{
-				records.GetColumnNames().Add(source.Fields.B()[j].Name);
-				records.GetPrimaryData().a(source.Fields.B()[j].Name);
+				if (!source.Fields.B()[j].HasSelectedRecord())
+				{
+					records.GetColumnNames().Add(source.Fields.B()[j].Name);
+					records.GetPrimaryData().AddColumn(source.Fields.B()[j].Name);
+				}
 			}
 			for (int k = 0; k < source.Fields.a().Count; k++)
 			{
@@ -1176,10 +1179,10 @@ namespace App.Grid
 					if (document != null)
 					{
 						Type type;
-						document.Host().A(keyField.Level(), out type);
+						document.Host.TryGetFieldType(keyField.Level(), out type);
 					}
 				}
-				records.GetPrimaryData().a(source.Fields.a()[k].Name);
+				records.GetPrimaryData().AddColumn(source.Fields.a()[k].Name);
 			}
 			// The linked-field list is filled once per page. Only fields flagged c() take part in
 			// cross-field matching.
@@ -1217,7 +1220,7 @@ namespace App.Grid
 				list.Add(dataRow);
 				this.bcl();
 			}
-			this.KeyedSource().Catalog().A(this);
+			this.KeyedSource()?.Catalog().A(this);
 		}
 
 		public Dictionary<int, bool> FindMixedGroups()
@@ -1287,11 +1290,11 @@ namespace App.Grid
 			for (int i = 0; i < list2.Count; i++)
 			{
 				DataRow dataRow = list2[i];
-				// If a removed row was master, the master flag passes to the row before it. That
-				// row is removed too when the whole pair goes.
-				if ((bool)dataRow[7] && i > 0)
+				// If a single removed row was master, the master flag passes to another row of the
+				// group. When the whole pair goes, no row is left to take it.
+				if ((bool)dataRow[7] && list2 != list && list.Count > 1)
 				{
-					list2[i - 1][7] = true;
+					list[(list[0] == dataRow) ? 1 : 0][7] = true;
 				}
 				this.Duplicates.Rows.Remove(dataRow);
 			}
@@ -1317,14 +1320,13 @@ namespace App.Grid
 			foreach (KeyValuePair<int, List<DataRow>> current in this.Groups())
 			{
 				num++;
-				// Groups without a primary row (master and not excluded) get no summary line. The
-				// summary ids are positions in enumeration order, not the group keys.
+				// Groups without a primary row (master and not excluded) get no summary line.
 				DataRow dataRow = FindPrimaryRow(current.Value);
 				if (dataRow != null)
 				{
 					dataRow[7] = true;
 					DataRow dataRow2 = this.Summary.NewRow();
-					dataRow2[0] = num;
+					dataRow2[0] = current.Key;
 					dataRow2[1] = current.Value.Count;
 					// Summary value columns copy the matching duplicate columns, shifted by the
 					// difference between the fixed-column counts of the two tables.
@@ -1352,11 +1354,11 @@ namespace App.Grid
 			{
 				for (int i = 0; i < this.Pages.GetPrimaryData().ColumnCount; i++)
 				{
-					copy.GetPrimaryData().a(this.Pages.GetPrimaryData().A(i).dgn);
+					copy.GetPrimaryData().AddColumn(this.Pages.GetPrimaryData().ColumnAt(i).dgn);
 				}
 				for (int j = 0; j < this.Pages.GetFields().Count; j++)
 				{
-					copy.GetAuxData().a(this.Pages.GetFields()[j].A());
+					copy.GetAuxData().AddColumn(this.Pages.GetFields()[j].A());
 					copy.GetFields().Add(this.Pages.GetFields()[j]);
 				}
 				for (int k = 0; k < this.Pages.GetColumnNames().Count; k++)
@@ -1648,7 +1650,7 @@ namespace App.Grid
 			this.Pages.CommitChildren();
 			for (int i = 0; i < this.PageCount(); i++)
 			{
-				Analysis.N result = SimilarityScorer.Match(first, second, this);
+				Analysis.MatchResult result = SimilarityScorer.Match(first, second, this);
 				double value = result.a();
 				if (best < value)
 				{
@@ -1794,7 +1796,7 @@ namespace App.Grid
 			return this.suppressEvents;
 		}
 
-		public void SetSuppressEvents(bool value)
+		public void SetMerging(bool value)
 		{
 			this.suppressEvents = value;
 		}

@@ -119,7 +119,7 @@ namespace App.Grid
             if (ctlDataFormatControl != null && SelectedIndex >= 0 && Source.SourceCount > SelectedIndex)
             {
                 IDataCleaner dmSearchInfo = Source.SourceAt(SelectedIndex).Cleaner;
-                ctlUserDataStructure1.SetRows(new GridDataSource(dmSearchInfo));
+                ctlUserDataStructure1.SetRows(new global::App.Index.GridDataSource(dmSearchInfo));
             }
         }
 
@@ -160,14 +160,14 @@ namespace App.Grid
 
                 usrFreeText.SelectedIndex = index;
 
-                gridControlFmt.DataSource = new GridDataSource(Source.Menu);
+                gridControlFmt.DataSource = new global::App.Index.GridDataSource(Source.Menu);
                 // add event
                 gridControlFmt.SizeChanged += new EventHandler(fixlayout_changed);
                 Source.SourceAt(index).ResultTable.IsEditable = true;
-                gridControlRelData.DataSource = new GridDataSource(Source.SourceAt(index).ResultTable);
+                gridControlRelData.DataSource = new global::App.Index.GridDataSource(Source.SourceAt(index).ResultTable);
                 Source.SourceAt(index).Output.Mapper.IsEditable = true;
-                gridControlData.DataSource = new GridDataSource(Source.SourceAt(index).Output.Mapper);
-                gridControlOutputData.DataSource = new GridDataSource(Source.SourceAt(index).Output.Mapper);
+                gridControlData.DataSource = new global::App.Index.GridDataSource(Source.SourceAt(index).Output.Mapper);
+                gridControlOutputData.DataSource = new global::App.Index.GridDataSource(Source.SourceAt(index).Output.Mapper);
                 AdjustColumnViews();
                 ChangeColumnTooltips();
 
@@ -217,7 +217,7 @@ namespace App.Grid
             if (view != null && view.FocusedRowHandle != DevExpress.XtraGrid.GridControl.InvalidRowHandle)
             {
                 int iViewRow = view.GetDataSourceRowIndex(view.FocusedRowHandle);
-                GridDataSource table = view.GridControl.DataSource as GridDataSource;
+                global::App.Index.GridDataSource table = view.GridControl.DataSource as global::App.Index.GridDataSource;
                 FieldMapper op = table.TableWindow as FieldMapper;
 
                 string xml = op.GetDataRecordField(iViewRow).LabelInfo;

@@ -9,7 +9,7 @@ namespace App.Grid
 			string target = UiText.GY();
 			string first = UiText.Gy();
 			string second = UiText.BQ();
-			J job = new J(first, second);
+			ColumnMapping.ReportBuilder job = new ColumnMapping.ReportBuilder(first, second);
 			job.B().A(target);
 			job.C();
 			// Keeps the console open until Enter is pressed.

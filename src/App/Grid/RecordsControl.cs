@@ -82,7 +82,7 @@ namespace App.Grid
             GetController().Initialize();
             // The data source is built only after the controller is initialized, so the grid's
             // first read sees the loaded records.
-            gridControl.DataSource = new GridDataSource(GetController());
+            gridControl.DataSource = new global::App.Index.GridDataSource(GetController());
             exportButtonEdit.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(OnExportButtonClick);
             projectButtonEdit.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(OnProjectButtonClick);
             scheduleButtonEdit.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(OnScheduleButtonClick);

@@ -39,6 +39,14 @@ namespace App.Grid
         {
             return new SqlDataAdapter();
         }
+        protected override string QuoteName(string name)
+        {
+            return "[" + name.Replace("]", "]]") + "]";
+        }
+        protected override string ParameterMarker(int index)
+        {
+            return "@p" + index;
+        }
         protected override void LoadTableNames(string database, string schemaName)
         {
             // Quoting and escaping are applied before the database name and schema name are

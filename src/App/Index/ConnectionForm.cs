@@ -297,7 +297,7 @@ namespace App.Index
             // can hold duplicates.
             if (this.TestMySqlServerConnectivity())
             {
-                IMapperDataSource oSql = new QueryExecutor(this.BuildConnectionString());
+                IMapperDataSource oSql = new MySqlDataSource(this.BuildConnectionString());
                 string sSql = R.MySql_GetDBName;
                 oSql.ExecuteReader(sSql, true);
                 while(oSql.Read())

@@ -29,7 +29,7 @@ namespace App.Index
 
         private readonly IndexMode _IndexMode;
 
-        private ColumnMapping.L RemoteStore;
+        private ColumnMapping.ExternalSorter RemoteStore;
 
         private readonly int BlockSize;
 
@@ -70,9 +70,9 @@ namespace App.Index
             // The previous store gets B() called before it is replaced.
             if (RemoteStore != null)
             {
-                RemoteStore.B();
+                RemoteStore.Clear();
             }
-            RemoteStore = new ColumnMapping.L(BlockSize, DataTableName);
+            RemoteStore = new ColumnMapping.ExternalSorter(BlockSize, DataTableName);
         }
 
         private void ClearCurrent()
@@ -86,7 +86,7 @@ namespace App.Index
             {
                 return this.FindLocalByName(key1, str);
             }
-            return RemoteStore.A(key1, str);
+            return RemoteStore.FindByHash(key1, str);
         }
 
         private List<int> FindLocalByName(int key1, string str)
@@ -101,7 +101,7 @@ namespace App.Index
             {
                 return this.FindLocalByKey(key1, key2);
             }
-            return RemoteStore.A(key1, key2);
+            return RemoteStore.Find(key1, key2);
         }
 
         private List<int> FindLocalByKey(int key1, int key2)
@@ -141,7 +141,7 @@ namespace App.Index
             }
             else
             {
-                RemoteStore.A(key1, key2, value);
+                RemoteStore.Add(key1, key2, value);
             }
         }
 

@@ -21,7 +21,7 @@ namespace App.Index
         /// Each call gives a new connection that the caller owns, while GetConnection also keeps
         /// its connection in boa.
         /// </summary>
-        public System.Data.Common.DbConnection CreateConnection()
+        public override System.Data.Common.DbConnection CreateConnection()
         {
             return new System.Data.OleDb.OleDbConnection(this.bob.ToString());
         }

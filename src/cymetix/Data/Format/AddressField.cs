@@ -2,9 +2,6 @@ namespace cymetix.Data.Format {
     using System;
     using System.Collections.Generic;
     using cymetix.Data.Format;
-    using cymetix.Data.Parsers;
-    using cymetix.Data.Validation;
-    using cymetix.Data.DataAccess;
     using cymetix.Data;
     using Analysis;
     using App.Grid;

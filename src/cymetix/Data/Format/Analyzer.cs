@@ -1,12 +1,7 @@
 namespace cymetix.Data.Format {
     using System;
     using System.Collections.Generic;
-    using cymetix.Data.DataAccess;
     using cymetix.Data;
-    using cymetix.Data.Validation;
-    using cymetix.Data.Parsers;
-    using cymetix.Data.MergePurge;
-    using cymetix.Data.Merging;
     using Matching;
     using App.Core;
 

@@ -560,7 +560,7 @@ namespace cymetix.Data.Format
         {
             Type result;
             CommonField field = this.OutputFieldsList.GetItem(colIndex) as CommonField;
-            result = field.ValueType();
+            result = field.ValueType;
             return result;
         }
         /// <summary>

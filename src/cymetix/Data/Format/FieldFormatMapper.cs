@@ -668,7 +668,7 @@ namespace cymetix.Data.Format
             UseParentMapper = false;
             RemoveSubFields(Name);
             RegExField item = new RegExField(this);
-            if(RegexStepList.Count > 0)
+            if(RegexStepList.RuleCount > 0)
                 Add(item);
             return item;
         }
@@ -826,7 +826,7 @@ namespace cymetix.Data.Format
                         // direct parent is used, not the resolved mapper.
                         AbstractDataCleaner dc = DirectParentList.DataFormatter.DataCleaner.GetHeadDataCleaner();
 
-                        CleanerRule filter = dc.FilterList.GetFilter(Name);
+                        CleanerRule filter = dc.FilterList.GetRule(Name);
                         if (filter != null)
                         {
                             if (specType == SpecTypes.Company)
@@ -857,10 +857,10 @@ namespace cymetix.Data.Format
             {
                 regexDescription = value;
 
-                FieldItem regexDescriptionA = Project.Pages.GetRegexDescription(regexDescription);
+                FieldItem regexDescriptionA = Project.Pages.FindEntry(regexDescription);
                 if (regexDescriptionA != null)
                 {
-                    List<RegExStep> list = regexDescriptionA.RegexStepList;
+                    List<Entry> list = regexDescriptionA.RegexStepList;
 
                     // UseParentMapper is turned off before the type changes, so the field edits
                     // that follow act on this mapper's own list.
@@ -868,7 +868,7 @@ namespace cymetix.Data.Format
                     SpecType = SpecTypes.CustomRegex;
 
                     RegexStepList.Set(list);
-                    RegexStepList.resetIndexes();
+                    RegexStepList.Rebuild();
                     CreateRegExSubField();
                 }
             }
@@ -889,6 +889,14 @@ namespace cymetix.Data.Format
                     CreateAddressField();
             }
         }
+        /// <summary>
+        /// The characters that split a value into words for the word lists: the same set the
+        /// word replacement of CommonField splits on.
+        /// </summary>
+        public string Separator
+        {
+            get { return new string(CharacterSets.DefaultWhitespaces()); }
+        }
         public RegexSteps RegexStepList
         {
             get
@@ -902,7 +910,7 @@ namespace cymetix.Data.Format
             // read.
             set
             {
-                if (value != null && value.Count > 0)
+                if (value != null && value.RuleCount > 0)
                 {
                     resetTypedFields();
                 }

@@ -169,14 +169,14 @@ namespace cymetix.Data.Format
 			formattedFieldsDictionary.Add(fieldFormatMapper.Name, fieldFormatMapper);
 			fieldFormatMapper.ParentList = this;
 			fieldFormatMapper.CreateWordReplacements();
-			Project.IsDirty(false);
+			Project.IsDirty = false;
 		}
 
 		public void Clear()
 		{
 			formattedFieldsList.Clear();
 			formattedFieldsDictionary.Clear();
-			Project.IsDirty(false);
+			Project.IsDirty = false;
 		}
 
 		/// <summary>
@@ -207,7 +207,7 @@ namespace cymetix.Data.Format
 			{
 				retVal = true;
 			}
-			else if (this[index].Name == ProjectDocument.ProjectTableNames.ProjectTableName()) 
+			else if (this[index].Name == ProjectDocument.ProjectTableNames.ProjectTableName) 
 			{
 				retVal = true;
 			}
@@ -276,7 +276,7 @@ namespace cymetix.Data.Format
 					row[StorageFieldNames.FormatSettings] = this[i].ToTable();
 					row[StorageFieldNames.SpecTypeName] = FieldFormatMapper.SpecType2String(this[i].SpecType);
 					row[StorageFieldNames.Special] = this[i].Special;
-					row[StorageFieldNames.RegEx] = this[i].RegexStepList.ToTable();
+					row[StorageFieldNames.RegEx] = this[i].RegexStepList.ToDataTable();
 
 					table.Rows.Add( row );
 				}
@@ -327,9 +327,9 @@ namespace cymetix.Data.Format
 				// A missing regex table is allowed and leaves the current step list untouched.
 				if (row[StorageFieldNames.RegEx] != DBNull.Value)
 				{
-					fieldFormatMapper.RegexStepList.FromTable( (System.Data.DataTable) row[StorageFieldNames.RegEx] );
+					fieldFormatMapper.RegexStepList.LoadTable( (System.Data.DataTable) row[StorageFieldNames.RegEx] );
 					// The regex sub-field is only created when at least one step was loaded.
-					if( fieldFormatMapper.RegexStepList.Count > 0 )
+					if( fieldFormatMapper.RegexStepList.RuleCount > 0 )
 					{
 						fieldFormatMapper.CreateRegExSubField();
 					}
@@ -387,7 +387,7 @@ namespace cymetix.Data.Format
 					else
 					{
 						// No type is shown as an empty cell instead of its name.
-						retVal = specType == FieldFormatMapper.SpecTypes.None ? (string)"" : FieldFormatMapper.SpecType2String(specType);
+						retVal = specType == FieldFormatMapper.SpecTypes.Undefined ? (string)"" : FieldFormatMapper.SpecType2String(specType);
 					}
 					break;
 
@@ -418,7 +418,7 @@ namespace cymetix.Data.Format
 					break;
 
 				case EditNames.RegEx:
-					retVal = this[rowIndex].RegexStepList.Count > 0 ? "defined" : "";
+					retVal = this[rowIndex].RegexStepList.RuleCount > 0 ? "defined" : "";
 					break;
 
 				case EditNames.Formatted:
@@ -452,24 +452,24 @@ namespace cymetix.Data.Format
 			{
 				case EditNames.UseParentMapper:
 					this[rowIndex].UseParentMapper = containerBool;
-					Project.IsDirty(false);
+					Project.IsDirty = false;
 					break;
 
 				case EditNames.SpecType:
 					this[rowIndex].SpecType = FieldFormatMapper.String2SpecType((string)obj);
-					Project.IsDirty(false);
+					Project.IsDirty = false;
 					break;
 
 				case EditNames.Special:
 					this[rowIndex].Special = containerBool;
-					Project.IsDirty(false);
+					Project.IsDirty = false;
 					break;
 
 				case EditNames.RegEx:
 					// Throws InvalidCastException unless the grid passes a RegexSteps instance for
 					// this column.
 					this[rowIndex].RegexStepList = (RegexSteps)obj;
-					Project.IsDirty(false);
+					Project.IsDirty = false;
 					break;
 				
 				default:

@@ -25,7 +25,7 @@ namespace cymetix.Data.Format
         private bool loaded;
         private ProjectDocument project;
         private int visibleIndex;
-        private GridDataSource fieldsGridControlVirtualList;
+        private global::App.Index.GridDataSource fieldsGridControlVirtualList;
         private FieldFormatMappersList activeFieldFormatMappersList;
         private FieldFormatMapper activeFieldFormatMapper;
         private WordReplacements filteredWordReplacements;
@@ -122,7 +122,7 @@ namespace cymetix.Data.Format
 
                 dataFormatter.GridView.OptionsView.ColumnAutoWidth = false;
                 dataFormatter.GridView.OptionsView.ShowGroupPanel = false;
-                GridHelper.CustomizeDataGridview(dataFormatter.GridControl, new GridDataSource(dataFormatter));
+                GridHelper.CustomizeDataGridview(dataFormatter.GridControl, new global::App.Index.GridDataSource(dataFormatter));
                 GridHelper.GridSizeChanged(dataFormatter.GridControl, null);
                 GridHelper.CustomizeDataFormatter(dataFormatter.GridView);
             }
@@ -180,10 +180,10 @@ namespace cymetix.Data.Format
             if (visibleIndex >= 0 && (Project.SourceCount() > 0))
             {
                 VisibleIndex = visibleIndex;
-                fieldsGridControlVirtualList = new GridDataSource(Project.SourceAt(visibleIndex).getDataFormatter().FieldFormatMappersList);
+                fieldsGridControlVirtualList = new global::App.Index.GridDataSource(Project.SourceAt(visibleIndex).getDataFormatter().FieldFormatMappersList);
                 fieldsGridControl.DataSource = fieldsGridControlVirtualList;
-                regexGridControl.DataSource = new GridDataSource(Project.SourceAt(visibleIndex).getDataFormatter().FieldFormatMappersList);
-                dataSourceGridControl.DataSource = new GridDataSource(Project.SourceAt(visibleIndex).getTableInfo());
+                regexGridControl.DataSource = new global::App.Index.GridDataSource(Project.SourceAt(visibleIndex).getDataFormatter().FieldFormatMappersList);
+                dataSourceGridControl.DataSource = new global::App.Index.GridDataSource(Project.SourceAt(visibleIndex).getTableInfo());
                 makeCommonColumInvisible(4);
                 makeCommonColumInvisible(5);
                 makeCommonColumInvisible(6);
@@ -258,7 +258,7 @@ namespace cymetix.Data.Format
                             RegexIsChanged = false;
                             dataFormatter.DataCleaner.getDataCleanerConfiguration().regExChanged = false;
                             dataFormatter.Refresh(removeUnexistingSubFields);
-                            GridHelper.CustomizeDataGridview(ActiveFilteredDataGridView.GridControl, new GridDataSource(dataFormatter));
+                            GridHelper.CustomizeDataGridview(ActiveFilteredDataGridView.GridControl, new global::App.Index.GridDataSource(dataFormatter));
 
                             ActiveFilteredDataGridView.setColumnNameFromSelectCell(columnSelectedName);
                             // Adds the size handler each time the grid is rebuilt.
@@ -549,7 +549,7 @@ namespace cymetix.Data.Format
                     createTabPagesEvents();
                     createAndShowFormattedLists();
                     ProjectxtraTabControlHelper.createToolTip(mainXtraTabControl, "These dynamic tabs show your data as modified by the options below. Select different tabs to apply options to other tables.");
-                    projectGridControl.DataSource = new GridDataSource(Project.FormatMappers());
+                    projectGridControl.DataSource = new global::App.Index.GridDataSource(Project.FormatMappers());
                     projectGridView.Columns[0].ToolTip = "Click on an individual field to see the associated Word Smith formatting.";
                     projectGridView.Columns[1].ToolTip = "if \"Shared Settings\" checked on project level and on data source level. Wordsmith settings will be applied on every checked field. If unchecked will not use shared settings, settings would be unique to the field and or data source.";
                     projectGridView.Columns[2].ToolTip = "Checked when field has been formatted.";
@@ -1407,7 +1407,7 @@ namespace cymetix.Data.Format
             // fieldsGridView
             // 
             this.fieldsGridView.GridControl = this.fieldsGridControl;
-            this.fieldsGridView.Export = this.gridSelectionControl1;
+            this.fieldsGridView.Export(this.gridSelectionControl1);
             this.fieldsGridView.Name = "fieldsGridView";
             this.fieldsGridView.OptionsSelection.EnableAppearanceFocusedRow = false;
             this.fieldsGridView.OptionsView.ShowColumnHeaders = false;

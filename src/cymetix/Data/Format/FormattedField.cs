@@ -115,7 +115,7 @@ namespace cymetix.Data.Format
             : base(fieldFormatMapper)
         {
             this.format = "";
-            setDataType(typeof(string));
+            SetValueType(typeof(string));
         }
 
         public virtual string Format
@@ -150,7 +150,7 @@ namespace cymetix.Data.Format
             IsGlobal = source.IsGlobal;
             this.FieldFormatMapper = source.FieldFormatMapper;
             this.InputData = source.InputData;
-            setDataType(source.getDataType());
+            SetValueType(source.ValueType);
             this.Name = source.Name;
         }
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Matching;
 using App.Grid;
 using App.Core;
-using ReguLazy;
 
 namespace cymetix.Data.Format
 {

@@ -3,7 +3,6 @@ using Matching;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using ReguLazy;
 using Analysis;
 
 namespace cymetix.Data.Format

@@ -40,9 +40,9 @@ namespace cymetix.Data.Format
                 // is kept and no parts are built.
                 try
                 {
-                    for (int i = 0; i < regexStepList.Count; i++)
+                    for (int i = 0; i < regexStepList.RuleCount; i++)
                     {
-                        RegexStep regexStep = regexStepList[i];
+                        Dialogs.Entry regexStep = regexStepList[i];
                         System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(regexStep.Pattern);
                     }
                 }
@@ -55,7 +55,7 @@ namespace cymetix.Data.Format
                 string[] subFieldNames;
                 bool success;
                 // Matching an empty string is done only to learn the part names the steps produce.
-                regexStepList.Match("", out subFieldNames, out success);
+                regexStepList.Apply("", out subFieldNames, out success);
 
                 for (int i = 0; i < subFieldNames.Length; i++)
                 {
@@ -93,7 +93,7 @@ namespace cymetix.Data.Format
                     string[] subFieldNames;
                     bool success;
 
-                    List<string> subValues = this.RegexStepList.Match(firstVal.ToString(), out subFieldNames, out success);
+                    List<string> subValues = this.RegexStepList.Apply(firstVal.ToString(), out subFieldNames, out success);
 
                     for (int i = 0; i < subFormattedFieldList.Count; i++)
                     {
@@ -135,7 +135,7 @@ namespace cymetix.Data.Format
                             string[] subFieldNames;
                             bool success;
 
-                            List<string> subValues = this.RegexStepList.Match((string)firstVal, out subFieldNames, out success);
+                            List<string> subValues = this.RegexStepList.Apply((string)firstVal, out subFieldNames, out success);
 
                             if (success)
                             {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO; //for file.exists in the set name accesor
-using WordsVisualizator;
+using static cymetix.Data.Format.WordsVisualizator;
 using cymetix;
 
 namespace cymetix.Data.Format

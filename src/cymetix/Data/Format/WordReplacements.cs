@@ -621,7 +621,7 @@ namespace cymetix.Data.Format
         /// </summary>
         public void Export()
         {
-            ExportDialog.OpenForTable(WordsVisualizator);
+            App.Index.ExportDialog.OpenForTable(WordsVisualizator);
         }
 
         /// <summary>
@@ -630,7 +630,7 @@ namespace cymetix.Data.Format
         public bool Save(out string fileName)
         {
             bool result = false;
-            result = ExportDialog.SaveTableToFile(WordsVisualizator, out fileName, true);
+            result = App.Index.ExportDialog.SaveTableToFile(WordsVisualizator, out fileName, true);
             // The name is updated only when a file name came back from the dialog.
             if (WordsVisualizator != null && !string.IsNullOrEmpty(fileName))
             {

@@ -556,7 +556,7 @@ namespace cymetix.Data.Format
             // Columns are cleared so the new data source recreates them; populateCombo indexes
             // column 6 and must run after the data source is set.
             gridView.Columns.Clear();
-            gridControl.DataSource = new GridDataSource(Replacements.WordsVisualizator);
+            gridControl.DataSource = new global::App.Index.GridDataSource(Replacements.WordsVisualizator);
             populateCombo();
         }
 
@@ -952,7 +952,7 @@ namespace cymetix.Data.Format
                     progressPanelControl.Visible = true;
                     progressBarControl.Visible = true;
                     Replacements.Refresh(this.IncludeFullText);
-                    gridControl.DataSource = new GridDataSource(Replacements.WordsVisualizator);
+                    gridControl.DataSource = new global::App.Index.GridDataSource(Replacements.WordsVisualizator);
                     FormatChanged(false, true, false);
                 }
                 finally

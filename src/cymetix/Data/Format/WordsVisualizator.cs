@@ -24,12 +24,12 @@ namespace cymetix.Data.Format
             // The Word column carries the current value and the signature column is marked
             // pending; the other columns get no field entry here.
             MatchField field = new MatchField();
-            field.set_Name(GetColumnName((int)EditNames.Word));
+            field.Name = GetColumnName((int)EditNames.Word);
             field.SetCurrentValue(true);
             Fields.A(field);
 
             field = new MatchField();
-            field.set_Name(GetColumnName((int)EditNames.OriginalHashValue));
+            field.Name = GetColumnName((int)EditNames.OriginalHashValue);
             field.SetPending(true);
             Fields.A(field);
             Fields.A(false);
@@ -576,7 +576,7 @@ namespace cymetix.Data.Format
                 if (row.StringFormattedField != null)
                 {
                     // With duplicate keys the first row in count order wins.
-                    string key = useWordAsKey ? row.Word : row.StringFormattedField.get_Name();
+                    string key = useWordAsKey ? row.Word : row.StringFormattedField.Name;
                     if (!existingColumnsDictionary.ContainsKey(key))
                     {
                         existingColumnsDictionary.Add(key, row.StringFormattedField);
@@ -619,7 +619,7 @@ namespace cymetix.Data.Format
                     data = wordRow.Replacement;
                     break;
                 case EditNames.NewField:
-                    data = wordRow.StringFormattedField != null ? wordRow.StringFormattedField.get_Name() : "";
+                    data = wordRow.StringFormattedField != null ? wordRow.StringFormattedField.Name : "";
                     break;
                 case EditNames.ToDelete:
                     data = wordRow.ToDelete;
@@ -863,17 +863,17 @@ namespace cymetix.Data.Format
             // Unlike the DataRow path, a missing group column here defaults to 0.
             int groupId = 0;
             int originalHashValue = 0;
-            if (iReader.get_FieldCount() > 7)
+            if (iReader.FieldCount > 7)
             {
                 groupId = (iReader.Value(7) == DBNull.Value) ? 0 : Convert.ToInt32(iReader.Value(7));
             }
 
-            if (iReader.get_FieldCount() > 6)
+            if (iReader.FieldCount > 6)
             {
                 replacementPriority = (iReader.Value(6) == DBNull.Value) ? 0 : Convert.ToInt32(iReader.Value(6));
             }
 
-            if (iReader.get_FieldCount() > 8)
+            if (iReader.FieldCount > 8)
             {
                 originalHashValue = (iReader.Value(8) == DBNull.Value) ? 0 : Convert.ToInt32(iReader.Value(8));
                 // A missing signature is filled with the word's runtime string hash. That value is
@@ -931,7 +931,7 @@ namespace cymetix.Data.Format
 
         public int FieldCount
         {
-            get { return Fields.get_RecordCount(); }
+            get { return Fields.RecordCount; }
         }
 
         public object Value(int columnIndex)

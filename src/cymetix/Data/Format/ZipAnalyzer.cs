@@ -64,7 +64,7 @@ namespace cymetix.Data.Format
             }
             // Compares with the "_original" input column; any difference, including a padded "0"
             // or a code pulled from another field, counts as extracted.
-            string originalFieldName = zipCodeField.get_Name() + "_original";
+            string originalFieldName = zipCodeField.Name + "_original";
             object originalColumn = InputValueHelper.A(Analyzer.InputData, Analyzer.RowIndex, originalFieldName);
             string originalValue = "";
             if (originalColumn != null && originalColumn != DBNull.Value)

@@ -17,7 +17,7 @@ namespace cymetix.Data.Format
             SubFormattedField zipCountry = new SubFormattedField(fieldFormatMapper, this, 0);
             zipCountry.SetSpecType(FieldFormatMapper.SpecTypes.Country);
             zipCountry.SetValueType(typeof(string));
-            zipCountry.set_Name("zip country");
+            zipCountry.Name = "zip country";
             subFormattedFieldList.Add(zipCountry);
             CountryIndex = subFormattedFieldList.Count - 1;
 
@@ -107,7 +107,7 @@ namespace cymetix.Data.Format
                 object svalue;
                 // The columns are scanned in order and the first one that yields a code wins; this
                 // field's own input column is skipped.
-                for (int i = 0; i < InputData.get_ColumnCount(); i++)
+                for (int i = 0; i < InputData.ColumnCount; i++)
                 {
                     if (i != InputFieldIndex)
                     {

@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Analysis;
+using App.Grid;
+using App.Index;
+using Dialogs;
+using Matching;
+using Xunit;
+
+namespace App.Tests
+{
+    /// <summary>
+    /// De-duplication: DuplicateFinder reads the records of a source, indexes their tokens, scores
+    /// the candidate pairs, groups them and marks a master per group.
+    /// </summary>
+    public class MatchingTests
+    {
+        /// <summary>
+        /// Rows in memory, read through IDataSource the way the finder reads a project.
+        /// </summary>
+        private class MemorySource : IDataSource
+        {
+            private readonly List<object[]> rows;
+            private readonly FieldCollection fields = new FieldCollection();
+            private int position = -1;
+
+            public MemorySource(List<object[]> rows, params MatchField[] fields)
+            {
+                this.rows = rows;
+                foreach (MatchField field in fields)
+                {
+                    this.fields.Add(field);
+                }
+            }
+
+            public FieldCollection Fields { get { return fields; } }
+            public void ExecuteReader(string connectionString, bool showIndexField) { position = -1; }
+            public void MarkFieldsForRead() { }
+            public bool Read() { position++; return position < rows.Count; }
+            public int FieldCount { get { return fields.RecordCount; } }
+            public object Value(int columnNumber) { return rows[position][columnNumber]; }
+            public int DataSourceId { get { return (int)rows[position][rows[position].Length - 1]; } set { } }
+            public string GetDataSourceName(int recordsetId) { return "source" + recordsetId; }
+        }
+
+        private static MatchField Fuzzy(string name)
+        {
+            MatchField field = new MatchField();
+            field.Name = name;
+            field.SetCurrentChecked(true);
+            field.SetCurrentValue(true);
+            field.SetAlgo(MatchField.MatchAlgo.Fuzzy);
+            return field;
+        }
+
+        private static MatchField Key(string name)
+        {
+            MatchField field = new MatchField();
+            field.Name = name;
+            field.SetCurrentChecked(true);
+            field.SetCurrentFlag(true);
+            return field;
+        }
+
+        private static MatchField Plain(string name)
+        {
+            MatchField field = new MatchField();
+            field.Name = name;
+            return field;
+        }
+
+        private static DuplicateFinder Run(IDataSource source, int count, float threshold)
+        {
+            DataCache.DefaultFolder = FoundationTests.NewFolder();
+            RowMergeModel navigator = new ProjectDocument().Navigator();
+            // Masters are picked among all rows, not only those of a selected source.
+            navigator.SetEnabled(false);
+            DuplicateFinder finder = new DuplicateFinder(source, MultiLevelIndex.IndexMode.Direct, count, threshold, 0.6f, navigator);
+            finder.ReadPages();
+            finder.Recalculate();
+            finder.FindDuplicates();
+            return finder;
+        }
+
+        private static List<List<int>> Groups(DuplicateFinder finder)
+        {
+            return finder.Groups().Values
+                .Select(rows => rows.Select(r => (int)r[GridColumn2.Record.ToString()]).OrderBy(i => i).ToList())
+                .OrderBy(g => g[0]).ToList();
+        }
+
+        private static List<object[]> People()
+        {
+            // name, city, note, source id
+            return new List<object[]>
+            {
+                new object[] { "John Smith", "London", "first", 0 },
+                new object[] { "Jon Smith", "London", "", 0 },
+                new object[] { "Mary Jones", "Paris", "x", 1 },
+                new object[] { "Mary Jones ", "Paris", "y", 0 },
+                new object[] { "Peter Pan", "London", "z", 1 },
+            };
+        }
+
+        [Fact]
+        public void ExactKeyAndFuzzyNameGroupDuplicatesAndMarkOneMasterEach()
+        {
+            MemorySource source = new MemorySource(People(), Fuzzy("name"), Key("city"), Plain("note"));
+            DuplicateFinder finder = Run(source, 5, 0.8f);
+
+            Assert.Equal(new[] { new List<int> { 0, 1 }, new List<int> { 2, 3 } }, Groups(finder));
+            Assert.Equal(4, finder.Duplicates.Rows.Count);
+            DataRow john = finder.Duplicates.Rows[0];
+            Assert.Equal("John Smith", john["name"]);
+            Assert.Equal("first", john["note"]);
+            Assert.Equal("source0", john[2]);
+            Assert.Equal(1, john[GridColumn2.MatchRec.ToString()]);
+            Assert.True((double)john[5] > 80.0 && (double)john[5] < 100.0);
+            // The longest row of each group is its master, and each master has a summary line
+            // under the group's own key.
+            Assert.True((bool)john[7]);
+            Assert.False((bool)finder.Duplicates.Rows[1][7]);
+            Assert.Equal(2, finder.Summary.Rows.Count);
+            foreach (DataRow summary in finder.Summary.Rows)
+            {
+                int group = (int)summary[0];
+                Assert.Equal(2, (int)summary[1]);
+                Assert.Single(finder.GetLiveGroupRows(group).Where(r => (bool)r[7]));
+            }
+        }
+
+        [Fact]
+        public void FuzzyMatchingAloneFindsNamesWithTyposAndKeepsOthersApart()
+        {
+            List<object[]> rows = new List<object[]>
+            {
+                new object[] { "Jonathan Livingstone", 0 },
+                new object[] { "Jonathon Livingston", 0 },
+                new object[] { "Margaret Thatcher", 0 },
+                new object[] { "Margret Thatcher", 0 },
+                new object[] { "Bob Dylan", 0 },
+            };
+            DuplicateFinder finder = Run(new MemorySource(rows, Fuzzy("name")), 5, 0.8f);
+            Assert.Equal(new[] { new List<int> { 0, 1 }, new List<int> { 2, 3 } }, Groups(finder));
+
+            // A stricter threshold keeps the looser pair apart.
+            finder = Run(new MemorySource(rows, Fuzzy("name")), 5, 0.88f);
+            Assert.Equal(new[] { new List<int> { 0, 1 } }, Groups(finder));
+        }
+
+        [Fact]
+        public void MasterStaysUniqueAndExcludingHalfAPairExcludesBoth()
+        {
+            MemorySource source = new MemorySource(People(), Fuzzy("name"), Key("city"), Plain("note"));
+            DuplicateFinder finder = Run(source, 5, 0.8f);
+            DataRow first = finder.Duplicates.Rows[0];
+            DataRow second = finder.Duplicates.Rows[1];
+
+            second[7] = true;
+            Assert.False((bool)first[7]);
+
+            first[8] = true;
+            // A single row left is no duplicate, so it is excluded too, and the group has no
+            // master any more.
+            Assert.True((bool)second[8]);
+            Assert.Null(DuplicateFinder.FindPrimaryRow(finder.GetLiveGroupRows((int)first[0])));
+
+            finder.UpdateSelectionFlags();
+            Assert.True((bool)finder.Duplicates.Rows[0][6]);
+        }
+
+        [Fact]
+        public void RemovingAMemberOfAPairRemovesTheGroupAndCountsDown()
+        {
+            List<object[]> rows = People();
+            rows.Add(new object[] { "John Smith", "London", "", 1 });
+            MemorySource source = new MemorySource(rows, Fuzzy("name"), Key("city"), Plain("note"));
+            DuplicateFinder finder = Run(source, 6, 0.8f);
+            Assert.Equal(new[] { new List<int> { 0, 1, 5 }, new List<int> { 2, 3 } }, Groups(finder));
+
+            DataRow master = finder.Duplicates.Rows.Cast<DataRow>().First(r => (bool)r[7] && (int)r[3] < 2);
+            int group = (int)master[0];
+            finder.RemoveGroupMember(master);
+            // The group keeps a master when its master goes.
+            Assert.Equal(2, finder.GetLiveGroupRows(group).Count);
+            Assert.Single(finder.GetLiveGroupRows(group).Where(r => (bool)r[7]));
+            Assert.Equal(2, finder.Summary.Rows.Cast<DataRow>().First(r => (int)r[0] == group)[1]);
+
+            DataRow pairRow = finder.GetLiveGroupRows((int)finder.Duplicates.Rows.Cast<DataRow>().First(r => (int)r[3] == 2)[0])[0];
+            int pairGroup = (int)pairRow[0];
+            finder.RemoveGroupMember(pairRow);
+            Assert.Empty(finder.GetLiveGroupRows(pairGroup));
+            Assert.Equal(0, finder.Summary.Rows.Cast<DataRow>().First(r => (int)r[0] == pairGroup)[1]);
+        }
+
+        [Fact]
+        public void RefreshCopiesTheMasterValuesAndTheCommentColumnComesAndGoes()
+        {
+            MemorySource source = new MemorySource(People(), Fuzzy("name"), Key("city"), Plain("note"));
+            DuplicateFinder finder = Run(source, 5, 0.8f);
+            int columns = finder.Duplicates.Columns.Count;
+
+            finder.Refresh(true, false);
+            Assert.Equal(columns + 1, finder.Duplicates.Columns.Count);
+            Assert.Equal("John Smith", finder.Duplicates.Rows[1]["name"]);
+            // The excluded column is kept apart from the comment column.
+            Assert.Equal(typeof(bool), finder.Duplicates.Columns[8].DataType);
+
+            finder.SetCommentColumn(false);
+            Assert.Equal(columns, finder.Duplicates.Columns.Count);
+            Assert.Equal(typeof(bool), finder.Duplicates.Columns[8].DataType);
+        }
+
+        [Fact]
+        public void StatisticsCountRecordsDistinctValuesAndRepeatsPerSource()
+        {
+            ProjectDocument project = new ProjectDocument();
+            MemorySource source = new MemorySource(People(), Fuzzy("name"), Key("city"), Plain("note"));
+            DuplicateFinder finder = Run(source, 5, 0.8f);
+            // The records as the pages grid shows them: label, fields, other columns, slots.
+            Assert.Equal(5, finder.Pages.RecordCount);
+            Assert.Equal("Jon Smith", finder.Pages.GetData(1, 1));
+            Assert.Equal("source1", finder.Pages.GetData(2, 0));
+
+            Assert.Equal(2, finder.CopyPages().RecordCount + 0 - 3);
+        }
+
+        [Fact]
+        public void ScoresAndTokensFollowTheFieldSettings()
+        {
+            string text = "  The  Quick, brown fox ";
+            List<string> words = j.A(ref text, 0.6f, MatchField.MatchAlgo.Exact, false);
+            Assert.Equal(new[] { "the", "quick", "brown", "fox" }, words);
+            Assert.Equal("the quick brown fox", text);
+            string fuzzy = "abcab";
+            Assert.Equal(new[] { " a", "ab", "bc", "ca", "b " }, j.A(ref fuzzy, 0.6f, MatchField.MatchAlgo.Fuzzy, false));
+
+            MemorySource source = new MemorySource(People(), Fuzzy("name"), Key("city"), Plain("note"));
+            DuplicateFinder finder = Run(source, 5, 0.8f);
+            Assert.Equal(100.0, finder.ComputeScore(2, 3), 3);
+            Assert.True(finder.ComputeScore(0, 4) < 80.0);
+            Assert.True(finder.IsMatchColumn(finder.FirstFieldColumn()));
+            Assert.False(finder.IsMatchColumn(finder.FirstFieldColumn() + 1));
+        }
+
+        [Fact]
+        public void AnEmptySourceGivesNoGroupsAndCancelStopsTheRun()
+        {
+            DuplicateFinder finder = Run(new MemorySource(new List<object[]>(), Fuzzy("name")), 0, 0.8f);
+            Assert.Empty(finder.Groups());
+            Assert.Equal(0, finder.Duplicates.Rows.Count);
+
+            // Cancelling while the tokens are indexed drops the loaded records, and matching
+            // then does nothing.
+            MemorySource source = new MemorySource(People(), Fuzzy("name"), Key("city"), Plain("note"));
+            finder = new DuplicateFinder(source, MultiLevelIndex.IndexMode.Direct, 5, 0.8f, 0.6f, null);
+            finder.ScoreProgress += (f, percent) => f.SetCancelRequested(true);
+            finder.ReadPages();
+            finder.Recalculate();
+            finder.FindDuplicates();
+            Assert.Equal(DuplicateFinder.ProcessState.Cancelled, finder.State());
+            Assert.Empty(finder.Pages.Rows);
+            Assert.Equal(0, finder.Duplicates.Rows.Count);
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using System.IO;
+using ColumnMapping;
+using Matching;
+using Xunit;
+
+namespace App.Tests
+{
+    public class ProjectDocumentTests
+    {
+        private static string WriteCsv(string folder, string name, string text)
+        {
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        /// <summary>
+        /// Adds a CSV file as a source the way the CSV dialog does: pick, read the header, load.
+        /// </summary>
+        private static DataSource AddCsv(ProjectDocument doc, string path)
+        {
+            CsvDataSource csv = new CsvDataSource(path, true, ',', '"', '"', '#', "utf-8");
+            ExportTarget target = csv.GetCurrentField();
+            csv.SetFieldSelected(target, true);
+            DataSource ds = new DataSource(doc);
+            ds.A(csv);
+            ds.j();
+            doc.AddLoadedSource(ds);
+            return ds;
+        }
+
+        private static ProjectDocument NewProject(string folder, out DataSource primary, out DataSource extra)
+        {
+            ProjectDocument doc = new ProjectDocument();
+            primary = AddCsv(doc, WriteCsv(folder, "people.csv", "Name,City\nAnn,Oslo\nBob,Rome\n"));
+            extra = AddCsv(doc, WriteCsv(folder, "clients.csv", "name,Citty\nAnn,Oslo\n"));
+            doc.SelectSource(primary);
+            doc.Host.Refresh();
+            return doc;
+        }
+
+        private static int RowOf(FieldMatcher host, string name)
+        {
+            for (int i = 0; i < host.LastRecordIndex(); i++)
+            {
+                if ((string)host.GetData(i, (int)ColumnOption.Name) == name)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        [Fact]
+        public void SavedProjectOpensWithSourcesOptionsAndMatchDefinitions()
+        {
+            string folder = FoundationTests.NewFolder();
+            DataSource primary, extra;
+            ProjectDocument doc = NewProject(folder, out primary, out extra);
+            FieldMatcher host = doc.Host;
+            int nameRow = RowOf(host, "Name");
+            host.SetData(true, nameRow, (int)ColumnOption.Selected);
+            host.SetData("name", nameRow, host.GetFieldKindCount);
+            doc.HorizontalScale = 0.8f;
+            doc.ShowFooter = true;
+            doc.Catalog().A(MappingCatalog.ChoiceKind.C);
+            string file = Path.Combine(folder, "project.xml");
+            doc.SaveToFile(file);
+            doc.Dispose();
+
+            ProjectDocument opened = new ProjectDocument();
+            Assert.True(opened.Open(file));
+            opened.ApplyCatalog();
+            Assert.Equal(2, opened.SourceCount);
+            Assert.Equal("people", opened.FindSelectedSource().Title);
+            Assert.Equal("clients", opened.SourceAt(1).Title);
+            Assert.Equal(0.8f, opened.HorizontalScale);
+            Assert.True(opened.ShowFooter);
+            Assert.Equal(MappingCatalog.ChoiceKind.C, opened.Catalog().B());
+            FieldMatcher reopened = opened.Host;
+            int row = RowOf(reopened, "Name");
+            Assert.True((bool)reopened.GetData(row, (int)ColumnOption.Selected));
+            Assert.Equal("name", reopened.GetData(row, reopened.GetFieldKindCount));
+        }
+
+        [Fact]
+        public void AutoMappingMapsEqualNamesAndCloseNames()
+        {
+            string folder = FoundationTests.NewFolder();
+            DataSource primary, extra;
+            ProjectDocument doc = NewProject(folder, out primary, out extra);
+            doc.ApplyZoom(0.8);
+            FieldMatcher host = doc.Host;
+            Assert.Equal("name", host.GetData(RowOf(host, "Name"), host.GetFieldKindCount));
+            Assert.Equal("Citty", host.GetData(RowOf(host, "City"), host.GetFieldKindCount));
+            Assert.True(doc.HasAnyMatch());
+        }
+
+        [Fact]
+        public void MergedReaderReadsAllIncludedSourcesThroughTheMapping()
+        {
+            string folder = FoundationTests.NewFolder();
+            DataSource primary, extra;
+            ProjectDocument doc = NewProject(folder, out primary, out extra);
+            doc.ApplyZoom(0.8);
+            doc.ExecuteReader(string.Empty, false);
+            int count = 0;
+            int nameColumn = primary.Data.OutputFieldsList.GetIndexFromName("Name");
+            while (doc.Read())
+            {
+                Assert.False(string.IsNullOrEmpty(doc.Value(nameColumn) as string));
+                count++;
+            }
+            Assert.Equal(3, count);
+        }
+
+        [Fact]
+        public void ValidationReportsTheDefinitionFaults()
+        {
+            string folder = FoundationTests.NewFolder();
+            DataSource primary, extra;
+            ProjectDocument doc = NewProject(folder, out primary, out extra);
+            FieldMatcher host = doc.Host;
+            string err;
+
+            // No field checked in the definition.
+            Assert.False(host.Validate(out err));
+            Assert.Contains(UiText.MergeFieldErrNoSelected(), err);
+
+            // One checked cross-column field has nothing to pair with.
+            int nameRow = RowOf(host, "Name");
+            host.SetData(true, nameRow, (int)ColumnOption.Selected);
+            host.SetData(true, nameRow, (int)ColumnOption.CrossColumn);
+            Assert.False(host.Validate(out err));
+            Assert.Contains(UiText.MergeFieldErrNoTwoField(), err);
+
+            // A plain checked field is a valid definition.
+            host.SetData(false, nameRow, (int)ColumnOption.CrossColumn);
+            Assert.True(host.Validate(out err));
+
+            // An extra field mapped onto a name the primary source lacks fails the mapping check.
+            extra.MergeFormat.OutputFieldsList.MapMergeInFieldToOuterFieldName(extra.MergeFormat.OutputFieldsList[0], "Nowhere");
+            Assert.False(host.Validate(out err));
+            Assert.Contains(UiText.MergeFieldErrPleaseReview(), err);
+        }
+    }
+}
