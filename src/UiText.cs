@@ -915,7 +915,8 @@ public static class UiText
     public static string DuplicatesLayoutName() { return "DuplicatesLayoutName"; }
     public static string DuplicatesPageName() { return "DuplicatesPageName"; }
     public static string DuplicatesPageText() { return "DuplicatesPageText"; }
-    public static string DV() { return "DV"; }
+    // space: the word joiner and separator (FixedWidthView space option, MatchBuilder, regexTester, AddressParser)
+    public static string DV() { return " "; }
     public static string Dv() { return "Dv"; }
     public static string dV() { return "dV"; }
     public static string DW() { return "DW"; }

@@ -1557,6 +1557,44 @@ namespace Analysis {
         }
 
         /// <summary>
+        /// The state or province code in a text (StateField): the whole text if it is a known
+        /// state name or code, else the last of its words that is. Null when none is.
+        /// </summary>
+        public static string DoStateField(string text) {
+            string result = Normalize(text.Trim());
+            if (result == null) {
+                string[] words = text.Split(new char[] { ' ', ',', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+                for (int i = words.Length - 1; i >= 0 && result == null; i--) {
+                    result = Normalize(words[i]);
+                }
+            }
+
+            return result;
+        }
+
+        private int lastTryParseName = int.MaxValue;
+
+        /// <summary>
+        /// The most words the leading run of an address may have to be taken as the recipient's
+        /// name (AddressField sets 4); a longer run is not reported as a name.
+        /// </summary>
+        public void setLastTryParseName(int wordCount) {
+            lastTryParseName = wordCount;
+        }
+
+        /// <summary>
+        /// SecondaryText, the unclaimed run before the house number, when it has no more words than
+        /// setLastTryParseName allows.
+        /// </summary>
+        public string getRecepinentName() {
+            if (directionNode == null || directionNode.End - directionNode.Start + 1 > lastTryParseName) {
+                return UiText.BQ();
+            }
+
+            return this.SecondaryText;
+        }
+
+        /// <summary>
         /// Each group gets its kind sequences as children and is then registered with
         /// RuleDispatcher. Every list is read against ColumnKind through kindType, so the numbers
         /// here must stay in step with the numbers ExpectedKinds adds.
@@ -1950,7 +1988,7 @@ namespace Analysis {
                 TokenQueue.RefreshSegments();
                 changed = false;
                 for (int i = TokenQueue.SegmentCount - 1; i >= 0; i--) {
-                    global::App.Editors.IndexNode node = TokenQueue.A(i);
+                    global::App.Editors.IndexNode node = TokenQueue[i];
                     changed |= TryAssignStreet(node);
                     changed |= this.TryAssignDirection(node);
                 }
@@ -1968,7 +2006,7 @@ namespace Analysis {
                 TokenQueue.RefreshSegments();
                 changed = false;
                 for (int i = TokenQueue.SegmentCount - 1; i >= 0; i--) {
-                    global::App.Editors.IndexNode node = TokenQueue.A(i);
+                    global::App.Editors.IndexNode node = TokenQueue[i];
                     changed |= this.TryAssignHouseSuffix(node);
                     changed |= this.TryAssignRegion(node);
                 }

@@ -135,7 +135,7 @@ namespace App.Editors
         /// Diese Methode ändert die Universal-Property-Gruppen-Einstellungen der übergebenen Feld/Datei-Format-Mapper-Mapper-Instanz auf ein Firmenadministrationsprofil.
         /// </summary>
         /// <param name="ffm"></param>
-        public void SetCompanyFilter(FieldFormatMapper ffm)
+        public void ApplyCompanySpec(FieldFormatMapper ffm)
         {
             ffm.SpecType = FieldFormatMapper.SpecTypes.Company;
             ffm.UseParentMapper = false;
@@ -161,7 +161,7 @@ namespace App.Editors
         /// Diese Methode ändert die Universal-Property-Gruppen-Einstellungen der übergebenen Feld/Datei-Format-Mapper-Mapper-Instanz auf ein Telefonfeldprofil.
         /// </summary>
         /// <param name="ffm"></param>
-        public void SetTelephoneFilter(FieldFormatMapper ffm)
+        public void ApplyTelephoneSpec(FieldFormatMapper ffm)
         {
             ffm.SpecType = FieldFormatMapper.SpecTypes.Telephone;
 
@@ -618,6 +618,113 @@ namespace App.Editors
         public void SetLabel(string value)
         {
             this.label = value;
+        }
+
+        // The members below are what the field-matching grid (App.Index.FieldFormatTable) reads
+        // and sets: the rule's name and type as properties, the chosen type's description (the
+        // predefined regex name for a CustomRegex type), its flags, the name of the primary field
+        // it is mapped to, and the name distance to it.
+        private string description = "";
+        private bool special = false;
+        private bool matched = false;
+        private bool useRegex = false;
+        private bool written = false;
+        private string mappedName = null;
+        private double distance = 0;
+
+        public string Name
+        {
+            get { return GetName(); }
+        }
+
+        public FieldFormatMapper.SpecTypes SpecType
+        {
+            get { return GetSpecType(); }
+        }
+
+        public string RegexDescription
+        {
+            get { return description; }
+        }
+
+        public void SetDescription(string value)
+        {
+            this.description = value;
+        }
+
+        public bool Special
+        {
+            get { return special; }
+        }
+
+        public void SetSpecial(bool value)
+        {
+            this.special = value;
+        }
+
+        public bool Matched
+        {
+            get { return matched; }
+        }
+
+        public void SetMatched(bool value)
+        {
+            this.matched = value;
+        }
+
+        public bool UseRegex
+        {
+            get { return useRegex; }
+        }
+
+        public void SetUseRegex(bool value)
+        {
+            this.useRegex = value;
+        }
+
+        public bool Written
+        {
+            get { return written; }
+        }
+
+        public void SetWritten(bool value)
+        {
+            this.written = value;
+        }
+
+        public string GetMappedName()
+        {
+            return mappedName;
+        }
+
+        public void SetMappedName(string value)
+        {
+            this.mappedName = value;
+        }
+
+        public double GetDistance()
+        {
+            return distance;
+        }
+
+        public void SetDistance(double value)
+        {
+            this.distance = value;
+        }
+
+        /// <summary>
+        /// Back to an untyped rule before the field types are guessed again: the cleaning settings
+        /// (ResetSettings), the type, its description and the flags. Name, mapping and parent stay.
+        /// </summary>
+        public void Reset()
+        {
+            ResetSettings();
+            SetSpecType(FieldFormatMapper.SpecTypes.Undefined);
+            this.description = "";
+            this.special = false;
+            this.matched = false;
+            this.useRegex = false;
+            this.written = false;
         }
     }
 }

@@ -171,12 +171,12 @@ namespace App.Index
     {
       if (type == SpecTypes.Address)
       {
-        rule.ApplyAddress(mapper);
+        rule.ApplyAddressSpec(mapper);
         return;
       }
       if (type == SpecTypes.Company)
       {
-        rule.ApplyCompany(mapper);
+        rule.ApplyCompanySpec(mapper);
         return;
       }
       if (type == SpecTypes.FirstName)
@@ -191,22 +191,22 @@ namespace App.Index
       }
       if (type == SpecTypes.LastName)
       {
-        rule.ApplyLastName(mapper);
+        rule.ApplyLastNameSpec(mapper);
         return;
       }
       if (type == SpecTypes.Email)
       {
-        rule.ApplyEmail(mapper, table, index, Panel);
+        rule.ApplyEmailSpec(mapper, table, index, Panel);
         return;
       }
       if (type == SpecTypes.Others)
       {
-        rule.ApplyOthers(mapper);
+        rule.ApplyOthersSpec(mapper);
         return;
       }
       if (type == SpecTypes.Telephone)
       {
-        rule.ApplyTelephone(mapper);
+        rule.ApplyTelephoneSpec(mapper);
         return;
       }
       if (type == SpecTypes.Zip)

@@ -74,7 +74,7 @@ namespace cymetix.Data.Format {
 
 
         /// <summary>
-        /// The parser keeps the result of the last doParse, so every getter below reads parts of
+        /// The parser keeps the result of the last SetItem, so every getter below reads parts of
         /// this value only; the parse must come first.
         /// </summary>
         public override void AnalyzeValue(object value)
@@ -89,8 +89,8 @@ namespace cymetix.Data.Format {
                 this.Blank.Count++;
                 return;
             }
-            addressField.AddressParser.doParse(s);
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestCity()))
+            addressField.AddressParser.SetItem(s);
+            if (!string.IsNullOrEmpty(addressField.AddressParser.StreetAddress))
             {
                 this.CityExtracted.Count++;
             }
@@ -98,44 +98,44 @@ namespace cymetix.Data.Format {
             {
                 this.RecipientExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestZip()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.ZipPrefix))
             {
                 this.ZipCodeExtracted.Count++;
             }
             // A value with a Zip+4 may count in both the zip and the Zip+4 counters.
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestZip9()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.ZipCode))
             {
                 this.Zip9CodeExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestState()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.HouseNumber))
             {
                 this.StateExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestStreet()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.Subcategory))
             {
                 this.StreetExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestStreetSuffix()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.Prefix))
             {
                 this.StreetSuffixExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestStreetNumber()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.FullName))
             {
                 this.StreetNumberExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestPreDirection()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.GivenName))
             {
                 this.PreDirectionExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestPostDirection()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.MiddleName))
             {
                 this.PostDirectionExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestBoxComplete()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.Street))
             {
                 this.PoBoxCompleteExtracted.Count++;
             }
-            if (!string.IsNullOrEmpty(addressField.AddressParser.getBestUnit()))
+            if (!string.IsNullOrEmpty(addressField.AddressParser.NormalizedCode))
             {
                 this.SecondaryAddressUnitExtracted.Count++;
             }

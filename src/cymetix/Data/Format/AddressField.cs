@@ -147,7 +147,7 @@ namespace cymetix.Data.Format {
         }
 
         /// <summary>
-        /// Reads from the parser's last result, so it is only meaningful right after doParse for
+        /// Reads from the parser's last result, so it is only meaningful right after SetItems for
         /// the same row.
         /// </summary>
         protected virtual object getFormattedValue(int rowIndex, int colIndex, int subIndex) {
@@ -160,16 +160,16 @@ namespace cymetix.Data.Format {
                 // A linked zip field with a non-blank value for this row wins over the parsed zip.
                 checkIfFieldOutsideOfParserHasValue(rowIndex, ZipCodeField, ref formattedValue, ref toParse);
                 if (toParse) {
-                    formattedValue = AddressParser.getBestZip();
+                    formattedValue = AddressParser.ZipPrefix;
                 }
             } else if (subIndex == Zip9CodeIndex) {
-                formattedValue = AddressParser.getBestZip9();
+                formattedValue = AddressParser.ZipCode;
             } else if (subIndex == StateIndex) {
 
                 bool toParse = true;
                 checkIfFieldOutsideOfParserHasValue(rowIndex, StateField, ref formattedValue, ref toParse);
                 if (toParse) {
-                    formattedValue = AddressParser.getBestState();
+                    formattedValue = AddressParser.HouseNumber;
                 }
                 else {
                     // When the linked state field has a value, the stored value comes from its
@@ -180,29 +180,29 @@ namespace cymetix.Data.Format {
 
 
             } else if (subIndex == PreDirectionIndex) {
-                formattedValue = AddressParser.getBestPreDirection();
+                formattedValue = AddressParser.GivenName;
             } else if (subIndex == StreetIndex) {
-                formattedValue = AddressParser.getBestStreet();
+                formattedValue = AddressParser.Subcategory;
             } else if (subIndex == PostDirectionIndex) {
-                formattedValue = AddressParser.getBestPostDirection();
+                formattedValue = AddressParser.MiddleName;
             } else if (subIndex == StreetSuffixIndex) {
-                formattedValue = AddressParser.getBestStreetSuffix();
+                formattedValue = AddressParser.Prefix;
             } else if (subIndex == BoxIndex) {
-                formattedValue = AddressParser.getBestBox();
+                formattedValue = AddressParser.Locale;
             } else if (subIndex == BoxNumberIndex) {
-                formattedValue = AddressParser.getBestBoxNumber();
+                formattedValue = AddressParser.Country;
             } else if (subIndex == StreetNumberIndex) {
-                formattedValue = AddressParser.getBestStreetNumber();
+                formattedValue = AddressParser.FullName;
             } else if (subIndex == SecondaryAddressUnitIndex) {
-                formattedValue = AddressParser.getBestUnit();
+                formattedValue = AddressParser.NormalizedCode;
             } else if (subIndex == SecondaryAddressUnitNumberIndex) {
-                formattedValue = AddressParser.getBestUnitNumber();
+                formattedValue = AddressParser.Note;
             } else if (subIndex == CityIndex) {
 
                 bool toParse = true;
                 checkIfFieldOutsideOfParserHasValue(rowIndex, CityField, ref formattedValue, ref toParse);
                 if (toParse) {
-                    formattedValue = AddressParser.getBestCity();
+                    formattedValue = AddressParser.StreetAddress;
                 }
 
             } else if (subIndex == CountryIndex) {
@@ -211,7 +211,7 @@ namespace cymetix.Data.Format {
                 if (toParse) {
                     // Without a linked country field the country comes from the parser's record
                     // type.
-                    formattedValue = AddressParser.getDocRecordType();
+                    formattedValue = AddressParser.Summary;
                 }
                 
             }
@@ -299,7 +299,7 @@ namespace cymetix.Data.Format {
             // The parse is skipped when the inputs equal the last ones, even if the row index
             // differs, so identical addresses reuse earlier sub-field values.
             if (!areStringListsSame(s, LastParsedString)) {
-                this.AddressParser.doParse(s);
+                this.AddressParser.SetItems(s);
                 // Stores the list itself, not a copy; the callers build a new list on every call.
                 LastParsedString = s;
                 for (int i = 0; i < subFormattedFieldList.Count; i++) {

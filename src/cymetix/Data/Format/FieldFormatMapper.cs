@@ -830,9 +830,9 @@ namespace cymetix.Data.Format
                         if (filter != null)
                         {
                             if (specType == SpecTypes.Company)
-                                filter.SetCompanyFilter(this);
+                                filter.ApplyCompanySpec(this);
                             else if (specType == SpecTypes.Telephone)
-                                filter.SetTelephoneFilter(this);
+                                filter.ApplyTelephoneSpec(this);
                             else
                                 resetTypedFields();
                         }

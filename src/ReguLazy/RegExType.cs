@@ -1,0 +1,10 @@
+namespace ReguLazy
+{
+    /// <summary>
+    /// What kind of text a NameParser reads.
+    /// </summary>
+    public enum RegExType
+    {
+        FullName
+    }
+}
