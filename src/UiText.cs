@@ -706,7 +706,8 @@ public static class UiText
     public static string cG() { return ";"; }
     // comma separator, compared with the fixed-width delimiter (FixedWidthView, ExportDialog.DetectSeparator)
     public static string cg() { return ","; }
-    public static string Ch() { return "Ch"; }
+    // name of the whole-match group in Regex.GetGroupNames() (Dialogs.RegexSteps.RunGroup)
+    public static string Ch() { return "0"; }
     // tab separator (FixedWidthView, ExportDialog.DetectSeparator)
     public static string cH() { return "\t"; }
     // pipe separator sniffed as custom (ExportDialog.DetectSeparator)
@@ -939,7 +940,8 @@ public static class UiText
     public static string ElapsedLabelName() { return "ElapsedLabelName"; }
     public static string ElapsedLabelText() { return "ElapsedLabelText"; }
     public static string ElapsedPrefix() { return "ElapsedPrefix"; }
-    public static string Em() { return "Em"; }
+    // hyphen of a ZIP+4 code and of hyphenated street names (AddressParser.ExpectedKinds)
+    public static string Em() { return "-"; }
     public static string EmailColumnMarker { get { return "EmailColumnMarker"; } }
     // DataColumn expression and unmapped marker (FieldMatcher)
     public static string Empty() { return ""; }
@@ -1076,6 +1078,7 @@ public static class UiText
     public static string J() { return "J"; }
     public static string j() { return "j"; }
     public static string jX() { return "jX"; }
+    public static string JobListFileName() { return "JobListFileName"; }
     public static string K() { return "K"; }
     public static string Kc() { return "Kc"; }
     public static string kC() { return "kC"; }
@@ -1413,6 +1416,7 @@ public static class UiText
     public static string OR() { return "OR"; }
     public static string Or() { return "Or"; }
     public static string oR() { return "oR"; }
+    public static string @or() { return "or"; }
     public static string OrdinalExpressionEnd() { return "OrdinalExpressionEnd"; }
     public static string OrdinalExpressionStart() { return "OrdinalExpressionStart"; }
     public static string OriginalValuePrefix() { return "OriginalValuePrefix"; }

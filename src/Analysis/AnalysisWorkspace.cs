@@ -404,7 +404,7 @@ namespace Analysis
                     // Pages are bound as soon as reading finishes, so the pages grid fills while
                     // matching still runs. Clearing pagesSource lets BindPages bind on that first
                     // call.
-                    GetSession().ReadCompleted += BindPages;
+                    GetSession().ReadCompleted += (finder, count) => BindPages(finder);
                     GetSession().ScoreProgress += OnScoreProgress;
                     GetSession().MatchProgress += OnScoreProgress;
                     pagesSource = null;
@@ -628,10 +628,10 @@ namespace Analysis
             GridHelper.FormatColumns(statisticsView);
             // Only the four offset columns of the statistics source accept edits. Column 3 shows
             // the score as a bar.
-            GridHelper.MakeEditable(statisticsView, statisticsSource.MasterRowOffset());
-            GridHelper.MakeEditable(statisticsView, statisticsSource.SelectedRowOffset());
-            GridHelper.MakeEditable(statisticsView, statisticsSource.MasterDetailOffset());
-            GridHelper.MakeEditable(statisticsView, statisticsSource.SelectedDetailOffset());
+            GridHelper.MakeEditable(statisticsView, statisticsSource.MasterRowOffset);
+            GridHelper.MakeEditable(statisticsView, statisticsSource.SelectedRowOffset);
+            GridHelper.MakeEditable(statisticsView, statisticsSource.MasterDetailOffset);
+            GridHelper.MakeEditable(statisticsView, statisticsSource.SelectedDetailOffset);
             int scoreColumn = 3;
             GridHelper.AddProgressBar(statisticsView, scoreColumn);
             statisticsGrid.SizeChanged += GridHelper.AutoSizeColumns;
@@ -899,7 +899,7 @@ namespace Analysis
             rulesView.Columns[UiText.SourceColumn()].ColumnEdit = sourceEditor;
             for (int i = 0; i < GetProject().Session().RecordCount; i++)
             {
-                sourceEditor.Items.Add(GetProject().Session().GetRow(i).Name);
+                sourceEditor.Items.Add(GetProject().Session().GetRow(i).ColumnName);
             }
         }
 
@@ -1073,14 +1073,14 @@ namespace Analysis
         {
             if (statisticsSource != null && e.RowHandle != int.MinValue)
             {
-                if (e.Column.AbsoluteIndex >= statisticsSource.MasterDetailOffset())
+                if (e.Column.AbsoluteIndex >= statisticsSource.MasterDetailOffset)
                 {
                     e.Appearance.BackColor = Color.Yellow;
                     e.Appearance.ForeColor = Color.DarkBlue;
                     e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
                     return;
                 }
-                if (e.Column.AbsoluteIndex >= statisticsSource.MasterRowOffset())
+                if (e.Column.AbsoluteIndex >= statisticsSource.MasterRowOffset)
                 {
                     e.Appearance.BackColor = Color.LightBlue;
                     e.Appearance.ForeColor = Color.DarkBlue;

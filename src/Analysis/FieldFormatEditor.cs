@@ -145,7 +145,7 @@ namespace Analysis
 			// The Unselect argument is not read; the reset below always runs.
 			IDataCleaner theBalance = this.Project.SourceAt(this.SelectedIndex).B();
 			// unselect all
-			theBalance.b().A();
+			theBalance.b().Rebuild();
 			// refresh 
 			this.FormatGridView.RefreshData();
 		}
@@ -197,13 +197,13 @@ namespace Analysis
 			FieldFormatMapper element = formatList[dataSourceRowIndex];
 			// get form data
 			IDataCleaner theBalance = this.Project.SourceAt(this.SelectedIndex).B();
-			ColumnEntry  theFormatMapperMetaData = theBalance.b().A(dataSourceRowIndex);
+			ColumnEntry  theFormatMapperMetaData = theBalance.b()[dataSourceRowIndex];
 			// if the field is not to be written, only refresh
 			if (theFormatMapperMetaData != null)
 			{
-				// Fields marked Invalid cannot be written, so their edit is discarded by
+				// Header lines are not fields and cannot be written, so their edit is discarded by
 				// refreshing from the data source.
-				if (theFormatMapperMetaData.Kind == ColumnEntry.EntryKind.Invalid)
+				if (theFormatMapperMetaData.Kind == ColumnEntry.EntryKind.Header)
 				{
 					this.FormatGridView.RefreshData();
 				}
@@ -243,14 +243,14 @@ namespace Analysis
 									// set new data (BEFORE!!!!) write ...!!
 									formatList.SetData(e.Value, dataSourceRowIndex, columnIndex);
 									// perform write
-									theBalance.b().A();
+									theBalance.b().Rebuild();
 								}
 								else
 								{
 									// set new data (BEFORE!!!!) write ...!!
 									formatList.SetData(e.Value, dataSourceRowIndex, columnIndex);
 									// perform write
-									theBalance.b().A();
+									theBalance.b().Rebuild();
 								}
 							}
 						}
@@ -260,7 +260,7 @@ namespace Analysis
 						// set new data (BEFORE!!!!) write ...
 						formatList.SetData(e.Value, dataSourceRowIndex, columnIndex);
 						// perform write
-						theBalance.b().A();
+						theBalance.b().Rebuild();
 						// refresh the normalize stuff (in the DataFormater)
 						myMergedFieldControl.OnFormatChanged(false, false, false);
 					}
@@ -299,10 +299,10 @@ namespace Analysis
 					string s = outputFieldsList.A(dataSourceRowIndex).Name;
 					formatList.DataFormatter.DataCleaner.B().C().A(s);
 					// check...
-					ColumnEntry  theFormatMapperMetaData = theBalance.b().A(dataSourceRowIndex);
+					ColumnEntry  theFormatMapperMetaData = theBalance.b()[dataSourceRowIndex];
 					if (theFormatMapperMetaData != null)
 					{
-						if (theFormatMapperMetaData.Kind == ColumnEntry.EntryKind.Invalid)
+						if (theFormatMapperMetaData.Kind == ColumnEntry.EntryKind.Header)
 						{
 							e.Appearance.BackColor = System.Drawing.Color.DarkGray;
 							e.Appearance.ForeColor = System.Drawing.Color.White;

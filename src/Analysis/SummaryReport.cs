@@ -373,5 +373,20 @@ namespace Analysis
             DevExpress.XtraCharts.SeriesPoint point = new DevExpress.XtraCharts.SeriesPoint(argument, new double[] { value });
             series.Points.Add(point);
         }
+
+        /// <summary>
+        /// A new bar series named name, its points labelled; showInLegend puts it in the chart's
+        /// legend (the distribution chart names each range there).
+        /// </summary>
+        private DevExpress.XtraCharts.Series A(string name, bool showInLegend)
+        {
+            DevExpress.XtraCharts.Series series = new DevExpress.XtraCharts.Series();
+            DevExpress.XtraCharts.SideBySideBarSeriesLabel label = new DevExpress.XtraCharts.SideBySideBarSeriesLabel();
+            label.LineVisible = true;
+            series.Label = label;
+            series.Name = name;
+            series.ShowInLegend = showInLegend;
+            return series;
+        }
     }
 }

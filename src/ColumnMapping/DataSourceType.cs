@@ -19,6 +19,8 @@ namespace ColumnMapping
 		MySql,
 		Odbc,
 		DB2,
-		OleUniversal
+		OleUniversal,
+		// Excel 97-2003 workbook as an export kind (App.Index.ExportDialog)
+		XLS
 	}
 }

@@ -915,7 +915,7 @@ namespace Matching
 
         private void cb_column_data_range_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.Report.Schema = (ColumnMapping.I.ChoiceKind)this.cbmKeyColumnCount.SelectedIndex;
+            this.Report.Schema = (ColumnMapping.MappingCatalog.ChoiceKind)this.cbmKeyColumnCount.SelectedIndex;
         }
         #endregion
         #endregion

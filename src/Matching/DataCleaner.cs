@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using App.Core;
 using App.Editors;
 using App.Index;
 using ColumnMapping;
@@ -51,6 +52,7 @@ namespace Matching
 		private readonly CleanerConfiguration configuration = new CleanerConfiguration();
 		private readonly CleanerRules rules;
 		private ColumnMap columnMap;
+		private MatchSettingList matchSettings;
 		private GridControl gridControl;
 		private GridViewAdapter view;
 
@@ -202,6 +204,32 @@ namespace Matching
 		public int MapInputField(int inputFieldIndex)
 		{
 			return inputFieldIndex;
+		}
+
+		/// <summary>
+		/// Made on first use, one setting per field of the loaded rows.
+		/// </summary>
+		public MatchSettingList MatchSettings
+		{
+			get
+			{
+				if (matchSettings == null)
+				{
+					matchSettings = new MatchSettingList(this);
+				}
+				return matchSettings;
+			}
+		}
+
+		/// <summary>
+		/// An index outside the fields (no focused row) selects nothing.
+		/// </summary>
+		public void Select(int index)
+		{
+			if (index >= 0 && index < MatchSettings.Count)
+			{
+				MatchSettings.ValueAt(index).Compute();
+			}
 		}
 
 		#region ITableData

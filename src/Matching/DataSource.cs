@@ -4,6 +4,8 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using Analysis;
+using App.Editors;
+using App.Grid;
 using App.Index;
 using ColumnMapping;
 using cymetix.Data.Format;
@@ -148,6 +150,7 @@ namespace Matching
 		private readonly SourceView viewHost = new SourceView();
 		private readonly GridStateStore gridState = new GridStateStore();
 		private readonly FieldFormatMappersList hostFormatMappers;
+		private readonly FieldMapper resultTable;
 		private readonly Dictionary<string, object> savedTables = new Dictionary<string, object>();
 		private IMapperDataSource connector;
 		private ExportTarget target = new ExportTarget();
@@ -172,6 +175,13 @@ namespace Matching
 			// project's own list, above the formatter's per-field list.
 			hostFormatMappers = new FieldFormatMappersList(project, null, new FieldFormatMappersList.GetInputDataDelegate(project.CollectSchemas), project.FormatMappers);
 			hostFormatMappers.Add(new FieldFormatMapper(project, ProjectDocument.ProjectTableNames.ProjectTableAlias, true));
+			// The source's own cleaning rule: below the project's rule, above the rules of the
+			// source's fields (Prepare hands it to the reader as their parent).
+			resultTable = new FieldMapper(project);
+			CleanerRule sourceRule = new CleanerRule();
+			sourceRule.SetName(string.Empty);
+			sourceRule.SetParent(project.Menu.GetRule(0));
+			resultTable.AddRule(sourceRule);
 		}
 
 		#region parts
@@ -308,6 +318,15 @@ namespace Matching
 		public SourceOutput Output
 		{
 			get { return output; }
+		}
+
+		/// <summary>
+		/// The source's own cleaning rule as a one-row rule list (the middle grid of the field
+		/// mapping workspace).
+		/// </summary>
+		public FieldMapper ResultTable
+		{
+			get { return resultTable; }
 		}
 
 		public SourceOutput OutputFields
@@ -610,7 +629,8 @@ namespace Matching
 			{
 				DataCache.DefaultFolder = StoragePaths.GetTempFolder();
 			}
-			reader = new ReaderDataSource(project, connector, project.Menu.GetRule(0));
+			resultTable.GetRule(0).SetName(Title != null ? Title : string.Empty);
+			reader = new ReaderDataSource(project, connector, resultTable.GetRule(0));
 			reader.FetchRows();
 			cleaner = new DataCleaner(this, reader);
 			cleaner.Layout.Capture(reader.Fields);
@@ -622,6 +642,77 @@ namespace Matching
 		public void j()
 		{
 			Prepare();
+		}
+
+		/// <summary>
+		/// Gives the text field of that name the chosen type: the field's format setting takes the
+		/// type and its cleaning rule the type's profile (an e-mail field is also shown in the
+		/// panel). A text that names no type (an escape-record pattern) becomes the field's custom
+		/// expression. The handler is told once the field has changed.
+		/// </summary>
+		public void A(string fieldName, FieldFormatMapper.SpecTypes type, GridTabPanel panel, FieldFormatEditor.RowChangedHandler changed, string text)
+		{
+			FieldFormatMappersList mappers = FieldFormatMappersList;
+			FieldFormatMapper mapper = null;
+			int index = -1;
+			for (int i = 0; mappers != null && i < mappers.Count; i++)
+			{
+				if (mappers[i].Name == fieldName)
+				{
+					mapper = mappers[i];
+					index = i;
+					break;
+				}
+			}
+			CleanerRule rule = output.Mapper != null ? output.Mapper.FindRule(fieldName) : null;
+			if (mapper == null)
+			{
+				return;
+			}
+			if (type == FieldFormatMapper.SpecTypes.CustomRegex)
+			{
+				mapper.RegexDescription = text;
+			}
+			else if (rule == null)
+			{
+				mapper.SpecType = type;
+			}
+			else if (type == FieldFormatMapper.SpecTypes.Address)
+			{
+				rule.ApplyAddressSpec(mapper);
+			}
+			else if (type == FieldFormatMapper.SpecTypes.Company)
+			{
+				rule.ApplyCompanySpec(mapper);
+			}
+			else if (type == FieldFormatMapper.SpecTypes.LastName)
+			{
+				rule.ApplyLastNameSpec(mapper);
+			}
+			else if (type == FieldFormatMapper.SpecTypes.Email)
+			{
+				rule.ApplyEmailSpec(mapper, this, index, panel);
+			}
+			else if (type == FieldFormatMapper.SpecTypes.Others)
+			{
+				rule.ApplyOthersSpec(mapper);
+			}
+			else if (type == FieldFormatMapper.SpecTypes.Telephone)
+			{
+				rule.ApplyTelephoneSpec(mapper);
+			}
+			else if (type == FieldFormatMapper.SpecTypes.Undefined)
+			{
+				rule.ClearMapping(mapper);
+			}
+			else
+			{
+				mapper.SpecType = type;
+			}
+			if (changed != null)
+			{
+				changed();
+			}
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace Matching
 
         private readonly ProgressBarControl _pbShowProcess;
 
-        public readonly ExportDialog.ContinueCheck RowFilter;
+        public readonly App.Index.ExportDialog.ContinueCheck RowFilter;
 
         private IContainer components;
         private BarManager barManager;
@@ -119,10 +119,10 @@ namespace Matching
         }
 
         private bool _isSuccess = false;
-        public bool IsCompleted { get { return _isSuccess; } }
+        public bool GetResult() { return _isSuccess; }
 
         private bool _isSuspendProgressBar;
-        public bool IsCancelled { get { return _isSuspendProgressBar; } set { _isSuspendProgressBar = value; } }
+        public void Cancel(bool value) { _isSuspendProgressBar = value; }
 
         #region 新增進度列，為了離線資料、產生新的來源資料表進度列顯示
 
@@ -151,7 +151,7 @@ namespace Matching
         /// <param name="isInsertAna">是否匯入到SA共用資料區</param>
         /// <param name="bindableDataTable">繫結的資料庫資料表</param>
         /// <param name="pbShowProcess">新增進度列</param>
-        public ExportWorker(bool isInsertData, ref bool isSuspendAutoMatch, IMapperDataSource databaseAdapter, bool isInsertAna, ExportDialog.ContinueCheck validRowHandler, ITableData bindableDataTable, DevExpress.XtraEditors.ProgressBarControl pbShowProcess)
+        public ExportWorker(bool isInsertData, ref bool isSuspendAutoMatch, IMapperDataSource databaseAdapter, bool isInsertAna, App.Index.ExportDialog.ContinueCheck validRowHandler, ITableData bindableDataTable, DevExpress.XtraEditors.ProgressBarControl pbShowProcess)
         {
             InitializeComponent();
             this._bindableDataTable = bindableDataTable;
@@ -247,7 +247,7 @@ namespace Matching
             column_table.Add(column);
         }
 
-        public bool Export()
+        public bool Run()
         {
             #region 新增，為了離線資料、產生新的來源資料表進度列顯示（因為在此方法中對BarProcess進行更新）
             // Progress is only marshalled when Export runs off the UI thread. On the UI thread
@@ -450,7 +450,7 @@ namespace Matching
 
             // Runs after the scan but before InitCheckTable and the transfer, which use this
             // DataType.
-            this._matchAdapter.DataType = ExportDialog.SanitizeFileName(this._matchAdapter.DataType);
+            this._matchAdapter.DataType = App.Index.ExportDialog.SanitizeFileName(this._matchAdapter.DataType);
 
             #region 更新表單
 
@@ -609,7 +609,7 @@ namespace Matching
                     this._databaseAdapter.CommitMapping();
                     this._isSuccess = true;
                     // The form closes only after a full, uncancelled transfer, and only then does
-                    // IsCompleted become true.
+                    // GetResult() return true.
                     base.Close();
                 }
             }

@@ -1,3 +1,4 @@
+using App.Core;
 using App.Index;
 using ColumnMapping;
 using cymetix.Data.Format;
@@ -58,5 +59,11 @@ namespace Matching
 
 		/// <summary>The rule (line of the rule list) an input column of the formatter is read through.</summary>
 		int MapInputField(int inputFieldIndex);
+
+		/// <summary>The match settings of the fields, one per field in field order.</summary>
+		MatchSettingList MatchSettings { get; }
+
+		/// <summary>Makes the records of the match setting of that field from the cleaned rows.</summary>
+		void Select(int index);
 	}
 }

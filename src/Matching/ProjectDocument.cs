@@ -58,7 +58,7 @@ namespace Matching
 		private string documentName;
 		private string documentPath;
 		private DataResources resources;
-		public readonly PageList Pages;
+		public readonly MappingCollection Pages;
 		private IndexMode layout;
 		public DirtyChangedHandler DirtyChanged;
 		public NameChangedHandler NameChanged;
@@ -95,7 +95,7 @@ namespace Matching
 			Resources = new DataResources(Preferences);
 
 			// The page list is registered with the same registry it was built from.
-			Pages = new PageList(PageRegistry);
+			Pages = new MappingCollection(PageRegistry);
 			PageRegistry.Register(Pages);
 		}
 
@@ -1247,7 +1247,7 @@ namespace Matching
 					if (ds.IsMonitored)
 					{
 						monitoredCount++;
-						if (!FileHelper.IsFileLocked(target.FilePath))
+						if (!FileLockChecker.IsFileLocked(target.FilePath))
 						{
 							DateTime lastWrite = File.GetLastWriteTime(target.FilePath);
 							if (!(lastWrite <= time))

@@ -215,17 +215,57 @@ namespace App.Tests
         }
 
         [Fact]
-        public void StatisticsCountRecordsDistinctValuesAndRepeatsPerSource()
+        public void AProjectOfTwoCsvSourcesIsSearchedMergedAndCountedPerSource()
         {
+            string folder = FoundationTests.NewFolder();
+            string first = Path.Combine(folder, "first.csv");
+            string second = Path.Combine(folder, "second.csv");
+            File.WriteAllText(first, "name,city,phone\r\nJohn Smith,London,\r\nMary Jones,Paris,555\r\nPeter Pan,York,1\r\n");
+            File.WriteAllText(second, "name,city,phone\r\nJon Smith,London,777\r\nMary Jones,Paris,\r\n");
             ProjectDocument project = new ProjectDocument();
-            MemorySource source = new MemorySource(People(), Fuzzy("name"), Key("city"), Plain("note"));
-            DuplicateFinder finder = Run(source, 5, 0.8f);
-            // The records as the pages grid shows them: label, fields, other columns, slots.
-            Assert.Equal(5, finder.Pages.RecordCount);
-            Assert.Equal("Jon Smith", finder.Pages.GetData(1, 1));
-            Assert.Equal("source1", finder.Pages.GetData(2, 0));
+            DataSource a = new DataSource(project);
+            a.A(new ColumnMapping.CsvDataSource(first));
+            project.AddLoadedSource(a);
+            DataSource b = new DataSource(project);
+            b.A(new ColumnMapping.CsvDataSource(second));
+            project.AddLoadedSource(b);
+            project.SelectSource(a);
+            FieldCollection fields = project.Fields;
+            MatchField name = fields.A("name");
+            name.SetCurrentChecked(true);
+            name.SetCurrentValue(true);
+            name.SetAlgo(MatchField.MatchAlgo.Fuzzy);
+            MatchField city = fields.A("city");
+            city.SetCurrentChecked(true);
+            city.SetCurrentFlag(true);
 
-            Assert.Equal(2, finder.CopyPages().RecordCount + 0 - 3);
+            project.ExecuteReader(string.Empty, true);
+            project.MarkFieldsForRead();
+            DuplicateFinder finder = new DuplicateFinder(project, project.Layout, project.TotalRecordCount, 0.8f, 0.6f, project.Navigator());
+            finder.ReadPages();
+            finder.Recalculate();
+            finder.FindDuplicates();
+
+            Assert.Equal(new[] { new List<int> { 0, 3 }, new List<int> { 1, 4 } }, Groups(finder));
+            Assert.Equal(2, finder.Summary.Rows.Count);
+
+            StatisticsDataSource statistics = new StatisticsDataSource(project, finder);
+            // One row per source, then the totals.
+            Assert.Equal(3, statistics.RecordCount);
+            Assert.Equal(3, statistics.GetData(0, (int)StatisticsDataSource.ColumnKind.Total));
+            Assert.Equal(2, statistics.GetData(1, (int)StatisticsDataSource.ColumnKind.Total));
+            Assert.Equal(5, statistics.GetData(2, (int)StatisticsDataSource.ColumnKind.Total));
+            Assert.Equal(5, statistics.GetData(2, (int)StatisticsDataSource.ColumnKind.Unique));
+            // Every group mixes the two sources.
+            Assert.Equal(2, statistics.GetData(0, (int)StatisticsDataSource.ColumnKind.Rank));
+            Assert.Equal(2, statistics.GetData(1, (int)StatisticsDataSource.ColumnKind.Rank));
+
+            // Merging fills the blank phone of each group from its other row.
+            finder.ApplyOptions(false, false, false, false, false);
+            foreach (List<DataRow> group in finder.Groups().Values)
+            {
+                Assert.All(group, row => Assert.NotEqual(string.Empty, row["phone"].ToString()));
+            }
         }
 
         [Fact]

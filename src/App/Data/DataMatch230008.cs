@@ -81,22 +81,22 @@ namespace App.Core
 			try
 			{
 				// A state of another type yields null and the first call throws.
-				App.Index.c job = state as App.Index.c;
+				App.Index.BackupRunner job = state as App.Index.BackupRunner;
 				while (true)
 				{
 					// Run only when enabled and idle.
-					if (job.E() && job.D().G() == JobState.Idle)
+					if (job.HasPendingAppointments && job.Settings.Status == JobState.Idle)
 					{
 						JobMonitor.RunJob(job);
 					}
-					else if (!job.E() && job.D().G() == JobState.Failed)
+					else if (!job.HasPendingAppointments && job.Settings.Status == JobState.Failed)
 					{
 						// Disabled failed jobs reset to idle.
-						job.D().A(JobState.Idle);
+						job.Settings.Status = JobState.Idle;
 					}
-					else if (job.D().g() && job.D().A(true) && job.D().G() == JobState.Failed)
+					else if (job.Settings.Completed && job.Settings.TryBackup(true) && job.Settings.Status == JobState.Failed)
 					{
-						job.D().A(JobState.Idle);
+						job.Settings.Status = JobState.Idle;
 					}
 					// Sleep between polls; a thread abort ends the loop quietly.
 					Thread.Sleep(60000);
@@ -110,33 +110,33 @@ namespace App.Core
 		/// <summary>
 		/// Marks working first, then sets the final state from the result.
 		/// </summary>
-		private static void RunJob(App.Index.c job)
+		private static void RunJob(App.Index.BackupRunner job)
 		{
-			job.D().A(JobState.Working);
-			if (job.a())
+			job.Settings.Status = JobState.Working;
+			if (job.TryRun())
 			{
-				job.D().a(DateTime.Now);
-				if (!job.D().g())
+				job.Settings.LastRun = DateTime.Now;
+				if (!job.Settings.Completed)
 				{
 					// No time value and no rows means nothing remains, so complete.
-					if (job.D().I().Ticks == 0L && job.D().F().Rows.Count == 0)
+					if (job.Settings.Interval.Ticks == 0L && job.Settings.Table.Rows.Count == 0)
 					{
-						job.D().A(JobState.Completed);
+						job.Settings.Status = JobState.Completed;
 					}
 					else
 					{
-						job.D().A(JobState.Idle);
+						job.Settings.Status = JobState.Idle;
 					}
 				}
 				else
 				{
-					job.D().A(JobState.Idle);
+					job.Settings.Status = JobState.Idle;
 				}
 			}
 			else
 			{
 				// A false result marks failure, retried later by the loop.
-				job.D().A(JobState.Failed);
+				job.Settings.Status = JobState.Failed;
 			}
 		}
 	}

@@ -411,7 +411,7 @@ namespace App.Data
             // ReportContext is only set by LoadData, so preview needs a load first.
             if (this.ReportContext != null)
             {
-                ExportDialog.OpenForTable((ITableData)this.GridView);
+                App.Index.ExportDialog.OpenForTable((ITableData)this.GridView);
             }
             else
             {
@@ -608,6 +608,8 @@ namespace App.Data
             get { return this.labelControl1.Text; }
             set { this.labelControl1.Text = value; }
         }
+
+        public void A(string message) { this.Message = message; }
         #endregion
 
         #region component designer

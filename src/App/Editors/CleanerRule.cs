@@ -551,6 +551,15 @@ namespace App.Editors
             this.caption = value;
         }
 
+        /// <summary>
+        /// Whether the rule's field gets a header line of its own after its value line in the
+        /// cleaning grid (ColumnMap): it does when the rule has a caption to show there.
+        /// </summary>
+        public bool C()
+        {
+            return !string.IsNullOrEmpty(this.caption);
+        }
+
         public bool GetContains()
         {
             return this.contains;

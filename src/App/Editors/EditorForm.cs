@@ -86,7 +86,7 @@ namespace App.Editors
         {
             if (this.merger.GetDocument() != null)
             {
-                this.merger.GetDocument().Pages.Clear();
+                while (this.merger.GetDocument().Pages.RecordCount > 0) this.merger.GetDocument().Pages.RemoveEntry(0);
             }
         }
     }

@@ -28,7 +28,7 @@ namespace App.Grid
         private ColumnGridView View;
         private DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit repositoryItemButtonEdit2;
         private string pro_Name;
-        private U resc = new U();
+        private PairTable resc = new PairTable();
 
         public GridForm()
         {
@@ -105,7 +105,7 @@ namespace App.Grid
             ((System.Windows.Forms.Control)(this.btnAdd)).Size = new System.Drawing.Size(26, 26);
             ((System.Windows.Forms.Control)(this.btnAdd)).TabIndex = 0;
             ((DevExpress.XtraEditors.BaseControl)(this.btnAdd)).ToolTip = "添加";
-            ((System.Windows.Forms.Control)(this.btnAdd)).Click += new System.EventHandler(this.btnDel_Click);
+            ((System.Windows.Forms.Control)(this.btnAdd)).Click += new System.EventHandler(this.btnAdd_Click);
             // 
             // btnDel
             // 
@@ -116,7 +116,7 @@ namespace App.Grid
             ((System.Windows.Forms.Control)(this.btnDel)).Size = new System.Drawing.Size(26, 26);
             ((System.Windows.Forms.Control)(this.btnDel)).TabIndex = 0;
             ((DevExpress.XtraEditors.BaseControl)(this.btnDel)).ToolTip = "删除";
-            ((System.Windows.Forms.Control)(this.btnDel)).Click += new System.EventHandler(this.btnAdd_Click);
+            ((System.Windows.Forms.Control)(this.btnDel)).Click += new System.EventHandler(this.btnDel_Click);
             // 
             // grid
             // 
@@ -175,20 +175,20 @@ namespace App.Grid
 
         public string GetTitle()
         {
-            return resc.A();
+            return resc.Serialize();
         }
 
         public void SetTitle(string value)
         {
             pro_Name = value;
-            resc.a();
-            resc.A(value);
+            resc.ClearPairs();
+            resc.Deserialize(value);
             grid.DataSource = new global::App.Index.GridDataSource(resc);
         }
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            resc.A(UiText.BQ(), UiText.BQ());
+            resc.AddPair(UiText.BQ(), UiText.BQ());
             View.RefreshData();
         }
 
@@ -198,13 +198,13 @@ namespace App.Grid
             {
                 int get = View.GetDataSourceRowIndex(e.RowHandle);
                 string text = (string)e.Value;
-                switch ((U.ColumnKind)e.Column.AbsoluteIndex)
+                switch ((PairTable.ColumnKind)e.Column.AbsoluteIndex)
                 {
-                    case U.ColumnKind.A:
-                        resc.A(get).A(text);
+                    case PairTable.ColumnKind.Name:
+                        resc[get].Name = text;
                         break;
-                    case U.ColumnKind.a:
-                        resc.A(get).a(text);
+                    case PairTable.ColumnKind.Value:
+                        resc[get].Value = text;
                         break;
                 }
             }
@@ -218,7 +218,7 @@ namespace App.Grid
                 DialogResult dia = XtraMessageBox.Show("确定删除吗？", this.Text, MessageBoxButtons.OKCancel);
                 if (dia == DialogResult.OK)
                 {
-                    resc.a(get);
+                    resc.RemovePairAt(get);
                     View.RefreshData();
                 }
             }

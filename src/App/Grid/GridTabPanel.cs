@@ -135,7 +135,7 @@ namespace App.Grid
 
         public string FilterText
         {
-            get { return ctlUserDataStructure1.Title; }
+            get { return ctlUserDataStructure1.Title(); }
             set { ctlUserDataStructure1.SetTitle(value); }
         }
 
@@ -866,8 +866,8 @@ namespace App.Grid
 
                     for (int j = 0; j < usrCtl.MatchSettings.Count; j++)
                     {
-                        usrCtl.MatchSettings.ValueAt(j).PrimaryMapping = ctlUserDataStructure1.PrimaryMapping;
-                        usrCtl.MatchSettings.ValueAt(j).SecondaryMapping = ctlUserDataStructure1.SecondaryMapping;
+                        usrCtl.MatchSettings.ValueAt(j).PrimaryMapping = ctlUserDataStructure1.PrimaryMapping();
+                        usrCtl.MatchSettings.ValueAt(j).SecondaryMapping = ctlUserDataStructure1.SecondaryMapping();
                     }
 
                     XtraTabPage mypage = xtraTabControl2.TabPages[i];
@@ -1084,7 +1084,7 @@ namespace App.Grid
                 ColumnMap map = item.Cleaner.ColumnMap;
                 for (int i = 0; i < map.EntryCount; i++)
                 {
-                    ColumnEntry entry = map.EntryAt(i);
+                    ColumnEntry entry = map[i];
                     // The email column is found in two ways. A mapper of type Email whose input
                     // field maps to an entry's source index wins. Otherwise the last column whose
                     // trimmed, lower-case name contains the marker is used. If neither is found
@@ -1092,7 +1092,7 @@ namespace App.Grid
                     string columnName = item.Cleaner.GetColumnName(i).Trim().ToLower();
                     if (columnName.Contains(UiText.EmailColumnMarker))
                     {
-                        namedRow = item.Cleaner.ColumnMap.EntryAt(i).SourceIndex;
+                        namedRow = item.Cleaner.ColumnMap[i].SourceIndex;
                     }
                     if (emailMapper != null && emailEntry == null && item.Cleaner.MapInputField(emailMapper.InputFieldIndex) == entry.SourceIndex)
                     {

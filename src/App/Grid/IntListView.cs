@@ -31,11 +31,6 @@ namespace App.Grid
             get { return kinds[index]; }
         }
 
-        public RecordGroup Parent
-        {
-            get { return parent; }
-        }
-
         /// <summary>
         /// The kinds by their enum names, e.g. "Header Join Gap" for 14, 18, 13.
         /// </summary>

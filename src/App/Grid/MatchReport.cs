@@ -258,7 +258,7 @@ namespace App.Grid
 				// prints as 85.
 				if (fuzzyLevel <= 0)
 				{
-					this.fuzzyLevelLabel.Text = (this.Data().Source().g() * 100f).ToString();
+					this.fuzzyLevelLabel.Text = (this.Data().Source.HorizontalScale * 100f).ToString();
 				}
 				else
 				{

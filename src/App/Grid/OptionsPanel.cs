@@ -10,6 +10,7 @@ using ColumnMapping;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Matching;
+using I = ColumnMapping.MappingCatalog;
 #endregion
 
 namespace App.Grid
@@ -305,13 +306,13 @@ namespace App.Grid
             {
                 // When the source count changed, the old selection no longer lines up, so every
                 // source starts checked. Otherwise the saved selection is kept.
-                if (GetModel().Catalog().ele.Length != GetModel().SourceCount())
+                if (GetModel().Catalog().ele.Length != GetModel().SourceCount)
                 {
-                    GetModel().Catalog().ele = new bool[GetModel().SourceCount()];
+                    GetModel().Catalog().ele = new bool[GetModel().SourceCount];
                     keepSelection = false;
                 }
 
-                for (int sourceIndex = 0; sourceIndex < GetModel().SourceCount(); sourceIndex++)
+                for (int sourceIndex = 0; sourceIndex < GetModel().SourceCount; sourceIndex++)
                 {
                     DataSource source = GetModel().SourceAt(sourceIndex);
                     CheckEdit check = new CheckEdit();

@@ -132,15 +132,15 @@ namespace App.Grid
         {
             ColumnGridView view = sender as ColumnGridView;
             int rowIndex = view.GetDataSourceRowIndex(e.RowHandle);
-            JobRecord record = GetController().GetRecord(rowIndex);
+            BackupRunner record = GetController().GetRecord(rowIndex);
 
             bool highlight;
             // Absolute indexes follow the Columns.AddRange order in InitializeComponent: 0 is the
             // project column, 9 the export column and 10 the status column. Reordering that array
             // or inserting a column silently moves these highlights onto other cells.
-            if ((e.Column.AbsoluteIndex == 0 && !record.GetOptions().HasProjectFile())
-                || (e.Column.AbsoluteIndex == 9 && !record.GetOptions().HasExportTarget())
-                || (e.Column.AbsoluteIndex == 10 && !record.GetOptions().IsReady()))
+            if ((e.Column.AbsoluteIndex == 0 && !record.Settings.OutputExists())
+                || (e.Column.AbsoluteIndex == 9 && !record.Settings.HasTarget())
+                || (e.Column.AbsoluteIndex == 10 && !record.Settings.IsReady()))
             {
                 highlight = true;
             }
@@ -154,7 +154,7 @@ namespace App.Grid
                 // The cell is only painted when the whole record is not ready. A missing project
                 // file or export target on a record that still reports ready leaves the cell with
                 // its default look.
-                if (!record.GetOptions().IsReady())
+                if (!record.Settings.IsReady())
                 {
                     if (view.FocusedRowHandle == e.RowHandle)
                     {
@@ -180,14 +180,14 @@ namespace App.Grid
             if (gridView.FocusedRowHandle != int.MinValue)
             {
                 int rowIndex = gridView.GetDataSourceRowIndex(gridView.FocusedRowHandle);
-                JobRecord record = GetController().GetRecord(rowIndex);
+                BackupRunner record = GetController().GetRecord(rowIndex);
                 // Documents are loaded lazily the first time a row gets focus, so the options
                 // panel always receives the document for the focused row.
-                if (record.GetDocument() == null)
+                if (record.Store == null)
                 {
-                    record.LoadDocument(false);
+                    record.Prepare(false);
                 }
-                optionsPanel.SetModel(record.GetDocument());
+                optionsPanel.SetModel(record.Store);
             }
         }
 
@@ -196,13 +196,13 @@ namespace App.Grid
             if (gridView.FocusedRowHandle != int.MinValue)
             {
                 int rowIndex = gridView.GetDataSourceRowIndex(gridView.FocusedRowHandle);
-                JobRecord record = GetController().GetRecord(rowIndex);
-                ExportDialog dialog = new ExportDialog();
+                BackupRunner record = GetController().GetRecord(rowIndex);
+                global::App.Index.ExportDialog dialog = new global::App.Index.ExportDialog();
                 dialog.SetBatchMode(true);
                 dialog.ShowDialog();
                 if (dialog.DialogResult == DialogResult.OK)
                 {
-                    record.GetOptions().SetExportTarget(dialog.GetExporter().GetTarget());
+                    record.Settings.Target = dialog.GetExporter().GetCurrentField();
                     gridView.RefreshData();
                 }
             }
@@ -213,17 +213,17 @@ namespace App.Grid
             if (gridView.FocusedRowHandle != int.MinValue)
             {
                 int rowIndex = gridView.GetDataSourceRowIndex(gridView.FocusedRowHandle);
-                JobRecord record = GetController().GetRecord(rowIndex);
+                BackupRunner record = GetController().GetRecord(rowIndex);
                 string path = TextInputHelper.PromptForPath();
                 if (!string.IsNullOrEmpty(path))
                 {
-                    record.GetOptions().SetProjectPath(path);
+                    record.Settings.OutputPath = path;
                     // The document is reloaded after the path changes, because a document cached
                     // from the previous project file would otherwise stay attached to the record.
                     // The panel is then given the new document.
-                    record.LoadDocument(false);
+                    record.Prepare(false);
                     gridView.RefreshData();
-                    optionsPanel.SetModel(record.GetDocument());
+                    optionsPanel.SetModel(record.Store);
                 }
             }
         }
@@ -233,13 +233,13 @@ namespace App.Grid
             if (gridView.FocusedRowHandle != int.MinValue)
             {
                 int rowIndex = gridView.GetDataSourceRowIndex(gridView.FocusedRowHandle);
-                JobRecord record = GetController().GetRecord(rowIndex);
-                SchedulerForm form = new SchedulerForm(record.GetOptions().GetScheduleTable());
+                BackupRunner record = GetController().GetRecord(rowIndex);
+                SchedulerForm form = new SchedulerForm(record.Settings.Table);
                 form.LookAndFeel.Assign(LookAndFeel);
-                form.Duration = record.GetOptions().GetDuration();
+                form.Duration = record.Settings.Interval;
                 if (form.ShowDialog() == DialogResult.OK)
                 {
-                    record.GetOptions().SetDuration(form.Duration);
+                    record.Settings.Interval = form.Duration;
                     gridView.RefreshData();
                 }
             }
@@ -247,11 +247,11 @@ namespace App.Grid
 
         private void OnAddItemClick(object sender, ItemClickEventArgs e)
         {
-            JobRecord.RecordOptions options = new JobRecord.RecordOptions();
-            options.SetEnabled(true);
+            BackupRunner.JobSettings options = new BackupRunner.JobSettings();
+            options.Enabled = true;
             // New jobs start ten minutes from now. For example, a job added at 14:00 gets a start
             // time of 14:10.
-            options.SetStartTime(DateTime.Now + TimeSpan.FromMinutes(10));
+            options.NextRun = DateTime.Now + TimeSpan.FromMinutes(10);
             if (RecordProvider != null)
             {
                 ProjectDocument document = RecordProvider();
@@ -261,10 +261,10 @@ namespace App.Grid
                 // handled here.
                 if (!string.IsNullOrEmpty(document.DocumentPath))
                 {
-                    options.SetProjectPath(document.DocumentPath);
+                    options.OutputPath = document.DocumentPath;
                 }
             }
-            JobRecord record = new JobRecord(options);
+            BackupRunner record = new BackupRunner(options);
             GetController().AddRecord(record);
             gridView.RefreshData();
         }
@@ -279,7 +279,7 @@ namespace App.Grid
                 if (result == DialogResult.OK)
                 {
                     int rowIndex = gridView.GetDataSourceRowIndex(gridView.FocusedRowHandle);
-                    JobRecord record = GetController().GetRecord(rowIndex);
+                    BackupRunner record = GetController().GetRecord(rowIndex);
                     // GetRecord may return null for an index that no longer maps to a record. In
                     // that case only the refresh runs.
                     if (record != null)

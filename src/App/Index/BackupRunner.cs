@@ -51,7 +51,7 @@ namespace App.Index
 	{
 		private System.Threading.Thread thread;
 
-		private App.Core.u progressSink;
+		private App.Core.RecordController progressSink;
 
 		private BackupRunner.JobSettings settings;
 
@@ -117,7 +117,7 @@ namespace App.Index
 			this.Store.LoadFile(this.Settings.OutputPath, reset);
 			if (this.PageTable != null)
 			{
-				this.Store.Catalog.A(this.PageTable);
+				this.Store.Catalog().A(this.PageTable);
 			}
 		}
 
@@ -151,8 +151,8 @@ namespace App.Index
 
 		private void ExportMatchedData()
 		{
-			DuplicateFinder finder = new DuplicateFinder(this.Store, this.Store.Layout, this.Store.TotalRecordCount, this.Store.HorizontalScale, this.Store.VerticalScale, this.Store.Navigator);
-			finder.a();
+			DuplicateFinder finder = new DuplicateFinder(this.Store, this.Store.Layout, this.Store.TotalRecordCount, this.Store.HorizontalScale, this.Store.VerticalScale, this.Store.Navigator());
+			finder.ReadPages();
 			finder.Recalculate();
 			finder.FindDuplicates();
 			string sOutFileNameOriginal = this.Settings.Target.DataType;
@@ -180,7 +180,7 @@ namespace App.Index
 			this.Settings.Target.DataType = sOutFileNameOriginal;
 		}
 
-		public App.Core.u ProgressSink
+		public App.Core.RecordController ProgressSink
 		{
 			get
 			{
@@ -271,7 +271,8 @@ namespace App.Index
 				while (true)
 				{
 					DevExpress.XtraScheduler.Appointment occurrence = appointment.GetOccurrence(index);
-					if (occurrence.Start > DateTime.Now)
+					// GetOccurrence gives null past the end of the pattern's range.
+					if (occurrence == null || occurrence.Start > DateTime.Now)
 					{
 						break;
 					}
@@ -348,6 +349,8 @@ namespace App.Index
 			private DateTime lastRun;
 
 			private TimeSpan interval = new TimeSpan(0L);
+
+			private bool enabled;
 
 			public JobSettings()
 			{
@@ -542,9 +545,9 @@ namespace App.Index
 				set
 				{
 					this.status = value;
-					if (this.Owner != null && this.Owner.ProgressSink.dhp != null)
+					if (this.Owner != null && this.Owner.ProgressSink.StateChanged != null)
 					{
-						this.Owner.ProgressSink.dhp(this.status);
+						this.Owner.ProgressSink.StateChanged(this.status);
 					}
 				}
 			}
@@ -558,6 +561,21 @@ namespace App.Index
 				set
 				{
 					this.completed = value;
+				}
+			}
+
+			/// <summary>
+			/// Whether the job's monitor runs (the active column; RecordController starts and stops it).
+			/// </summary>
+			public bool Enabled
+			{
+				get
+				{
+					return this.enabled;
+				}
+				set
+				{
+					this.enabled = value;
 				}
 			}
 

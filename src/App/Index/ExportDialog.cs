@@ -12,8 +12,8 @@ using App.Core;
 namespace App.Index
 {
     /// <summary>
-    /// Export dialog. Radio order matters: Type() casts SelectedIndex straight to DataSourceType,
-    /// so items must stay aligned with that enum's values.
+    /// Export dialog. Radio order matters: Type() looks the kind of each item up by SelectedIndex
+    /// in RadioKinds, so the two lists must stay aligned.
     /// </summary>
     public class ExportDialog : XtraForm
     {
@@ -188,7 +188,7 @@ namespace App.Index
         {
             ExportDialog exportForm = new ExportDialog();
             exportForm.SetSourceTable(ReportTable);
-            IMapperDataSource Manager = ExporterFactory.CreateExporter(asr.GetSourceType());
+            IMapperDataSource Manager = SourceFactory.CreateSourceOfType(asr.GetSourceType());
             bool ProcessCompleted = false;
             if (Manager != null)
             {
@@ -220,7 +220,7 @@ namespace App.Index
             {
                 NoPath = Path.GetFileName(exportPath.FileName);
                 Application.DoEvents();
-                var ext = ExporterFactory.CreateExporterForFile(exportPath.FileName);
+                var ext = SourceFactory.OpenSource(exportPath.FileName);
                 if (ext != null)
                 {
                     ExportDialog ef = new ExportDialog();
@@ -232,7 +232,7 @@ namespace App.Index
                 }
 
                 // 特例部分
-                else if (ExporterFactory.GetTypeFromFileName(exportPath.FileName) == DataSourceType.XML)
+                else if (SourceFactory.DetectSourceType(exportPath.FileName) == DataSourceType.XML)
                 {
                     string FileName = Path.GetFileNameWithoutExtension(exportPath.FileName);
                     DocumentWriter.WriteXml(MySql, FileName, exportPath.FileName, option);
@@ -243,11 +243,15 @@ namespace App.Index
         }
 
 
+        // The kinds of the radio items in their order: xlsx, xls, csv, txt, MySql, SQL Server, XML,
+        // Html, mdb, accdb, Excel XML 2003, xlsb. Html and Excel XML 2003 are written as XML, xlsb
+        // as a 2007 workbook.
+        private static readonly DataSourceType[] RadioKinds = { DataSourceType.Excel2007, DataSourceType.XLS, DataSourceType.CSV, DataSourceType.FixedWidthTextFile, DataSourceType.MySql, DataSourceType.SqlServer, DataSourceType.XML, DataSourceType.XML, DataSourceType.Access, DataSourceType.Access2007, DataSourceType.XML, DataSourceType.Excel2007 };
+
         private DataSourceType Type() {
             DataSourceType ERS = DataSourceType.Excel;
-            // The Excel default is overwritten unconditionally; the cast depends on the radio
-            // order matching DataSourceType.
-            ERS = (DataSourceType)exportTypeRadio.SelectedIndex;
+            // The Excel default stays only while no item is selected.
+            if (exportTypeRadio.SelectedIndex >= 0) ERS = RadioKinds[exportTypeRadio.SelectedIndex];
             return ERS;
         }
 

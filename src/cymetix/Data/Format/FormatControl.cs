@@ -105,7 +105,7 @@ namespace cymetix.Data.Format
         /// </summary>
         private void createAndShowFormattedLists()
         {
-            for (int i = 0; i < Project.SourceCount(); i++)
+            for (int i = 0; i < Project.SourceCount; i++)
             {
                 DataSource tableProject = Project.SourceAt(i);
                 DataFormatter dataFormatter = Project.SourceAt(i).getDataFormatter();
@@ -177,7 +177,7 @@ namespace cymetix.Data.Format
         /// </summary>
         private void bindOptionsToGrids(int visibleIndex)
         {
-            if (visibleIndex >= 0 && (Project.SourceCount() > 0))
+            if (visibleIndex >= 0 && (Project.SourceCount > 0))
             {
                 VisibleIndex = visibleIndex;
                 fieldsGridControlVirtualList = new global::App.Index.GridDataSource(Project.SourceAt(visibleIndex).getDataFormatter().FieldFormatMappersList);
@@ -359,7 +359,7 @@ namespace cymetix.Data.Format
         /// </summary>
         private void projectChanged()
         {
-            FieldFormatMapper projectFieldFormatMapper = Project.FormatMappers()[0];
+            FieldFormatMapper projectFieldFormatMapper = Project.FormatMappers[0];
             changedMapper(projectFieldFormatMapper);
             formatChanged();
         }
@@ -372,11 +372,11 @@ namespace cymetix.Data.Format
         {
             if (mapperToUse != null)
             {
-                if (mapperToUse.Name == ProjectDocument.ProjectTableNames.ProjectTableName())
+                if (mapperToUse.Name == ProjectDocument.ProjectTableNames.ProjectTableName)
                 {
                     changeColorOfActiveGrid(projectGridView);
                 }
-                else if (mapperToUse.Name == ProjectDocument.ProjectTableNames.ProjectTableAlias())
+                else if (mapperToUse.Name == ProjectDocument.ProjectTableNames.ProjectTableAlias)
                 {
                     changeColorOfActiveGrid(dataSourceGridView);
                 }
@@ -451,7 +451,7 @@ namespace cymetix.Data.Format
         private void filterChanged(bool filterOn, String word)
         {
             FilterFromWordReplacements = filterOn ? word : "";
-            for (int i = 0; i < Project.SourceCount(); i++)
+            for (int i = 0; i < Project.SourceCount; i++)
             {
                 ColumnGridView gridView = Project.SourceAt(i).getDataFormatter().GridView;
                 if (filterOn)
@@ -518,7 +518,7 @@ namespace cymetix.Data.Format
             regExControl.CurrentCatalog = null;
             if (Project != null)
             {
-                for (int i = 0; i < Project.SourceCount(); i++)
+                for (int i = 0; i < Project.SourceCount; i++)
                 {
                     GridControl gridControl = Project.SourceAt(i).getDataFormatter().GridControl;
                     GridViewAdapter gridViewAdapter = Project.SourceAt(i).getSourceDataView().locateGridView();
@@ -549,7 +549,7 @@ namespace cymetix.Data.Format
                     createTabPagesEvents();
                     createAndShowFormattedLists();
                     ProjectxtraTabControlHelper.createToolTip(mainXtraTabControl, "These dynamic tabs show your data as modified by the options below. Select different tabs to apply options to other tables.");
-                    projectGridControl.DataSource = new global::App.Index.GridDataSource(Project.FormatMappers());
+                    projectGridControl.DataSource = new global::App.Index.GridDataSource(Project.FormatMappers);
                     projectGridView.Columns[0].ToolTip = "Click on an individual field to see the associated Word Smith formatting.";
                     projectGridView.Columns[1].ToolTip = "if \"Shared Settings\" checked on project level and on data source level. Wordsmith settings will be applied on every checked field. If unchecked will not use shared settings, settings would be unique to the field and or data source.";
                     projectGridView.Columns[2].ToolTip = "Checked when field has been formatted.";
@@ -959,7 +959,7 @@ namespace cymetix.Data.Format
 
         private void projectGridView_CellValueChanging(object sender, CellValueChangedEventArgs e)
         {
-            Project.FormatMappers().SetData(e.Value, e.RowHandle, e.Column.ColumnHandle);
+            Project.FormatMappers.SetData(e.Value, e.RowHandle, e.Column.ColumnHandle);
             projectChanged();
         }
 
@@ -1021,7 +1021,7 @@ namespace cymetix.Data.Format
         /// </summary>
         private void projectGridView_CustomDrawCell(object sender, DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventArgs e)
         {
-            FieldFormatMappersList fieldFormatMappersList = Project.FormatMappers();
+            FieldFormatMappersList fieldFormatMappersList = Project.FormatMappers;
             commondDrawCell(sender, e, fieldFormatMappersList);
         }
         /// <summary>
@@ -1459,7 +1459,7 @@ namespace cymetix.Data.Format
             // dataSourceGridView
             // 
             this.dataSourceGridView.GridControl = this.dataSourceGridControl;
-            this.dataSourceGridView.Export = null;
+            this.dataSourceGridView.Export(null);
             this.dataSourceGridView.HorzScrollVisibility = DevExpress.XtraGrid.Views.Base.ScrollVisibility.Never;
             this.dataSourceGridView.Name = "dataSourceGridView";
             this.dataSourceGridView.OptionsSelection.EnableAppearanceFocusedRow = false;
@@ -1505,7 +1505,7 @@ namespace cymetix.Data.Format
             this.projectGridView.Appearance.HeaderPanel.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
             this.projectGridView.ColumnPanelRowHeight = 40;
             this.projectGridView.GridControl = this.projectGridControl;
-            this.projectGridView.Export = null;
+            this.projectGridView.Export(null);
             this.projectGridView.HorzScrollVisibility = DevExpress.XtraGrid.Views.Base.ScrollVisibility.Never;
             this.projectGridView.Name = "projectGridView";
             this.projectGridView.OptionsSelection.EnableAppearanceFocusedRow = false;
@@ -1589,7 +1589,7 @@ namespace cymetix.Data.Format
             // regexGridView
             // 
             this.regexGridView.GridControl = this.regexGridControl;
-            this.regexGridView.Export = null;
+            this.regexGridView.Export(null);
             this.regexGridView.Name = "regexGridView";
             this.regexGridView.OptionsSelection.EnableAppearanceFocusedRow = false;
             this.regexGridView.OptionsView.ShowGroupPanel = false;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Matching;
 using App.Grid;
 using App.Core;
+using ReguLazy;
 
 namespace cymetix.Data.Format
 {

@@ -3,6 +3,7 @@ using Matching;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
+using ReguLazy;
 using Analysis;
 
 namespace cymetix.Data.Format

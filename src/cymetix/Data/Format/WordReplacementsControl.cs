@@ -748,7 +748,7 @@ namespace cymetix.Data.Format
             // click, so a cancel takes effect at the next progress report.
             if (cancelCheckButton.Checked)
             {
-                resultIndexer.ExitAllThreads(true);
+                resultIndexer.SetCancelRequested(true);
                 XtraMessageBox.Show("User canceled!");
             }
         }

@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using ColumnMapping;
+using cymetix.Aids;
+using cymetix.Data.Format;
+using Dialogs;
+using Matching;
+using Xunit;
+
+namespace App.Tests
+{
+    /// <summary>
+    /// The cleaning layer (cymetix.Data.Format) on small CSV sources: the formatter's rules, the
+    /// calculated fields, the regex steps, the column analysis and the error paths they check.
+    /// </summary>
+    public class FormatTests
+    {
+        private static DataSource AddCsv(ProjectDocument doc, string folder, string name, string text)
+        {
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, text);
+            Analysis.DataCache.DefaultFolder = folder;
+            CsvDataSource csv = new CsvDataSource(path, true, ',', '"', '"', '#', "utf-8");
+            ExportTarget target = csv.GetCurrentField();
+            csv.SetFieldSelected(target, true);
+            DataSource ds = new DataSource(doc);
+            ds.A(csv);
+            ds.j();
+            doc.AddLoadedSource(ds);
+            return ds;
+        }
+
+        private static DataFormatter NewFormatter(string csvText)
+        {
+            ProjectDocument doc = new ProjectDocument();
+            DataSource ds = AddCsv(doc, FoundationTests.NewFolder(), "people.csv", csvText);
+            doc.SelectSource(ds);
+            return ds.Data;
+        }
+
+        private static int WordRow(WordsVisualizator words, string word)
+        {
+            for (int i = 0; i < words.RecordCount; i++)
+            {
+                if ((string)words.GetData(i, 0) == word)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        [Fact]
+        public void WordReplacementsReplaceAndDeleteWholeWords()
+        {
+            DataFormatter formatter = NewFormatter("Name,City\nBob Smyth,Oslo\nAnn Smyth,Rome\n");
+            int column = formatter.OutputFieldsList.GetIndexFromName("Name");
+            Assert.Equal("Bob Smyth", formatter.GetData(0, column));
+
+            FieldFormatMapper mapper = formatter.FieldFormatMappersList["Name"];
+            mapper.UseParentMapper = false;
+            WordReplacements replacements = mapper.WordReplacements;
+            replacements.Refresh(false);
+            WordsVisualizator words = replacements.WordsVisualizator;
+            // Words are counted lower-cased; "smyth" is in both rows.
+            int smyth = WordRow(words, "smyth");
+            Assert.True(smyth >= 0);
+            Assert.Equal(2, Convert.ToInt32(words.GetData(smyth, 4)));
+
+            words.SetData("Smith", smyth, 1);
+            Assert.Equal("Bob Smith", formatter.GetData(0, column));
+            Assert.Equal("Ann Smith", formatter.GetData(1, column));
+
+            // A word marked for deletion is only removed.
+            words.SetData(true, WordRow(words, "bob"), 3);
+            Assert.Equal("Smith", ((string)formatter.GetData(0, column)).Trim());
+            Assert.Equal("Ann Smith", formatter.GetData(1, column));
+
+            // Combined words go up to three words; "Branch & Buckle" gives six.
+            char[] separator = mapper.Separator.ToCharArray();
+            Assert.Equal(6, WordReplacements.GetCombinedWords("Branch & Buckle", 3, ref separator, false).Length);
+            Assert.Single(WordReplacements.GetCombinedWords("Branch", 3, ref separator, true));
+        }
+
+        [Fact]
+        public void NumericFieldTakesTheUnitOffItsSide()
+        {
+            DataFormatter formatter = NewFormatter("Weight,Price\n12 kg,$5\n");
+            NumericFormattedField weight = new NumericFormattedField(formatter.FieldFormatMappersList["Weight"]);
+            weight.Format = "# kg";
+            Assert.Equal(NumericFormattedField.ValueSides.Left, weight.ValueSide);
+            Assert.Equal(12.0, weight.ExtractNumber("12 kg"));
+            Assert.Equal(1234.5, weight.ExtractNumber(" 1,234.5 kg "));
+            Assert.Equal("heavy", weight.ExtractNumber("heavy"));
+            Assert.Equal(DBNull.Value, weight.ExtractNumber(DBNull.Value));
+
+            NumericFormattedField price = new NumericFormattedField(formatter.FieldFormatMappersList["Price"]);
+            price.Format = "$#";
+            Assert.Equal(NumericFormattedField.ValueSides.Right, price.ValueSide);
+            price.InputData = formatter.InputData;
+            Assert.Equal(5.0, price.FormatValue(0));
+            price.SimpleFieldType = typeof(double);
+            Assert.Equal(typeof(double), price.ValueType);
+        }
+
+        [Fact]
+        public void CalculatedFieldsConcatenateFillAndShift()
+        {
+            DataFormatter formatter = NewFormatter("First,Last,Nick\nAnn,Lee,\nBen,,Bo\n");
+            formatter.CalculatedFieldsManager.Add(new ConcatenatedField(new List<string> { "First", "Last" }));
+            formatter.CalculatedFieldsManager.Add(new ShiftedFields(new List<string> { "Last", "Nick" }));
+            formatter.Refresh();
+
+            int concatenated = formatter.OutputFieldsList.GetIndexFromName("First_Last");
+            Assert.True(concatenated >= 0);
+            Assert.Equal("Ann Lee", formatter.GetData(0, concatenated));
+            Assert.Equal("Ben ", formatter.GetData(1, concatenated));
+
+            // Shift moves "Bo" into the empty Last and leaves Nick empty.
+            int last = formatter.OutputFieldsList.GetIndexFromName("Last");
+            int nick = formatter.OutputFieldsList.GetIndexFromName("Nick");
+            Assert.Equal("Bo", formatter.GetData(1, last));
+            Assert.True(App.Core.CellComparer.IsDBNullOrEmptyString(formatter.GetData(1, nick)));
+            Assert.Equal("Lee", formatter.GetData(0, last));
+
+            // The manager lists them as a table, and they survive a save and load.
+            Assert.Equal(2, formatter.CalculatedFieldsManager.RecordCount);
+            Assert.Equal(ConcatenatedField.TypeNameConstant, formatter.CalculatedFieldsManager.GetData(0, 1));
+            CalculatedFieldsManager loaded = new CalculatedFieldsManager();
+            loaded.FromTable(formatter.CalculatedFieldsManager.SaveToTable());
+            Assert.Equal(2, loaded.RecordCount);
+            Assert.Equal("First_Last", loaded.GetData(0, 0));
+        }
+
+        [Fact]
+        public void FillIfNullTakesTheFirstValueThatIsThere()
+        {
+            FillIfNullFields fill = new FillIfNullFields(new List<string> { "Nick", "First" });
+            Assert.Equal("Nick_First", fill.Name);
+            Assert.Equal(FillIfNullFields.TypeNameConstant, fill.TypeName());
+            // A field bound to names the output does not have is invalid.
+            ConcatenatedField unbound = new ConcatenatedField(new List<string> { "Missing", "Other" });
+            Assert.False(unbound.Valid);
+        }
+
+        [Fact]
+        public void RegexStepsSplitAValueIntoNamedParts()
+        {
+            RegexSteps steps = new RegexSteps("phone");
+            Entry entry = new Entry();
+            entry.Pattern = @"(?<area>\d{3})-(?<number>\d{4})";
+            steps.AddRule(entry);
+            steps.Rebuild();
+            Assert.Equal(1, steps.RuleCount);
+
+            string[] names;
+            bool satisfactory;
+            List<string> values = steps.Apply("555-1234", out names, out satisfactory);
+            Assert.True(satisfactory);
+            Assert.Equal(new[] { "phone", "area", "number" }, names);
+            Assert.Equal("555-1234", values[0]);
+            Assert.Equal("555", values[Array.IndexOf(names, "area")]);
+            Assert.Equal("1234", values[Array.IndexOf(names, "number")]);
+
+            steps.Apply("no digits", out names, out satisfactory);
+            Assert.False(satisfactory);
+
+            // The steps go through a table and back; Set takes a list of steps.
+            RegexSteps copy = new RegexSteps("copy");
+            copy.LoadTable(steps.ToDataTable());
+            Assert.Equal(entry.Pattern, copy[0].Pattern);
+            RegexSteps other = new RegexSteps("other");
+            other.Set(new List<Entry> { entry });
+            Assert.Equal(1, other.RuleCount);
+        }
+
+        [Fact]
+        public void RegexFieldShowsTheErrorOfABadPattern()
+        {
+            DataFormatter formatter = NewFormatter("Phone\n555-1234\n");
+            FieldFormatMapper mapper = formatter.FieldFormatMappersList["Phone"];
+            RegExField field = new RegExField(mapper);
+            RegexSteps steps = new RegexSteps(mapper);
+            Entry good = new Entry();
+            good.Pattern = @"(?<area>\d{3})-(?<number>\d{4})";
+            steps.AddRule(good);
+            steps.Rebuild();
+            field.RegexStepList = steps;
+            Assert.Equal("", field.ParsingErrorMessage);
+            // One part per group; the whole match is named after the field.
+            Assert.Equal(3, field.Count);
+            Assert.Equal("Phone", field[0].Name);
+            Assert.Equal("area", field[1].Name);
+
+            RegexSteps bad = new RegexSteps(mapper);
+            Entry broken = new Entry();
+            broken.Pattern = "(unclosed";
+            bad.AddRule(broken);
+            field.RegexStepList = bad;
+            Assert.False(string.IsNullOrEmpty(field.ParsingErrorMessage));
+            Assert.Equal(0, field.Count);
+        }
+
+        [Fact]
+        public void AnalysisCountsEmptyAndFilledValues()
+        {
+            ProjectDocument doc = new ProjectDocument();
+            DataSource ds = AddCsv(doc, FoundationTests.NewFolder(), "people.csv", "Name,City\nAnn,Oslo\n,Rome\nBob,\n");
+            doc.SelectSource(ds);
+            Analyzer analyzer = new Analyzer(ds);
+            analyzer.Analyze();
+            OrdinaryFieldAnalyzer name = null;
+            foreach (ColumnAnalyzer columnAnalyzer in analyzer.OutputColumnAnalyzersList)
+            {
+                if (columnAnalyzer.Name == "Name")
+                {
+                    name = columnAnalyzer as OrdinaryFieldAnalyzer;
+                }
+            }
+            Assert.NotNull(name);
+            Assert.Equal(1, name.Empty.Count);
+            Assert.Equal(2, name.Filled.Count);
+
+            // Analyzing again starts from zero.
+            analyzer.Analyze();
+            Assert.Equal(2, name.Filled.Count);
+
+            // The printed report has a row per counted value, with its share of the rows.
+            SummaryReport report = new SummaryReport(analyzer.OutputColumnAnalyzersList);
+            DataRow[] rows = report.Table.Select("Column = 'Name' AND Value = 'Filled'");
+            Assert.Single(rows);
+            Assert.Equal(2, (int)rows[0][SummaryReport.CountColumnName]);
+            Assert.Equal(66.67, (double)rows[0][SummaryReport.PercentColumnName]);
+
+            // A cell read by column name; the "_original" suffix reads the cleaned input and an
+            // unknown name gives null.
+            Assert.Equal("Rome", InputValueHelper.A(ds.Data, 1, "City"));
+            Assert.Equal("Oslo", InputValueHelper.A(ds.Data, 0, "City" + InputValueHelper.OriginalSuffix));
+            Assert.Null(InputValueHelper.A(ds.Data, 0, "Nothing"));
+        }
+
+        [Fact]
+        public void DocumentWriterWritesAndReadsBackATable()
+        {
+            DataFormatter formatter = NewFormatter("Name,Age\nAnn,30\n");
+            string file = Path.Combine(FoundationTests.NewFolder(), "out" + DocumentWriter.GetExtension());
+            Assert.True(DocumentWriter.WriteXml(formatter, "people", file));
+            DataTable table = DocumentWriter.Read(file);
+            Assert.Equal("people", table.TableName);
+            Assert.Equal(1, table.Rows.Count);
+            Assert.Equal("Ann", table.Rows[0]["Name"]);
+            Assert.Equal(typeof(string), DocumentWriter.GetColumnType(formatter, 0));
+
+            // Replacement lists are saved and loaded the same way.
+            FieldFormatMapper mapper = formatter.FieldFormatMappersList["Name"];
+            mapper.UseParentMapper = false;
+            mapper.WordReplacements.Refresh(false);
+            WordsVisualizator words = mapper.WordReplacements.WordsVisualizator;
+            words.SetData("Anna", WordRow(words, "ann"), 1);
+            string list = Path.Combine(FoundationTests.NewFolder(), "list.xml");
+            mapper.WordReplacements.Save(list);
+            words.Load(list);
+            Assert.Equal("Anna", words.GetData(WordRow(words, "ann"), 1));
+        }
+
+        [Fact]
+        public void FieldTypesAreGuessedFromNamesAndValues()
+        {
+            List<MatchResult> pairs = MatchHelper.FindSimilarFields(new List<string> { "Phone", "City" }, new List<string> { "phone", "Zip" });
+            Assert.Single(pairs);
+            Assert.Equal("phone", pairs[0].I2Name);
+            Assert.Equal(0.0, pairs[0].Distance, 6);
+
+            MatchingFinder finder = new MatchingFinder(null, null, 10);
+            Assert.Equal(FieldFormatMapper.SpecType2String(FieldFormatMapper.SpecTypes.Email),
+                finder.GuessFromValues(new List<string> { "a@b.com", "c@d.org" }));
+            Assert.Equal(FieldFormatMapper.SpecType2String(FieldFormatMapper.SpecTypes.Zip),
+                finder.GuessFromValues(new List<string> { "12345", "12345-6789" }));
+            Assert.Equal("", finder.GuessFromValues(new List<string> { "red", "blue" }));
+            Assert.Equal("", finder.GuessFromValues(new List<string>()));
+        }
+    }
+}

@@ -1,0 +1,230 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Threading;
+using App.Core;
+using App.Editors;
+using App.Index;
+using ColumnMapping;
+using DevExpress.XtraScheduler;
+using Matching;
+using Xunit;
+
+namespace App.Tests
+{
+    /// <summary>
+    /// Batch jobs: a job (BackupRunner with its JobSettings) in the persisted job list
+    /// (RecordController), its monitor loop (JobMonitor) and its schedule (SchedulerForm's table).
+    /// </summary>
+    public class SchedulerTests
+    {
+        /// <summary>
+        /// A saved project with one CSV source whose Name field is matched.
+        /// </summary>
+        private static string SaveProject(string folder)
+        {
+            Analysis.DataCache.DefaultFolder = folder;
+            string csvPath = Path.Combine(folder, "people.csv");
+            File.WriteAllText(csvPath, "Name,City\nAnn,Oslo\nBob,Rome\nAnn,Oslo\n");
+            ProjectDocument doc = new ProjectDocument();
+            CsvDataSource csv = new CsvDataSource(csvPath, true, ',', '"', '"', '#', "utf-8");
+            csv.SetFieldSelected(csv.GetCurrentField(), true);
+            DataSource ds = new DataSource(doc);
+            ds.A(csv);
+            ds.j();
+            doc.AddLoadedSource(ds);
+            doc.SelectSource(ds);
+            doc.Host.Refresh();
+            string project = Path.Combine(folder, "project.xml");
+            doc.SaveToFile(project);
+            doc.Dispose();
+            return project;
+        }
+
+        /// <summary>
+        /// A CSV export target the way the export dialog prepares it in batch mode.
+        /// </summary>
+        private static ExportTarget CsvTarget(string folder)
+        {
+            string file = Path.Combine(folder, "export.csv");
+            IMapperDataSource writer = DataSource.PrepareExport(null, DataSourceType.CSV, ref file, null, true);
+            return writer.GetCurrentField();
+        }
+
+        private static RecordController NewController(string folder)
+        {
+            RecordController controller = new RecordController();
+            controller.FilePath = Path.Combine(folder, "jobs.xml");
+            return controller;
+        }
+
+        /// <summary>
+        /// Waits (at most 30 s) until the monitor has settled the job after a run.
+        /// </summary>
+        private static void WaitForRun(BackupRunner job)
+        {
+            DateTime limit = DateTime.Now.AddSeconds(30);
+            while (job.Settings.Status == JobState.Working || job.Settings.LastRun == DateTime.MinValue && job.Settings.Status != JobState.Failed)
+            {
+                Assert.True(DateTime.Now < limit, "the job did not run");
+                Thread.Sleep(100);
+            }
+        }
+
+        [Fact]
+        public void DueJobRunsAndExportsThenWaitsForItsNextTurn()
+        {
+            string folder = FoundationTests.NewFolder();
+            BackupRunner.JobSettings settings = new BackupRunner.JobSettings();
+            settings.OutputPath = SaveProject(folder);
+            settings.Target = CsvTarget(folder);
+            settings.Incremental = true;
+            settings.Enabled = true;
+            // Recurring every minute from a moment just past, so the first poll finds it due.
+            settings.NextRun = DateTime.Now.AddSeconds(-1);
+            settings.Interval = TimeSpan.FromMinutes(1);
+            BackupRunner job = new BackupRunner(settings);
+            Assert.Equal(JobState.Idle, settings.Status);
+            Assert.True(job.HasPendingAppointments);
+
+            RecordController controller = NewController(folder);
+            JobState reported = JobState.Undefined;
+            controller.StateChanged += delegate(JobState state) { reported = state; };
+            controller.AddRecord(job);
+            WaitForRun(job);
+            controller.RemoveRecord(job);
+
+            Assert.Equal(JobState.Idle, settings.Status);
+            Assert.Equal(JobState.Idle, reported);
+            Assert.NotEmpty(Directory.GetFiles(folder, "export*"));
+            // Run for this turn: the next one is a minute after the start.
+            Assert.False(job.HasPendingAppointments);
+        }
+
+        [Fact]
+        public void JobThatIsNotDueDoesNotRun()
+        {
+            string folder = FoundationTests.NewFolder();
+            BackupRunner.JobSettings settings = new BackupRunner.JobSettings();
+            settings.OutputPath = SaveProject(folder);
+            settings.Target = CsvTarget(folder);
+            settings.Incremental = true;
+            settings.Enabled = true;
+            settings.NextRun = DateTime.Now.AddHours(1);
+            BackupRunner job = new BackupRunner(settings);
+            Assert.False(job.HasPendingAppointments);
+
+            RecordController controller = NewController(folder);
+            controller.AddRecord(job);
+            Thread.Sleep(1500);
+            controller.RemoveRecord(job);
+
+            Assert.Equal(JobState.Idle, settings.Status);
+            Assert.Equal(DateTime.MinValue, settings.LastRun);
+            Assert.Empty(Directory.GetFiles(folder, "export*"));
+        }
+
+        [Fact]
+        public void ScheduledAppointmentsDecideWhenAJobIsDue()
+        {
+            BackupRunner.JobSettings settings = new BackupRunner.JobSettings();
+            BackupRunner job = new BackupRunner(settings);
+            SchedulerStorage storage = new SchedulerStorage();
+            Analysis.SchedulerForm.BindStorage(storage, settings.Table);
+
+            // A one-off appointment still to come is not due.
+            storage.Appointments.Add(new Appointment(AppointmentType.Normal, DateTime.Now.AddHours(2), DateTime.Now.AddHours(2)));
+            Assert.False(job.HasPendingAppointments);
+
+            // A daily pattern of three occurrences that all lie before the last run is not due;
+            // one that began yesterday is due again today until it has run.
+            Appointment pattern = new Appointment(AppointmentType.Pattern, DateTime.Now.AddDays(-10), DateTime.Now.AddDays(-10));
+            pattern.RecurrenceInfo.Range = RecurrenceRange.OccurrenceCount;
+            pattern.RecurrenceInfo.OccurrenceCount = 3;
+            storage.Appointments.Add(pattern);
+            settings.LastRun = DateTime.Now.AddDays(-5);
+            Assert.False(job.HasPendingAppointments);
+
+            Appointment daily = new Appointment(AppointmentType.Pattern, DateTime.Now.AddDays(-1).AddMinutes(-1), DateTime.Now.AddDays(-1).AddMinutes(-1));
+            storage.Appointments.Add(daily);
+            Assert.True(job.HasPendingAppointments);
+            settings.LastRun = DateTime.Now;
+            Assert.False(job.HasPendingAppointments);
+        }
+
+        [Fact]
+        public void JobListKeepsItsJobsAndSchedules()
+        {
+            string folder = FoundationTests.NewFolder();
+            RecordController controller = NewController(folder);
+            BackupRunner.JobSettings settings = new BackupRunner.JobSettings();
+            settings.OutputPath = SaveProject(folder);
+            settings.Target = CsvTarget(folder);
+            settings.Full = true;
+            settings.NextRun = new DateTime(2030, 1, 2, 3, 4, 0);
+            SchedulerStorage storage = new SchedulerStorage();
+            Analysis.SchedulerForm.BindStorage(storage, settings.Table);
+            Appointment weekly = new Appointment(AppointmentType.Pattern, settings.NextRun, settings.NextRun);
+            weekly.RecurrenceInfo.Type = RecurrenceType.Weekly;
+            weekly.RecurrenceInfo.WeekDays = WeekDays.Monday | WeekDays.Friday;
+            storage.Appointments.Add(weekly);
+            controller.AddRecord(new BackupRunner(settings));
+            // The time column keeps the date.
+            controller.SetData(new DateTime(2000, 1, 1, 5, 6, 0), 0, 2);
+
+            RecordController reloaded = NewController(folder);
+            reloaded.Initialize();
+            Assert.Equal(1, reloaded.RecordCount);
+            Assert.Null(reloaded.GetRecord(1));
+            BackupRunner.JobSettings loaded = reloaded.GetRecord(0).Settings;
+            Assert.Equal(settings.OutputPath, reloaded.GetData(0, 0));
+            Assert.Equal(new DateTime(2030, 1, 2, 5, 6, 0), loaded.NextRun);
+            Assert.True(loaded.Full);
+            Assert.False(loaded.Enabled);
+            Assert.Equal(settings.Target.FilePath, reloaded.GetData(0, 9));
+            Assert.Equal(JobState.Idle, reloaded.GetData(0, 10));
+            SchedulerStorage reread = new SchedulerStorage();
+            Analysis.SchedulerForm.BindStorage(reread, loaded.Table);
+            Assert.Equal(1, reread.Appointments.Count);
+            Assert.Equal(WeekDays.Monday | WeekDays.Friday, reread.Appointments[0].RecurrenceInfo.WeekDays);
+        }
+
+        [Fact]
+        public void JobWithoutProjectOrTargetIsNotReadyAndAFailedRunIsMarked()
+        {
+            string folder = FoundationTests.NewFolder();
+            RecordController controller = NewController(folder);
+            BackupRunner.JobSettings settings = new BackupRunner.JobSettings();
+            BackupRunner job = new BackupRunner(settings);
+            controller.AddRecord(job);
+            // No project file and no export target: not ready, and a run does nothing.
+            Assert.False(settings.IsReady());
+            Assert.Equal(JobState.Undefined, settings.Status);
+            Assert.False(job.TryRun());
+            settings.Target = CsvTarget(folder);
+            Assert.False(settings.IsReady());
+
+            // A project file that is not a project: the due run fails and is marked failed.
+            string broken = Path.Combine(folder, "broken.xml");
+            File.WriteAllText(broken, "not a project");
+            settings.OutputPath = broken;
+            settings.NextRun = DateTime.Now.AddSeconds(-1);
+            // Ticking the active column starts the job's monitor.
+            controller.SetData(true, 0, 5);
+            WaitForRun(job);
+            controller.RemoveRecord(job);
+            Assert.Equal(JobState.Failed, settings.Status);
+            Assert.Equal(DateTime.MinValue, settings.LastRun);
+        }
+
+        [Fact]
+        public void JobListStaysDisabledInTheUnregisteredTrial()
+        {
+            Assert.False(ApplicationState.IsLicensed);
+            using (App.Grid.RecordsControl control = new App.Grid.RecordsControl())
+            {
+                Assert.False(control.Enabled);
+            }
+        }
+    }
+}

@@ -1,0 +1,291 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using App.Core;
+using App.Editors;
+using App.Grid;
+using App.Index;
+using ColumnMapping;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Base;
+using Matching;
+using Xunit;
+
+namespace App.Tests
+{
+    /// <summary>
+    /// The screens the main window hosts or opens, driven through their own controls.
+    /// </summary>
+    public class ScreenTests
+    {
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        private static void Click(object owner, string button)
+        {
+            Field<IButtonControl>(owner, button).PerformClick();
+        }
+
+        private static string TempFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "screens" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// A project with one CSV source, loaded the way the CSV dialog loads it.
+        /// </summary>
+        private static ProjectDocument Project(string text)
+        {
+            string path = Path.Combine(TempFolder(), "people.csv");
+            File.WriteAllText(path, text);
+            CsvDataSource csv = new CsvDataSource(path, true, ',', '"', '"', '#', "utf-8");
+            csv.SetFieldSelected(csv.GetCurrentField(), true);
+            ProjectDocument doc = new ProjectDocument();
+            DataSource ds = new DataSource(doc);
+            ds.A(csv);
+            ds.j();
+            doc.AddLoadedSource(ds);
+            doc.SelectSource(ds);
+            return doc;
+        }
+
+        /// <summary>
+        /// Answers the next message box with its default (OK) button.
+        /// </summary>
+        private static void AnswerNextMessageBox(List<string> shown)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.Modal && form.AcceptButton != null)
+                    {
+                        timer.Stop();
+                        shown.Add(form.Text);
+                        form.AcceptButton.PerformClick();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void LabelDialogAddsEditsAndDeletesPairs()
+        {
+            GridForm form = new GridForm();
+            PairTable saved = new PairTable();
+            saved.AddPair("a", "1");
+            saved.AddPair("b", "2");
+            form.SetTitle(saved.Serialize());
+            form.Show();
+            ColumnGridView view = Field<ColumnGridView>(form, "View");
+            Assert.Equal(2, view.RowCount);
+
+            // Add appends an empty pair (it asked to delete before the wiring was mended).
+            Click(form, "btnAdd");
+            Assert.Equal(3, view.RowCount);
+
+            // Delete asks first, then removes the focused pair.
+            view.FocusedRowHandle = 0;
+            List<string> asked = new List<string>();
+            AnswerNextMessageBox(asked);
+            Click(form, "btnDel");
+            Assert.Single(asked);
+            Assert.Equal(2, view.RowCount);
+
+            PairTable result = new PairTable();
+            result.Deserialize(form.GetTitle());
+            Assert.Equal(2, result.RecordCount);
+            Assert.Equal("b", result[0].Name);
+            Assert.Equal("", result[1].Name);
+            form.Close();
+        }
+
+        [Fact]
+        public void MappingWorkspaceShowsTheSourceAndTheValuesOfTheFocusedField()
+        {
+            ProjectDocument doc = Project("Name,City\nAnn,Oslo\nBob,Rome\nCid,Oslo\n");
+            GridTabPanel panel = new GridTabPanel();
+            Form host = new Form();
+            panel.Dock = DockStyle.Fill;
+            host.Controls.Add(panel);
+            panel.Source = doc;
+            host.Show();
+            Application.DoEvents();
+
+            // The source's grid sits on its tab, and the source's rules are in the field grid.
+            DevExpress.XtraTab.XtraTabControl tabs = Field<DevExpress.XtraTab.XtraTabControl>(panel, "xtraTabControl2");
+            Assert.Contains(doc.SourceAt(0).Cleaner.GridControl, tabs.TabPages[0].Controls.Cast<Control>());
+            ColumnGridView fields = Field<ColumnGridView>(panel, "gvOutputData");
+            Assert.Equal(2, fields.RowCount);
+
+            // Focusing the City field and asking the structure panel for it lists its values.
+            MappingPanel structure = Field<MappingPanel>(panel, "ctlUserDataStructure1");
+            fields.FocusedRowHandle = 1;
+            Assert.Equal("City", panel.FilterText);
+            structure.PrimaryMapping().Add("Rome", "");
+            typeof(DevExpress.XtraBars.BarItem).GetMethod("RaiseItemClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<DevExpress.XtraBars.BarButtonItem>(structure, "actionButton"), null);
+            FieldValue value = structure.Source();
+            Assert.Equal("City", value.Name);
+            Assert.Equal(1, value.GetPrimary().RecordCount);
+            Assert.Equal("Oslo", value.GetPrimary().GetData(0, 0));
+            Assert.Equal(new List<int> { 0, 2 }, value.GetPrimary().GetItem(0).GetIndexes());
+            host.Close();
+        }
+
+        [Fact]
+        public void MappingPanelShowsTheRowsOfTheFocusedValueAndTakesCorrections()
+        {
+            ProjectDocument doc = Project("Name,City\nAnn,Oslo\nBob,Osl\nCid,Oslo\n");
+            IDataCleaner cleaner = doc.SourceAt(0).Cleaner;
+            MappingPanel panel = new MappingPanel();
+            Form host = new Form();
+            panel.Dock = DockStyle.Fill;
+            host.Controls.Add(panel);
+            host.Show();
+
+            FieldValue city = cleaner.MatchSettings.Find("City");
+            city.PrimaryMapping = panel.PrimaryMapping();
+            city.SecondaryMapping = panel.SecondaryMapping();
+            panel.SecondaryMapping().Add("Osl", "Oslo");
+            cleaner.Select(cleaner.MatchSettings.IndexOf("City"));
+            panel.SetRows(new App.Index.GridDataSource(cleaner));
+            panel.SetSource(city);
+            panel.SetIsEditable(true);
+
+            ColumnGridView primary = Field<ColumnGridView>(panel, "primaryView");
+            ColumnGridView detail = Field<ColumnGridView>(panel, "detailView");
+            ColumnGridView rows = Field<ColumnGridView>(panel, "rowsView");
+            Assert.Equal(1, primary.RowCount);
+            Assert.Equal(1, detail.RowCount);
+
+            // Focusing a value shows the source rows holding it.
+            primary.FocusedRowHandle = 0;
+            Assert.Equal(2, rows.RowCount);
+            Assert.Equal(MappingPanel.ViewMode.Primary, panel.Mode());
+
+            // Editing a correction goes into the correction list.
+            city.GetDetail().SetData("Oslo C", 0, 1);
+            Assert.Equal("Oslo C", panel.SecondaryMapping().Lookup("Osl"));
+
+            // Disabling the field drops what was found.
+            city.Enabled = false;
+            Assert.Equal(0, city.GetPrimary().RecordCount);
+            host.Close();
+        }
+
+        [Fact]
+        public void RuleHostTakesTheRuleOrClosesWithout()
+        {
+            EditorHost host = new EditorHost();
+            QueryBuilderPanel panel = new QueryBuilderPanel(host);
+            host.Controls.Add(panel);
+            host.Show();
+            panel.ResultText.Text = "rule";
+            panel.GetType().GetMethod("OnOkClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { null, EventArgs.Empty });
+            Assert.Equal(DialogResult.OK, host.DialogResult);
+            Assert.Equal("rule", host.RuleText);
+            Assert.Equal(0, host.RuleKind);
+
+            EditorHost second = new EditorHost();
+            Dialogs.PatternEditor editor = new Dialogs.PatternEditor(second);
+            second.Controls.Add(editor);
+            second.Show();
+            editor.GetType().GetMethod("CancelButton_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { null, EventArgs.Empty });
+            Assert.Equal(DialogResult.Cancel, second.DialogResult);
+            Assert.Null(second.RuleText);
+        }
+
+        [Fact]
+        public void MergerWindowListsTheMergeFieldsOfTheDocument()
+        {
+            ProjectDocument doc = Project("Name,City\nAnn,Oslo\n");
+            doc.Host.Refresh();
+            EditorForm form = new EditorForm(doc);
+            form.Show();
+            Dialogs.ItemMerger merger = Field<Dialogs.ItemMerger>(form, "merger");
+            Assert.Same(doc, merger.GetDocument());
+            GridControl grid = (GridControl)merger.Controls[0];
+            Assert.Equal(doc.Navigator().RecordCount, ((ColumnView)grid.MainView).RowCount);
+            form.Close();
+        }
+
+        [Fact]
+        public void ScriptPanelSavesChecksAndListsScripts()
+        {
+            string path = Path.Combine(TempFolder(), "rules.txt");
+            File.WriteAllText(path, "script first\n// the first one\nx = 1\n");
+            ColumnMapping.R scripts = new ColumnMapping.R(path);
+            Analysis.SourceEditorPanel panel = new Analysis.SourceEditorPanel();
+            Form host = new Form();
+            host.Controls.Add(panel);
+            host.Show();
+            panel.CurrentFile = scripts;
+            ICSharpCode.TextEditor.TextEditorControl editor = Field<ICSharpCode.TextEditor.TextEditorControl>(panel, "txtScriptContent");
+            Assert.Equal("script first\n// the first one\nx = 1\n", editor.Text);
+
+            // Saving writes the file; a script without a name is reported.
+            editor.Text = "script\nx = 1\n";
+            Click(panel, "btnStartExcute");
+            Assert.Equal("script\nx = 1\n", File.ReadAllText(path));
+            Assert.True(Field<Control>(panel, "gcErrorInfo").Visible);
+            Assert.NotEqual("", Field<Control>(panel, "txteErrorInfo").Text);
+
+            // A good file lists its scripts and shows the description of the chosen one.
+            editor.Text = "script second\n// the second one\ny = 2\n";
+            Click(panel, "btnStartExcute");
+            Assert.False(Field<Control>(panel, "gcErrorInfo").Visible);
+            Assert.Equal("second", scripts.Selected);
+            Assert.Equal("the second one", scripts.A("second"));
+            host.Close();
+        }
+
+        [Fact]
+        public void WorkFolderGridShowsTheFoldersAndIgnoresAnEmptyEdit()
+        {
+            PathSettingsSource folders = new PathSettingsSource();
+            DataGridPanel panel = new DataGridPanel();
+            panel.DataSource = new App.Index.GridDataSource(folders);
+            Form host = new Form();
+            host.Controls.Add(panel);
+            host.Show();
+            ColumnGridView view = Field<ColumnGridView>(panel, "gridView");
+            Assert.Equal(3, view.RowCount);
+            Assert.Equal(Analysis.StoragePaths.GetTempFolder(), folders.GetData(0, 1));
+
+            string before = Analysis.StoragePaths.GetTempFolder();
+            folders.SetData(null, 0, 1);
+            Assert.Equal(before, Analysis.StoragePaths.GetTempFolder());
+            host.Close();
+        }
+
+        [Fact]
+        public void SmallScreensOpen()
+        {
+            UpgradeNoticeControl notice = new UpgradeNoticeControl();
+            notice.SetMessage("x");
+            Assert.Contains("x", Field<Control>(notice, "messageLabel").Text);
+
+            Analysis.AboutForm about = new Analysis.AboutForm();
+            about.Show();
+            about.Close();
+
+            App.Data.PickerForm picker = new App.Data.PickerForm();
+            ProjectDocument doc = Project("Name,City\nAnn,Oslo\n");
+            picker.SetDocument(new DocumentSource(doc));
+            Assert.NotNull(picker.GetDocument());
+            picker.Show();
+            picker.Close();
+        }
+    }
+}
