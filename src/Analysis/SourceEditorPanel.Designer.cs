@@ -173,7 +173,7 @@ namespace Analysis
             this.txtScriptName.Name = "txtScriptName";
             this.txtScriptName.Size = new System.Drawing.Size(500, 20);
             this.txtScriptName.TabIndex = 2;
-            this.txtScriptName.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.Condition_EditValueChanging);
+            this.txtScriptName.EditValueChanged += new System.EventHandler(this.Condition_EditValueChanging);
             // 
             // labelControl1
             // 

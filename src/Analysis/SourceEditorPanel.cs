@@ -106,7 +106,7 @@ namespace Analysis
             }
         }
 
-        private void Condition_EditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+        private void Condition_EditValueChanging(object sender, EventArgs e)
         {
             this.Assignment();
         }

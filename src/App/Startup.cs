@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using Analysis;
 using ColumnMapping;
 
 namespace App
@@ -16,7 +18,31 @@ namespace App
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             Application.ThreadException += new ThreadExceptionEventHandler(OnThreadException);
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
+            InstallReferenceTables();
             Application.Run(new MainForm());
+        }
+
+        /// <summary>
+        /// Copies the reference tables shipped beside App.exe (Data/*.archive: common names, genders) into the
+        /// shared data folder the program reads them from, where they are missing.
+        /// </summary>
+        private static void InstallReferenceTables()
+        {
+            string shipped = Path.Combine(StoragePaths.GetExecutableFolder(), "Data");
+            if (!Directory.Exists(shipped))
+            {
+                return;
+            }
+            string folder = StoragePaths.GetSharedDataFolder();
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(shipped, "*.archive"))
+            {
+                string target = Path.Combine(folder, Path.GetFileName(file));
+                if (!File.Exists(target))
+                {
+                    File.Copy(file, target);
+                }
+            }
         }
 
         private static void OnThreadException(object sender, ThreadExceptionEventArgs e)

@@ -109,7 +109,7 @@ namespace Matching
 			CleanerRule found = null;
 			foreach (CleanerRule rule in rules)
 			{
-				if (rule.GetName() == name)
+				if (rule.GetName() == name || rule.GetMappedName() == name)
 				{
 					found = rule;
 					break;

@@ -266,6 +266,39 @@ namespace App.Tests
         }
 
         [Fact]
+        public void WordPanelShowsTheReplacementsOfTheMapperInUse()
+        {
+            DataFormatter formatter = NewFormatter("Name,City\nBob Smyth,Oslo\n");
+            FieldFormatMapper mapper = formatter.FieldFormatMappersList["Name"];
+            using (MergedFieldControl control = new MergedFieldControl())
+            {
+                FieldFormatMapper told = null;
+                control.OnMapperChanged += delegate(FieldFormatMapper used) { told = used; };
+                control.Project = formatter.Project;
+                control.FieldFormatMapper = mapper;
+                Assert.Same(mapper.MapperToUse, told);
+                Assert.Same(mapper.WordReplacements, control.WordReplacementsControl.Replacements);
+                Assert.True(control.SavedWordsReplacements);
+                control.FieldFormatMapper = null;
+                Assert.Null(control.WordReplacementsControl.Replacements);
+            }
+
+            // The bulk-edit strip hands its texts and flag to whoever confirms.
+            using (ConnectionDialog strip = new ConnectionDialog())
+            {
+                bool confirmed = false;
+                strip.OnConfirm += delegate { confirmed = true; };
+                strip.FirstEdit.Text = "Smith";
+                strip.SecondEdit.Text = "Last";
+                strip.FlagCheck.Checked = true;
+                Assert.Equal("Smith", strip.GetFirstText());
+                Assert.Equal("Last", strip.GetSecondText());
+                Assert.True(strip.IsFlagChecked());
+                Assert.False(confirmed);
+            }
+        }
+
+        [Fact]
         public void FieldTypesAreGuessedFromNamesAndValues()
         {
             List<MatchResult> pairs = MatchHelper.FindSimilarFields(new List<string> { "Phone", "City" }, new List<string> { "phone", "Zip" });

@@ -43,6 +43,7 @@ namespace App.Tests
         /// </summary>
         private static ProjectDocument Project(string text)
         {
+            Analysis.StoragePaths.CreateAllDirectories();
             string path = Path.Combine(TempFolder(), "people.csv");
             File.WriteAllText(path, text);
             CsvDataSource csv = new CsvDataSource(path, true, ',', '"', '"', '#', "utf-8");
@@ -140,6 +141,10 @@ namespace App.Tests
             Assert.Equal(1, value.GetPrimary().RecordCount);
             Assert.Equal("Oslo", value.GetPrimary().GetData(0, 0));
             Assert.Equal(new List<int> { 0, 2 }, value.GetPrimary().GetItem(0).GetIndexes());
+
+            // The panel toggle hides the upper (source) panel.
+            Field<DevExpress.XtraBars.BarCheckItem>(panel, "btnPanelToggle").Checked = false;
+            Assert.Equal(DevExpress.XtraEditors.SplitPanelVisibility.Panel2, Field<DevExpress.XtraEditors.SplitContainerControl>(panel, "splitContainerControl2").PanelVisibility);
             host.Close();
         }
 
@@ -170,6 +175,7 @@ namespace App.Tests
             Assert.Equal(1, detail.RowCount);
 
             // Focusing a value shows the source rows holding it.
+            primary.FocusedRowHandle = GridControl.InvalidRowHandle;
             primary.FocusedRowHandle = 0;
             Assert.Equal(2, rows.RowCount);
             Assert.Equal(MappingPanel.ViewMode.Primary, panel.Mode());
@@ -239,7 +245,7 @@ namespace App.Tests
             Click(panel, "btnStartExcute");
             Assert.Equal("script\nx = 1\n", File.ReadAllText(path));
             Assert.True(Field<Control>(panel, "gcErrorInfo").Visible);
-            Assert.NotEqual("", Field<Control>(panel, "txteErrorInfo").Text);
+            Assert.NotEqual("", Field<DevExpress.XtraEditors.MemoEdit>(panel, "txteErrorInfo").Text);
 
             // A good file lists its scripts and shows the description of the chosen one.
             editor.Text = "script second\n// the second one\ny = 2\n";
@@ -247,6 +253,11 @@ namespace App.Tests
             Assert.False(Field<Control>(panel, "gcErrorInfo").Visible);
             Assert.Equal("second", scripts.Selected);
             Assert.Equal("the second one", scripts.A("second"));
+
+            // Typing a script name shows that script's description.
+            DevExpress.XtraEditors.TextEdit nameBox = Field<DevExpress.XtraEditors.TextEdit>(panel, "txtScriptName");
+            ((TextBox)typeof(DevExpress.XtraEditors.TextEdit).GetProperty("Box", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(nameBox)).Text = "second";
+            Assert.Equal("the second one", Field<DevExpress.XtraEditors.TextEdit>(panel, "txtRuleClassifyDescription").Text);
             host.Close();
         }
 

@@ -922,9 +922,8 @@ namespace App.Grid
 
         private void SetColumnStateResizable(object sender, GridColumn col)
         {
-            // Throws if col is null, because col.Name is read before the null check below; the
-            // one-argument overload passes col straight through, so callers must never pass null.
-            bool bState = (col.Name == Source.Menu.GetColumnName(1));
+            // col is null when the mapping panel reports a column-layout change before any edit.
+            bool bState = (col != null && col.Name == Source.Menu.GetColumnName(1));
             usrFreeText.RefreshGrid(bState);
             // refresh data
             bool bEditor = true;

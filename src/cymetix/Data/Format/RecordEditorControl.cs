@@ -260,9 +260,8 @@ namespace cymetix.Data.Format
                 {
                     currentCatalog.arrayChanged += new RegexSteps.CatalogChangeHandler(catalogChanged);
                 }
-                selectedEntry = null;
                 bindGrid();
-                enableButtons();
+                updateSelection();
             }
         }
 
@@ -352,6 +351,7 @@ namespace cymetix.Data.Format
         {
             currentCatalog.Rebuild();
             bindGrid();
+            updateSelection();
             catalogChanged(currentCatalog);
         }
 
@@ -384,9 +384,7 @@ namespace cymetix.Data.Format
             if (selectedEntry != null)
             {
                 currentCatalog.RemoveRule(selectedEntry);
-                selectedEntry = null;
                 stepsChanged();
-                enableButtons();
             }
         }
 
@@ -461,6 +459,14 @@ namespace cymetix.Data.Format
         }
 
         private void stepsGridView_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
+        {
+            updateSelection();
+        }
+
+        /// <summary>
+        /// SelectedEntry follows the focused grid row.
+        /// </summary>
+        private void updateSelection()
         {
             int index = focusedIndex();
             selectedEntry = index >= 0 ? currentCatalog[index] : null;

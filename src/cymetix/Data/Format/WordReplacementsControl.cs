@@ -878,7 +878,7 @@ namespace cymetix.Data.Format
             // zero counts as a pass.
             resultIndexer.ScoreProgress += new DuplicateFinder.ScoreProgressHandler(PercentCompleted);
             resultIndexer.MatchProgress += new DuplicateFinder.ScoreProgressHandler(PercentCompleted);
-            resultIndexer.MultithreadingTestAsync();
+            resultIndexer.ReadPages();
             progressBarControl.Visible = true;
             resultIndexer.Recalculate();
             resultIndexer.FindDuplicates();
