@@ -284,6 +284,7 @@ namespace Analysis
             EnsureDirectory(GetBackupFolder());
             EnsureDirectory(GetProfileFolder());
             EnsureDirectory(GetTempFolder());
+            DataCache.DefaultFolder = GetTempFolder();
             EnsureDirectory(GetSettingsFolder());
             EnsureDirectory(GetProfileIndexFolder());
             EnsureDirectory(GetProfileDataFolder());

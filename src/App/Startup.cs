@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using App.Data;
 using Analysis;
 using ColumnMapping;
 
@@ -18,7 +19,12 @@ namespace App
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             Application.ThreadException += new ThreadExceptionEventHandler(OnThreadException);
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
+            StoragePaths.CreateAllDirectories();
             InstallReferenceTables();
+            using (SplashForm splash = new SplashForm())
+            {
+                splash.ShowDialog();
+            }
             Application.Run(new MainForm());
         }
 

@@ -50,9 +50,10 @@ namespace Dialogs
         {
             limits = new System.Collections.Generic.List<double>();
             // The ratio is 1 / factor capped at 1.05, so adjacent limits differ by at most 5%; for
-            // the default 0.6, 1/0.6 is about 1.67, which is capped to 1.05.
+            // the default 0.6, 1/0.6 is about 1.67, which is capped to 1.05. A factor of 1 or more
+            // gets the finest ratio, 1.001, so the limits still grow and the list stays finite.
             ratio = 1f / value;
-            ratio = Math.Min(1.05, ratio);
+            ratio = Math.Max(1.001, Math.Min(1.05, ratio));
 
             double limit = (double)1;
             // Fills the upward limits from 1 until multiplying reaches infinity, so the list

@@ -214,22 +214,36 @@ namespace App.Tests
             Assert.Equal(typeof(bool), finder.Duplicates.Columns[8].DataType);
         }
 
+        /// <summary>
+        /// A CSV file becomes a project source the way the program opens one: the factory picks
+        /// the reader, the reader takes its field list from the header, the source loads it.
+        /// </summary>
+        private static DataSource AddCsvSource(ProjectDocument project, string file)
+        {
+            IMapperDataSource reader = ColumnMapping.SourceFactory.OpenSource(file);
+            reader.SetFieldSelected(reader.GetCurrentField(), true);
+            DataSource source = new DataSource(project);
+            source.A(reader);
+            project.AddLoadedSource(source);
+            return source;
+        }
+
         [Fact]
         public void AProjectOfTwoCsvSourcesIsSearchedMergedAndCountedPerSource()
         {
             string folder = FoundationTests.NewFolder();
+            DataCache.DefaultFolder = folder;
             string first = Path.Combine(folder, "first.csv");
             string second = Path.Combine(folder, "second.csv");
             File.WriteAllText(first, "name,city,phone\r\nJohn Smith,London,\r\nMary Jones,Paris,555\r\nPeter Pan,York,1\r\n");
             File.WriteAllText(second, "name,city,phone\r\nJon Smith,London,777\r\nMary Jones,Paris,\r\n");
             ProjectDocument project = new ProjectDocument();
-            DataSource a = new DataSource(project);
-            a.A(new ColumnMapping.CsvDataSource(first));
-            project.AddLoadedSource(a);
-            DataSource b = new DataSource(project);
-            b.A(new ColumnMapping.CsvDataSource(second));
-            project.AddLoadedSource(b);
+            DataSource a = AddCsvSource(project, first);
+            DataSource b = AddCsvSource(project, second);
             project.SelectSource(a);
+            // The second source's fields are mapped onto the first's by name.
+            project.Host.Refresh();
+            project.Host.ApplyFieldMatches(b, 0.8);
             FieldCollection fields = project.Fields;
             MatchField name = fields.A("name");
             name.SetCurrentChecked(true);
@@ -238,6 +252,8 @@ namespace App.Tests
             MatchField city = fields.A("city");
             city.SetCurrentChecked(true);
             city.SetCurrentFlag(true);
+            // The phone is carried into the results to be merged.
+            fields.A("phone").SetPending(true);
 
             project.ExecuteReader(string.Empty, true);
             project.MarkFieldsForRead();
@@ -260,7 +276,15 @@ namespace App.Tests
             Assert.Equal(2, statistics.GetData(0, (int)StatisticsDataSource.ColumnKind.Rank));
             Assert.Equal(2, statistics.GetData(1, (int)StatisticsDataSource.ColumnKind.Rank));
 
-            // Merging fills the blank phone of each group from its other row.
+            // The de-duplicated export keeps the ungrouped records and one master per group.
+            project.Catalog().A(ColumnMapping.MappingCatalog.ChoiceKind.B);
+            App.Core.RecordSource export = finder.CopyPages();
+            Assert.Equal(3, export.RecordCount);
+            Assert.Equal(new[] { "John Smith", "Mary Jones", "Peter Pan" }, Enumerable.Range(0, 3).Select(i => (string)export.GetData(i, 1)).OrderBy(n => n));
+
+            // Merging fills the blank phone of each group from its other row. The workspace
+            // gives the project the merge rules of the finished search first.
+            project.Session(new ColumnMapping.ColumnCatalog(finder));
             finder.ApplyOptions(false, false, false, false, false);
             foreach (List<DataRow> group in finder.Groups().Values)
             {
@@ -284,6 +308,39 @@ namespace App.Tests
             Assert.True(finder.ComputeScore(0, 4) < 80.0);
             Assert.True(finder.IsMatchColumn(finder.FirstFieldColumn()));
             Assert.False(finder.IsMatchColumn(finder.FirstFieldColumn() + 1));
+        }
+
+        [Fact]
+        public void AcronymsMatchTheirFullFormAndNumbersMatchByRatio()
+        {
+            MatchField company = new MatchField();
+            company.Name = "company";
+            company.SetCurrentChecked(true);
+            company.SetAlgo(MatchField.MatchAlgo.Exact);
+            // The acronym option (which also turns the field's algorithm on).
+            company.SetCurrentLocked(true);
+            List<object[]> rows = new List<object[]>
+            {
+                new object[] { "IBM", 0 },
+                new object[] { "International Business Machines", 0 },
+                new object[] { "General Electric", 0 },
+            };
+            DuplicateFinder finder = Run(new MemorySource(rows, company), 3, 0.8f);
+            Assert.Equal(new[] { new List<int> { 0, 1 } }, Groups(finder));
+
+            MatchField amount = new MatchField();
+            amount.Name = "amount";
+            amount.SetCurrentChecked(true);
+            amount.SetCurrentValue(true);
+            amount.SetAlgo(MatchField.MatchAlgo.Phonetic);
+            rows = new List<object[]>
+            {
+                new object[] { "1000", 0 },
+                new object[] { "2000", 0 },
+                new object[] { "1001", 0 },
+            };
+            finder = Run(new MemorySource(rows, amount), 3, 0.8f);
+            Assert.Equal(new[] { new List<int> { 0, 2 } }, Groups(finder));
         }
 
         [Fact]

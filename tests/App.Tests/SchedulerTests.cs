@@ -79,6 +79,8 @@ namespace App.Tests
             settings.OutputPath = SaveProject(folder);
             settings.Target = CsvTarget(folder);
             settings.Incremental = true;
+            settings.Differential = true;
+            settings.Full = true;
             settings.Enabled = true;
             // Recurring every minute from a moment just past, so the first poll finds it due.
             settings.NextRun = DateTime.Now.AddSeconds(-1);
@@ -204,10 +206,12 @@ namespace App.Tests
             settings.Target = CsvTarget(folder);
             Assert.False(settings.IsReady());
 
-            // A project file that is not a project: the due run fails and is marked failed.
-            string broken = Path.Combine(folder, "broken.xml");
-            File.WriteAllText(broken, "not a project");
-            settings.OutputPath = broken;
+            // A project without sources: the due run fails and is marked failed.
+            string empty = Path.Combine(folder, "empty.xml");
+            ProjectDocument doc = new ProjectDocument();
+            doc.SaveToFile(empty);
+            doc.Dispose();
+            settings.OutputPath = empty;
             settings.NextRun = DateTime.Now.AddSeconds(-1);
             // Ticking the active column starts the job's monitor.
             controller.SetData(true, 0, 5);

@@ -41,19 +41,22 @@ namespace App.Tests
         /// <summary>
         /// A project with one CSV source, loaded the way the CSV dialog loads it.
         /// </summary>
-        private static ProjectDocument Project(string text)
+        private static ProjectDocument Project(params string[] texts)
         {
             Analysis.StoragePaths.CreateAllDirectories();
-            string path = Path.Combine(TempFolder(), "people.csv");
-            File.WriteAllText(path, text);
-            CsvDataSource csv = new CsvDataSource(path, true, ',', '"', '"', '#', "utf-8");
-            csv.SetFieldSelected(csv.GetCurrentField(), true);
             ProjectDocument doc = new ProjectDocument();
-            DataSource ds = new DataSource(doc);
-            ds.A(csv);
-            ds.j();
-            doc.AddLoadedSource(ds);
-            doc.SelectSource(ds);
+            for (int i = 0; i < texts.Length; i++)
+            {
+                string path = Path.Combine(TempFolder(), "people" + i + ".csv");
+                File.WriteAllText(path, texts[i]);
+                CsvDataSource csv = new CsvDataSource(path, true, ',', '"', '"', '#', "utf-8");
+                csv.SetFieldSelected(csv.GetCurrentField(), true);
+                DataSource ds = new DataSource(doc);
+                ds.A(csv);
+                ds.j();
+                doc.AddLoadedSource(ds);
+            }
+            doc.SelectSource(doc.SourceAt(0));
             return doc;
         }
 
@@ -115,7 +118,7 @@ namespace App.Tests
         [Fact]
         public void MappingWorkspaceShowsTheSourceAndTheValuesOfTheFocusedField()
         {
-            ProjectDocument doc = Project("Name,City\nAnn,Oslo\nBob,Rome\nCid,Oslo\n");
+            ProjectDocument doc = Project("Name,City\nAnn,Oslo\nBob,Rome\nCid,Oslo\n", "Id,Name,Town\n1,Ann,Oslo\n");
             GridTabPanel panel = new GridTabPanel();
             Form host = new Form();
             panel.Dock = DockStyle.Fill;
@@ -124,10 +127,19 @@ namespace App.Tests
             host.Show();
             Application.DoEvents();
 
-            // The source's grid sits on its tab, and the source's rules are in the field grid.
+            // Each source's grid sits on its own tab, and the chosen source's rules are in the
+            // field grid.
             DevExpress.XtraTab.XtraTabControl tabs = Field<DevExpress.XtraTab.XtraTabControl>(panel, "xtraTabControl2");
-            Assert.Contains(doc.SourceAt(0).Cleaner.GridControl, tabs.TabPages[0].Controls.Cast<Control>());
+            Assert.Equal(2, tabs.TabPages.Count);
+            Assert.Contains(doc.SourceAt(1).Cleaner.GridControl, tabs.TabPages[1].Controls.Cast<Control>());
             ColumnGridView fields = Field<ColumnGridView>(panel, "gvOutputData");
+            tabs.SelectedTabPage = tabs.TabPages[1];
+            Application.DoEvents();
+            Assert.Equal(1, panel.SelectedIndex);
+            Assert.Equal(3, fields.RowCount);
+            tabs.SelectedTabPage = tabs.TabPages[0];
+            Application.DoEvents();
+            Assert.Equal(0, panel.SelectedIndex);
             Assert.Equal(2, fields.RowCount);
 
             // Focusing the City field and asking the structure panel for it lists its values.

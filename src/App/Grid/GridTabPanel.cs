@@ -851,9 +851,8 @@ namespace App.Grid
         }
 
         /// <summary>
-        /// Source i goes on tab page i of xtraTabControl2, so there must be at least SourceCount
-        /// pages or the page indexer throws. Every match setting shares the mapping objects of the
-        /// structure panel.
+        /// Source i goes on tab page i of xtraTabControl2; a page is added for each source beyond
+        /// the designed one. Every match setting shares the mapping objects of the structure panel.
         /// </summary>
         private void ArrangeUserControls()
         {
@@ -870,6 +869,12 @@ namespace App.Grid
                         usrCtl.MatchSettings.ValueAt(j).SecondaryMapping = ctlUserDataStructure1.SecondaryMapping();
                     }
 
+                    if (i >= xtraTabControl2.TabPages.Count)
+                    {
+                        XtraTabPage added = new XtraTabPage();
+                        added.VisibleChanged += new EventHandler(triggerChanged);
+                        xtraTabControl2.TabPages.Add(added);
+                    }
                     XtraTabPage mypage = xtraTabControl2.TabPages[i];
 
                     usrCtl.GridControl.Dock = System.Windows.Forms.DockStyle.Fill;

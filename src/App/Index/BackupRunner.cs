@@ -302,7 +302,8 @@ namespace App.Index
 		public void Dispose()
 		{
 			this.thread.Abort();
-			while (this.thread.ThreadState != System.Threading.ThreadState.Stopped)
+			// A stopped background thread reports Background | Stopped under Mono, so the Stopped bit is tested.
+			while ((this.thread.ThreadState & System.Threading.ThreadState.Stopped) == 0)
 			{
 				System.Threading.Thread.Sleep(1000);
 			}

@@ -870,7 +870,7 @@ namespace cymetix.Data.Format
             Replacements.WordsVisualizator.ExecuteReader(string.Empty, false);
             DuplicateFinder resultIndexer = new DuplicateFinder((IDataSource)Replacements.WordsVisualizator, MultiLevelIndex.IndexMode.Direct,
                 Replacements.WordsVisualizator.RecordCount, 0.6f, 0.6f, (RowMergeModel)null);
-            resultIndexer.SetAddTableDirectly(true);
+            resultIndexer.SetCheckAllFields(true);
             resultIndexer.SetIgnoreSelf(false);
             resultIndexer.ReadProgress += new DuplicateFinder.ReadProgressHandler(SqlReadBlockCompleted);
             resultIndexer.ReadCompleted += new DuplicateFinder.ReadCompletedHandler(ReadCompleted);
