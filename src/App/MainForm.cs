@@ -1,20 +1,368 @@
+using System;
+using System.Data;
+using System.IO;
 using System.Windows.Forms;
+using Analysis;
+using App.Core;
+using App.Data;
+using App.Grid;
+using App.Index;
+using ColumnMapping;
+using cymetix.Data.Format;
 using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraTab;
+using Matching;
 
 namespace App
 {
-    /// <summary>The program's main window: hosts the top-level parts as pages.</summary>
-    public class MainForm : XtraForm
+    /// <summary>
+    /// The program's main window. One ProjectDocument is handed to every page: the source picker and source list,
+    /// the field mapping workspace, the Format tab, the match run with its results, the report browser and the
+    /// scheduled jobs. The menu holds the project commands, the settings, the rule exploration, the
+    /// match-definition report and About. As the match run's provider it gets the finished session.
+    /// </summary>
+    public class MainForm : XtraForm, DataProvider
     {
-        private readonly TabControl pages = new TabControl();
+        private readonly MenuStrip menu = new MenuStrip();
+        private readonly XtraTabControl pages = new XtraTabControl();
+        private readonly ExportForm sourcesPage = new ExportForm();
+        private readonly XtraTabPage fieldsPage = new XtraTabPage();
+        private readonly XtraTabPage formatPage = new XtraTabPage();
+        private GridTabPanel fieldsPanel;
+        private readonly AnalysisWorkspace matchPage = new AnalysisWorkspace();
+        private readonly ReportBrowser reportsPage = new ReportBrowser();
+        private readonly RecordsControl jobsPage = new RecordsControl();
+        private ProjectDocument project;
 
         public MainForm()
         {
             Text = Application.ProductName;
-            Width = 1000;
-            Height = 700;
+            Size = new System.Drawing.Size(1100, 760);
+            StartPosition = FormStartPosition.CenterScreen;
             pages.Dock = DockStyle.Fill;
+            AddPage(sourcesPage, "Sources");
+            AddPage(fieldsPage, "Fields");
+            AddPage(formatPage, "Format");
+            fieldsPage.Controls.Clear();
+            formatPage.Controls.Clear();
+            AddPage(matchPage, "Matching");
+            AddPage(reportsPage, "Reports");
+            AddPage(jobsPage, "Jobs");
             Controls.Add(pages);
+            AddMenu("&Project", Item("&New", OnNewClick), Item("&Open...", OnOpenClick), Item("&Save", OnSaveClick),
+                Item("Save &as...", OnSaveAsClick), Item("E&xit", delegate { Close(); }));
+            AddMenu("&Match", Item("&Find duplicates", OnFindClick), Item("&Rule exploration...", OnExploreClick),
+                Item("Match &definitions report", OnDefinitionsReportClick));
+            AddMenu("&Tools", Item("&Work folders...", OnFoldersClick));
+            AddMenu("&Help", Item("&About", delegate { ContactDetails.Show(); }));
+            Controls.Add(menu);
+            MainMenuStrip = menu;
+            sourcesPage.formatSelected = OnFormatSelected;
+            sourcesPage.exportCompleted = OnSourcesChanged;
+            sourcesPage.jobCreated = delegate { pages.SelectedTabPage = (XtraTabPage)jobsPage.Parent; };
+            jobsPage.RecordProvider = delegate { return project; };
+            SetProject(new ProjectDocument());
+        }
+
+        public ProjectDocument Project
+        {
+            get { return project; }
+        }
+
+        /// <summary>
+        /// Hands the project to every page. The field mapping workspace and the Format tab take a project once, with
+        /// its sources loaded, so they are made anew for each change of the sources.
+        /// </summary>
+        public void SetProject(ProjectDocument document)
+        {
+            project = document;
+            sourcesPage.SetDataSource(document);
+            fieldsPanel = null;
+            fieldsPage.Controls.Clear();
+            formatPage.Controls.Clear();
+            if (document.SourceCount > 0)
+            {
+                fieldsPanel = new GridTabPanel();
+                fieldsPanel.Dock = DockStyle.Fill;
+                fieldsPage.Controls.Add(fieldsPanel);
+                fieldsPanel.Source = document;
+                FormatControl format = new FormatControl();
+                format.Dock = DockStyle.Fill;
+                formatPage.Controls.Add(format);
+                format.Project = document;
+            }
+            matchPage.SetProject(document);
+            reportsPage.ClearData();
+            Text = Application.ProductName + (string.IsNullOrEmpty(document.DocumentPath) ? "" : " - " + document.DocumentPath);
+        }
+
+        /// <summary>The match run is finished and has duplicate groups: the report browser reports on it.</summary>
+        public void Attach(DuplicateFinder finder)
+        {
+            reportsPage.DataSource = finder;
+        }
+
+        private void AddPage(Control control, string caption)
+        {
+            XtraTabPage page = control as XtraTabPage;
+            if (page == null)
+            {
+                page = new XtraTabPage();
+                control.Dock = DockStyle.Fill;
+                page.Controls.Add(control);
+            }
+            page.Text = caption;
+            pages.TabPages.Add(page);
+        }
+
+        private void AddMenu(string caption, params ToolStripItem[] items)
+        {
+            ToolStripMenuItem root = new ToolStripMenuItem(caption);
+            root.DropDownItems.AddRange(items);
+            menu.Items.Add(root);
+        }
+
+        private static ToolStripMenuItem Item(string caption, EventHandler handler)
+        {
+            return new ToolStripMenuItem(caption, null, handler);
+        }
+
+        private void OnNewClick(object sender, EventArgs e)
+        {
+            SetProject(new ProjectDocument());
+        }
+
+        private void OnOpenClick(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.InitialDirectory = StoragePaths.GetDataFolder();
+                dialog.Filter = "*" + PathBuilder.DefaultExtension + "|*" + PathBuilder.DefaultExtension;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    ProjectDocument document = new ProjectDocument();
+                    if (document.Open(dialog.FileName))
+                    {
+                        document.ReloadSources();
+                        SetProject(document);
+                    }
+                }
+            }
+        }
+
+        private void OnSaveClick(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(project.DocumentPath))
+            {
+                OnSaveAsClick(sender, e);
+            }
+            else
+            {
+                project.SaveToFile(project.DocumentPath);
+            }
+        }
+
+        private void OnSaveAsClick(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.InitialDirectory = StoragePaths.GetDataFolder();
+                dialog.DefaultExt = PathBuilder.DefaultExtension;
+                dialog.Filter = "*" + PathBuilder.DefaultExtension + "|*" + PathBuilder.DefaultExtension;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    project.SaveToFile(dialog.FileName);
+                    Text = Application.ProductName + " - " + dialog.FileName;
+                }
+            }
+        }
+
+        /// <summary>Validates the match definitions, then runs the search on the Matching page.</summary>
+        private void OnFindClick(object sender, EventArgs e)
+        {
+            string message = "Add a source first.";
+            if (project.SourceCount == 0 || !project.Host.Validate(out message))
+            {
+                XtraMessageBox.Show(this, message, Text);
+                return;
+            }
+            pages.SelectedTabPage = (XtraTabPage)matchPage.Parent;
+            matchPage.StartSession(this, project.HorizontalScale, project.VerticalScale, true, false);
+        }
+
+        /// <summary>The rule exploration window runs its analysis through the Matching page.</summary>
+        private void OnExploreClick(object sender, EventArgs e)
+        {
+            AnalysisForm form = new AnalysisForm();
+            form.Report = project;
+            form.Scope = fieldsPanel;
+            form.loadedCallback = delegate(AnalysisWorkspace.SessionReadyHandler ready)
+            {
+                matchPage.SetSessionReady(ready);
+                matchPage.StartSession(this, project.HorizontalScale, project.VerticalScale, true, false);
+            };
+            form.closedCallback = delegate { matchPage.SetSessionReady(null); };
+            form.Show(this);
+        }
+
+        private void OnDefinitionsReportClick(object sender, EventArgs e)
+        {
+            MatchReport report = new MatchReport();
+            report.SetData(project.Host);
+            report.ShowPreviewDialog();
+        }
+
+        /// <summary>The work folders (temp, projects, export) in a grid; edits go to StoragePaths.</summary>
+        private void OnFoldersClick(object sender, EventArgs e)
+        {
+            DataGridPanel panel = new DataGridPanel();
+            panel.DataSource = new App.Index.GridDataSource(new PathSettingsSource());
+            using (BaseDialog dialog = NewDialog(panel, 700, 300))
+            {
+                dialog.Text = "Work folders";
+                dialog.ShowDialog(this);
+            }
+        }
+
+        private void OnSourcesChanged(ProjectDocument document)
+        {
+            SetProject(document);
+        }
+
+        /// <summary>Asks for a source of the chosen kind and adds it to the project.</summary>
+        private void OnFormatSelected(DataSourceType type)
+        {
+            IMapperDataSource reader = null;
+            try
+            {
+                reader = AskForSource(type);
+                if (reader == null)
+                {
+                    return;
+                }
+                ExportTarget target = reader.GetCurrentField();
+                string table = ChooseTable(reader.GetTables(), target.DataType);
+                if (table == null)
+                {
+                    return;
+                }
+                target.DataType = table;
+                reader.SetCurrentField(target);
+                reader.SetFieldSelected(target, true);
+                DataSource source = new DataSource(project);
+                source.A(reader);
+                source.j();
+                project.AddLoadedSource(source);
+            }
+            catch (Exception ex)
+            {
+                XtraMessageBox.Show(this, ex.Message, Text);
+            }
+        }
+
+        private IMapperDataSource AskForSource(DataSourceType type)
+        {
+            switch (type)
+            {
+                case DataSourceType.CSV:
+                    using (Matching.ExportDialog dialog = new Matching.ExportDialog())
+                    {
+                        if (dialog.ShowDialog(this) != DialogResult.OK)
+                        {
+                            return null;
+                        }
+                        // The same arguments as the dialog's own sample preview.
+                        return new CsvDataSource(dialog.FilePath, dialog.HasHeader, dialog.Separator, dialog.EscapeChar, dialog.RowTerminator, dialog.QuoteChar, dialog.EncodingName);
+                    }
+                case DataSourceType.FixedWidthTextFile:
+                    using (BaseDialog dialog = NewDialog(new FixedWidthView(), 900, 650))
+                    {
+                        FixedWidthView view = (FixedWidthView)dialog.Tag;
+                        return dialog.ShowDialog(this) == DialogResult.OK ? view.Datos : null;
+                    }
+                case DataSourceType.MySql:
+                    using (ConnectionForm dialog = new ConnectionForm())
+                    {
+                        return dialog.ShowDialog(this) == DialogResult.OK ? new MySqlDataSource(dialog.BuildConnectionString()) : null;
+                    }
+                case DataSourceType.SqlServer:
+                case DataSourceType.Odbc:
+                case DataSourceType.DB2:
+                case DataSourceType.OleUniversal:
+                    MSDASC.DataLinksClass dataLink = new MSDASC.DataLinksClass();
+                    dataLink.hWnd = Handle.ToInt32();
+                    ADODB.Connection connection = (ADODB.Connection)dataLink.PromptNew();
+                    if (connection == null)
+                    {
+                        return null;
+                    }
+                    string connectionString = connection.ConnectionString;
+                    if (type == DataSourceType.SqlServer)
+                    {
+                        return new SqlServerProvider(connectionString);
+                    }
+                    if (type == DataSourceType.Odbc)
+                    {
+                        return new OdbcDataSource(connectionString);
+                    }
+                    if (type == DataSourceType.DB2)
+                    {
+                        return new Db2DataSource(connectionString);
+                    }
+                    return new OleDbSource(connectionString);
+                default:
+                    using (OpenFileDialog dialog = new OpenFileDialog())
+                    {
+                        dialog.InitialDirectory = StoragePaths.LoadSetting(StoragePaths.PathVariant.Primary, type);
+                        if (dialog.ShowDialog(this) != DialogResult.OK)
+                        {
+                            return null;
+                        }
+                        StoragePaths.SaveSetting(Path.GetDirectoryName(dialog.FileName), StoragePaths.PathVariant.Primary, type);
+                        return SourceFactory.OpenSource(dialog.FileName);
+                    }
+            }
+        }
+
+        /// <summary>
+        /// The table, sheet or view to read: the only one, or the one the user picks; null when cancelled.
+        /// </summary>
+        private string ChooseTable(DataTable tables, string current)
+        {
+            if (tables == null || tables.Rows.Count == 0)
+            {
+                return current ?? "";
+            }
+            if (tables.Rows.Count == 1)
+            {
+                return Convert.ToString(tables.Rows[0][0]);
+            }
+            ListBox list = new ListBox();
+            foreach (DataRow row in tables.Rows)
+            {
+                list.Items.Add(Convert.ToString(row[0]));
+            }
+            list.SelectedIndex = 0;
+            using (BaseDialog dialog = NewDialog(list, 400, 300))
+            {
+                dialog.Text = "Choose a table";
+                list.DoubleClick += delegate { dialog.DialogResult = DialogResult.OK; };
+                return dialog.ShowDialog(this) == DialogResult.OK ? (string)list.SelectedItem : null;
+            }
+        }
+
+        /// <summary>An OK/Cancel dialog around one control (kept in Tag); OK closes it with OK.</summary>
+        private static BaseDialog NewDialog(Control content, int width, int height)
+        {
+            BaseDialog dialog = new BaseDialog();
+            dialog.Size = new System.Drawing.Size(width, height);
+            content.Dock = DockStyle.Fill;
+            dialog.Controls.Add(content);
+            content.BringToFront();
+            dialog.Tag = content;
+            ((Control)dialog.AcceptButton).Click += delegate { dialog.DialogResult = DialogResult.OK; };
+            return dialog;
         }
     }
 }
