@@ -349,7 +349,11 @@ namespace App.Core
                 {
                     Directory.CreateDirectory(folder);
                 }
-                table.WriteXml(FilePath, XmlWriteMode.WriteSchema);
+                // Shared, so a save from a job's monitor thread never meets a locked file.
+                using (FileStream stream = new FileStream(FilePath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+                {
+                    table.WriteXml(stream, XmlWriteMode.WriteSchema);
+                }
             }
         }
 
