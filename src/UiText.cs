@@ -2165,7 +2165,8 @@ public static class UiText
     public static string Tw() { return "Tw"; }
     public static string tW() { return "tW"; }
     public static string tw() { return "tw"; }
-    public static string TwoDigitFormat() { return "TwoDigitFormat"; }
+    // Numeric format: AnalysisWorkspace.FormatTime pads the elapsed/remaining hours, minutes and seconds.
+    public static string TwoDigitFormat() { return "00"; }
     public static string TX() { return "TX"; }
     public static string Tx() { return "Tx"; }
     public static string tX() { return "tX"; }

@@ -195,6 +195,7 @@ namespace App
         private void OnExploreClick(object sender, EventArgs e)
         {
             AnalysisForm form = new AnalysisForm();
+            project.Host.Refresh();
             form.Report = project;
             form.Scope = fieldsPanel;
             form.loadedCallback = delegate(AnalysisWorkspace.SessionReadyHandler ready)

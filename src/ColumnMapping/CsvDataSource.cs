@@ -28,6 +28,7 @@ namespace ColumnMapping
         private const string EscapeKey = "Escape";
         private const string CommentKey = "Comment";
         private const string EncodingKey = "Encoding";
+        private const string HeaderKey = "HDR";
 
         private string path = string.Empty;
         private bool hasHeader = true;
@@ -131,6 +132,7 @@ namespace ColumnMapping
             builder[EscapeKey] = ((int)this.escape).ToString();
             builder[CommentKey] = ((int)this.comment).ToString();
             builder[EncodingKey] = this.encoding.WebName;
+            builder[HeaderKey] = this.hasHeader ? "Yes" : "No";
             return builder.ConnectionString;
         }
 
@@ -150,6 +152,10 @@ namespace ColumnMapping
             if (builder.TryGetValue(EncodingKey, out value))
             {
                 this.encoding = FindEncoding(Convert.ToString(value));
+            }
+            if (builder.TryGetValue(HeaderKey, out value))
+            {
+                this.hasHeader = !string.Equals(Convert.ToString(value), "No", StringComparison.OrdinalIgnoreCase);
             }
         }
 
@@ -183,13 +189,14 @@ namespace ColumnMapping
         public void SetCurrentField(ExportTarget target)
         {
             this.dataSourceId = target.Position;
+            // The saved options, header included, win over the target's flag.
+            this.hasHeader = target.HasHeader;
             this.ReadOptions(target.Prefix);
             if (!string.IsNullOrEmpty(target.ReplaceText))
             {
                 this.path = target.ReplaceText;
             }
             this.tableName = target.DataType ?? string.Empty;
-            this.hasHeader = target.HasHeader;
             if (target.Table != null)
             {
                 this.Fields.A(target.Table);

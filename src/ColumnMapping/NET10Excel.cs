@@ -71,7 +71,8 @@ namespace ColumnMapping
             {
                 Position = this.DataSourceId,
                 Name = this.SourceName,
-                Prefix = UiText.BQ(),
+                // The header flag goes with the saved connection text (the HDR keyword of spreadsheet drivers).
+                Prefix = this.hasHeader ? "HDR=Yes" : "HDR=No",
                 Suffix = UiText.BQ(),
                 DataType = this.sheetName,
                 ReplaceText = this.path,
@@ -90,7 +91,7 @@ namespace ColumnMapping
                 this.workbook = null;
             }
             this.sheetName = target.DataType ?? string.Empty;
-            this.hasHeader = target.HasHeader;
+            this.hasHeader = string.IsNullOrEmpty(target.Prefix) ? target.HasHeader : target.Prefix.IndexOf("HDR=No", StringComparison.OrdinalIgnoreCase) < 0;
             if (target.Table != null)
             {
                 this.Fields.A(target.Table);

@@ -191,7 +191,8 @@ namespace Matching
             // nameColumn
             // 
             this.nameColumn.Caption = UiText.aN();
-            this.nameColumn.FieldName = UiText.an();
+            // The grid shows ProjectDocument.ActiveTable, so its columns take that table's column names.
+            this.nameColumn.FieldName = ProjectDocument.SourceColumns.TitleColumn;
             this.nameColumn.Name = UiText.aO();
             this.nameColumn.OptionsColumn.AllowEdit = false;
             this.nameColumn.OptionsColumn.ReadOnly = true;
@@ -202,7 +203,7 @@ namespace Matching
             // valueColumn
             // 
             this.valueColumn.Caption = UiText.ao();
-            this.valueColumn.FieldName = UiText.ao();
+            this.valueColumn.FieldName = ProjectDocument.SourceColumns.ConnectionColumn;
             this.valueColumn.Name = UiText.aP();
             this.valueColumn.Visible = true;
             this.valueColumn.VisibleIndex = 1;
@@ -212,7 +213,7 @@ namespace Matching
             // 
             this.checkColumn.Caption = UiText.ap();
             this.checkColumn.ColumnEdit = this.repositoryCheckEdit1;
-            this.checkColumn.FieldName = UiText.aQ();
+            this.checkColumn.FieldName = ProjectDocument.SourceColumns.SelectedColumn;
             this.checkColumn.Name = UiText.aq();
             this.checkColumn.ToolTip = UiText.aR();
             this.checkColumn.Visible = true;

@@ -242,6 +242,48 @@ namespace App.Tests
         }
 
         [Fact]
+        public void AnalysisListsEachColumnOnceAndCountsABadZipAsInvalid()
+        {
+            ProjectDocument doc = new ProjectDocument();
+            DataSource ds = AddCsv(doc, FoundationTests.NewFolder(), "people.csv", "Zip,Phone,Middle,Last\n12345,555-1234,A,Lee\nABCDE,555-9876,,Roe\n,,B,\n");
+            doc.SelectSource(ds);
+            DataFormatter formatter = ds.Data;
+            // As the Format tab sets them: own settings, a zip type, regex steps; then a shift.
+            FieldFormatMappersList mappers = formatter.FieldFormatMappersList;
+            mappers.SetData(false, 0, 1);
+            mappers.SetData("Zip", 0, 2);
+            mappers.SetData(false, 1, 1);
+            RegexSteps steps = new RegexSteps(mappers[1]);
+            Entry entry = new Entry();
+            entry.Pattern = @"(?<area>\d{3})-(?<number>\d{4})";
+            steps.AddRule(entry);
+            steps.Rebuild();
+            mappers.SetData(steps, 1, 6);
+            formatter.CalculatedFieldsManager.Add(new ShiftedFields(new List<string> { "Middle", "Last" }));
+            // A refresh from outside the Format tab asks its preview grid for a rebuild.
+            formatter.DataCleaner.getDataCleanerConfiguration().regExChanged = false;
+            formatter.Refresh();
+            Assert.True(formatter.DataCleaner.getDataCleanerConfiguration().regExChanged);
+
+            Analyzer analyzer = new Analyzer(ds);
+            analyzer.Analyze();
+            List<string> top = new List<string>();
+            foreach (ColumnAnalyzer columnAnalyzer in analyzer.OutputColumnAnalyzersList)
+            {
+                if (columnAnalyzer.ParentColumnAnalyzer == null)
+                {
+                    top.Add(columnAnalyzer.Name);
+                }
+            }
+            // The regex field right after the zip's parts is kept, and no column comes twice.
+            Assert.Equal(new List<string> { "Zip", "Phone", "Middle", "Last" }, top);
+            SummaryReport report = new SummaryReport(analyzer.OutputColumnAnalyzersList);
+            Assert.Equal(1, (int)report.Table.Select("Column = 'Zip' AND Value = 'Valid'")[0][SummaryReport.CountColumnName]);
+            Assert.Equal(1, (int)report.Table.Select("Column = 'Zip' AND Value = 'Invalid'")[0][SummaryReport.CountColumnName]);
+            Assert.Equal(1, (int)report.Table.Select("Column = 'Zip' AND Value = 'Blank Zip Codes'")[0][SummaryReport.CountColumnName]);
+        }
+
+        [Fact]
         public void DocumentWriterWritesAndReadsBackATable()
         {
             DataFormatter formatter = NewFormatter("Name,Age\nAnn,30\n");

@@ -293,6 +293,31 @@ namespace App.Tests
         }
 
         [Fact]
+        public void RuleExplorationListsTheFieldsOfTheSourceTickedAfterLoading()
+        {
+            string file = Path.Combine(FoundationTests.NewFolder(), "people.csv");
+            File.WriteAllText(file, "name,city\r\nJohn Smith,London\r\n");
+            App.MainForm main = new App.MainForm();
+            AddCsvSource(main.Project, file);
+            // Ticked on the Sources page once loaded, then Match > Rule exploration.
+            main.Project.SelectSource(main.Project.SourceAt(0));
+            typeof(App.MainForm).GetMethod("OnExploreClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+            AnalysisForm form = System.Windows.Forms.Application.OpenForms.OfType<AnalysisForm>().Single();
+            try
+            {
+                object settings = typeof(AnalysisForm).GetField("_ConditionColumnControl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                DevExpress.XtraGrid.GridControl grid = (DevExpress.XtraGrid.GridControl)settings.GetType().GetField("grid", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(settings);
+                // The rule grid: one row per field and the spare row for a new one.
+                Assert.Equal(3, ((DevExpress.XtraGrid.Views.Base.ColumnView)grid.MainView).RowCount);
+            }
+            finally
+            {
+                form.Close();
+                main.Dispose();
+            }
+        }
+
+        [Fact]
         public void ScoresAndTokensFollowTheFieldSettings()
         {
             string text = "  The  Quick, brown fox ";

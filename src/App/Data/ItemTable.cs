@@ -333,6 +333,8 @@ namespace App.Data
                 this.path = target.ReplaceText;
             }
             this.tableName = target.DataType ?? string.Empty;
+            // The saved layout (Suffix), header flag included, wins over the target's flag.
+            this.hasHeader = target.HasHeader;
             if (!string.IsNullOrEmpty(target.Suffix))
             {
                 string file = Path.GetTempFileName();
@@ -346,7 +348,6 @@ namespace App.Data
                     File.Delete(file);
                 }
             }
-            this.hasHeader = target.HasHeader;
             if (target.Table != null)
             {
                 this.Fields.A(target.Table);

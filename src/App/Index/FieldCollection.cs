@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
+using System.Text;
 using Matching;
 using cymetix.Data.Format;
 
@@ -34,7 +36,8 @@ namespace App.Index
 			Final,
 			Checkpoint,
 			GroupId,
-			Text
+			Text,
+			Definitions
 		}
 
 		private readonly List<MatchField> items = new List<MatchField>();
@@ -580,6 +583,7 @@ namespace App.Index
 			table.Columns.Add(LayoutColumn.Checkpoint.ToString(), typeof(int));
 			table.Columns.Add(LayoutColumn.GroupId.ToString(), typeof(int));
 			table.Columns.Add(LayoutColumn.Text.ToString(), typeof(string));
+			table.Columns.Add(LayoutColumn.Definitions.ToString(), typeof(string));
 			foreach (MatchField field in items)
 			{
 				DataRow row = table.NewRow();
@@ -596,6 +600,7 @@ namespace App.Index
 				row[LayoutColumn.Checkpoint.ToString()] = field.GetCheckpoint();
 				row[LayoutColumn.GroupId.ToString()] = field.GroupId();
 				row[LayoutColumn.Text.ToString()] = field.Text;
+				row[LayoutColumn.Definitions.ToString()] = DefinitionsText(field);
 				table.Rows.Add(row);
 			}
 			return table;
@@ -632,12 +637,63 @@ namespace App.Index
 				field.SetConfirmed(GetBool(row, LayoutColumn.Confirmed, field.IsConfirmed()));
 				field.SetFinal(GetBool(row, LayoutColumn.Final, field.IsFinal()));
 				field.SetPrepared(GetBool(row, LayoutColumn.Prepared, field.IsPrepared()));
+				ApplyDefinitions(field, GetString(row, LayoutColumn.Definitions, null));
 				int groupId = GetInt(row, LayoutColumn.GroupId, field.GroupId());
 				if (groupId != field.GroupId())
 				{
 					field.SetGroupId(groupId);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The field's match-definition records as text: the current index, then per definition
+		/// checked, active, marked, locked, algorithm and order. A formatter that rebuilds its
+		/// fields puts them back through ApplyLayout, so the definitions outlive the rebuild.
+		/// </summary>
+		private static string DefinitionsText(MatchField field)
+		{
+			int current = field.CurrentIndex();
+			StringBuilder text = new StringBuilder(current.ToString(CultureInfo.InvariantCulture));
+			for (int i = 0; i < field.RecordCount(); i++)
+			{
+				field.MoveToIndex(i);
+				text.Append(i == 0 ? "|" : ";");
+				text.Append(string.Join(",", new string[] { Flag(field.IsCurrentChecked()), Flag(field.IsCurrentActive()), Flag(field.IsCurrentFinal()), Flag(field.IsCurrentLocked()), ((int)field.Algo()).ToString(CultureInfo.InvariantCulture), field.GetOrder().ToString(CultureInfo.InvariantCulture) }));
+			}
+			field.MoveToIndex(current);
+			return text.ToString();
+		}
+
+		private static string Flag(bool value)
+		{
+			return value ? "1" : "0";
+		}
+
+		private static void ApplyDefinitions(MatchField field, string text)
+		{
+			if (string.IsNullOrEmpty(text))
+			{
+				return;
+			}
+			string[] parts = text.Split('|');
+			string[] records = parts[1].Split(';');
+			while (field.RecordCount() < records.Length)
+			{
+				field.AddRecord();
+			}
+			for (int i = 0; i < records.Length; i++)
+			{
+				string[] values = records[i].Split(',');
+				field.MoveToIndex(i);
+				field.SetCurrentChecked(values[0] == "1");
+				field.SetCurrentValue(values[1] == "1");
+				field.SetCurrentMarked(values[2] == "1");
+				field.SetCurrentLocked(values[3] == "1");
+				field.SetAlgo((MatchField.MatchAlgo)int.Parse(values[4], CultureInfo.InvariantCulture));
+				field.SetCheckpoint(int.Parse(values[5], CultureInfo.InvariantCulture));
+			}
+			field.MoveToIndex(int.Parse(parts[0], CultureInfo.InvariantCulture));
 		}
 
 		public void FromTable(DataTable table, FormatMapperTypeInfo specTypes)

@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using System.Data.Common;
 using System.Data.Odbc;
 using ColumnMapping;
@@ -66,6 +68,48 @@ namespace App.Index
                 return name;
             }
             return this.quotePrefix + name.Replace(this.quoteSuffix, this.quoteSuffix + this.quoteSuffix) + this.quoteSuffix;
+        }
+
+        /// <summary>
+        /// Mono's ODBC has no GetSchema (its metadata file is missing), so when that fails the tables
+        /// come from the standard INFORMATION_SCHEMA.TABLES of the current database.
+        /// </summary>
+        public override DataTable GetTables()
+        {
+            DataTable result = base.GetTables();
+            if (result.Rows.Count > 0 || this.LastError == null)
+            {
+                return result;
+            }
+            OdbcConnection connection = this.CreateConnection() as OdbcConnection;
+            try
+            {
+                connection.Open();
+                using (OdbcCommand command = new OdbcCommand("SELECT TABLE_NAME, TABLE_SCHEMA FROM INFORMATION_SCHEMA.TABLES WHERE (TABLE_SCHEMA = ? OR TABLE_CATALOG = ?) AND TABLE_TYPE IN ('BASE TABLE', 'VIEW') AND TABLE_SCHEMA NOT IN ('information_schema', 'pg_catalog')", connection))
+                {
+                    command.Parameters.AddWithValue("@schema", connection.Database);
+                    command.Parameters.AddWithValue("@catalog", connection.Database);
+                    using (OdbcDataReader reader = command.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            if (this.a(reader.GetString(0)))
+                            {
+                                result.Rows.Add(reader.GetString(0), reader.GetString(1));
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception exp)
+            {
+                this.A(exp);
+            }
+            finally
+            {
+                this.ReleaseConnection(connection);
+            }
+            return result;
         }
 
         public override string ProviderName

@@ -19,6 +19,7 @@ namespace DevExpress.XtraBars
     public class Bar
     {
         private readonly ToolStrip strip = new ToolStrip();
+        private readonly Padding defaultPadding;
         private string text = "";
         private bool visible = true;
 
@@ -28,6 +29,7 @@ namespace DevExpress.XtraBars
             LinksPersistInfo = new LinksInfo(RefreshItems);
             strip.GripStyle = ToolStripGripStyle.Hidden;
             strip.Tag = this;
+            defaultPadding = strip.Padding;
             strip.SizeChanged += delegate { RefitParent(); };
         }
 
@@ -61,6 +63,12 @@ namespace DevExpress.XtraBars
             }
         }
 
+        /// <summary>The padding the strip has when nothing is set over it.</summary>
+        internal Padding DefaultPadding
+        {
+            get { return defaultPadding; }
+        }
+
         /// <summary>The tool strip that shows this bar.</summary>
         internal ToolStrip Strip
         {
@@ -74,7 +82,10 @@ namespace DevExpress.XtraBars
             strip.ResumeLayout();
         }
 
-        /// <summary>Sets the strip up for the side it docks to.</summary>
+        /// <summary>
+        /// Sets the strip up for the side it docks to. A MultiLine bar keeps one row too: a flowing
+        /// strip does not grow to its rows here, so the items that don't fit go to its overflow menu.
+        /// </summary>
         internal void Arrange()
         {
             strip.Name = BarName;
@@ -92,10 +103,6 @@ namespace DevExpress.XtraBars
                 default:
                     strip.Dock = System.Windows.Forms.DockStyle.Top;
                     break;
-            }
-            if (OptionsBar.MultiLine && strip.LayoutStyle != ToolStripLayoutStyle.VerticalStackWithOverflow)
-            {
-                strip.LayoutStyle = ToolStripLayoutStyle.Flow;
             }
         }
     }

@@ -62,7 +62,7 @@ namespace DevExpress.XtraEditors
 
         public override string Text
         {
-            get { return Properties.Caption; }
+            get { return Properties == null ? "" : Properties.Caption; } // null while the base constructor asks
             set { Properties.Caption = value; }
         }
 

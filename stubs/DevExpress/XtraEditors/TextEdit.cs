@@ -46,7 +46,7 @@ namespace DevExpress.XtraEditors
 
         public override string Text
         {
-            get { return Box.Text; }
+            get { return Box == null ? "" : Box.Text; } // null while the base constructor asks
             set { EditValue = value; }
         }
 

@@ -127,6 +127,8 @@ namespace cymetix.Data.Format
         public void Refresh()
         {
             this.Refresh(false);
+            // Refreshed from outside the Format tab (fields page, loading): its preview grid is rebuilt when next shown.
+            this.DataCleaner.getDataCleanerConfiguration().regExChanged = true;
         }
         public void Refresh(bool removeUnexistingSubFields)
         {
@@ -564,33 +566,37 @@ namespace cymetix.Data.Format
             return result;
         }
         /// <summary>
-        /// Collapses each run of consecutive SubFormattedFields into their parent field. The parent
-        /// replaces the preceding top field and takes over its spec type. A run with no preceding
-        /// field is dropped.
+        /// Collapses the SubFormattedFields of each parent field into that parent, listed once. The
+        /// parent replaces the preceding top field and takes over its spec type, unless that field is
+        /// itself a parent: then it is added after it. A run with no preceding field is dropped.
         /// </summary>
         public FieldCollection GetOutputTopFields()
         {
-            FieldCollection result =new FieldCollection(); bool subFieldExists = false;
+            FieldCollection result =new FieldCollection(); List<MatchField> parents = new List<MatchField>();
             for (int i = 0; i < this.OutputFieldsList.RecordCount; i++)
             {
                 MatchField currField = this.OutputFieldsList.GetItem(i);
                 if (currField is SubFormattedField)
                 {
-                    if (subFieldExists == false)
+                    // By parent: a calculated field between sub-fields, or two runs side by side, gave a parent twice or lost one.
+                    MatchField parentField = (currField as SubFormattedField).ParentField;
+                    if (!parents.Contains(parentField))
                     {
-                        subFieldExists = true;
-                        MatchField parentField = (currField as SubFormattedField).ParentField;
                         int index = result.RecordCount - 1;
-                        if (index>=0)
+                        if (index>=0 && parents.Contains(result.GetItem(index)))
+                        {
+                            result.Add(parentField);
+                        }
+                        else if (index>=0)
                         {
                             parentField.SetSpecType(result.GetItem(index).SpecType());
                             result.SetItem(index, parentField); 
                         }
+                        parents.Add(parentField);
                     }
                 }
                 else
                 {
-                    subFieldExists = false;
                     result.Add(currField);
                 }
             }

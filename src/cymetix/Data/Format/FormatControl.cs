@@ -266,7 +266,6 @@ namespace cymetix.Data.Format
                             GridHelper.FormatDataGridviewAfteritsCreated(ActiveFilteredDataGridView);
                             ActiveFilteredDataGridView.FocusedRowHandle = currentlyFocusedRow;
                             ActiveFilteredDataGridView.TopRowIndex = topRowIndex;
-                            ((System.ComponentModel.ISupportInitialize) (ActiveFilteredDataGridView)).EndInit();
 
                             // The option grids are refreshed after the rebuild so their
                             // "formatted" flags reflect the new output.
@@ -281,6 +280,8 @@ namespace cymetix.Data.Format
                         }
                     }
                 }
+                // Ends the BeginInit above on every path; ended only after a rebuild, the preview stayed locked.
+                ((System.ComponentModel.ISupportInitialize) (ActiveFilteredDataGridView)).EndInit();
             }
             // Stamped on every call, including calls that skip the refresh.
             lastTimeFormatChanged = DateTime.Now;

@@ -200,9 +200,10 @@ namespace cymetix.Data.Format
             this.typeRadioGroup.Location = new System.Drawing.Point(2, 22);
             this.typeRadioGroup.Name = "typeRadioGroup";
             this.typeRadioGroup.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(true, "Concatenate"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(false, "Fill If Empty"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(false, "Shift")});
+            // Distinct values: SelectedIndex is found by value, so two items valued false made Shift read as Fill If Empty.
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(0, "Concatenate"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(1, "Fill If Empty"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(2, "Shift")});
             this.typeRadioGroup.Size = new System.Drawing.Size(109, 76);
             this.typeRadioGroup.TabIndex = 2;
             // 

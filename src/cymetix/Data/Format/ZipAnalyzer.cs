@@ -79,7 +79,8 @@ namespace cymetix.Data.Format
 
             if (string.IsNullOrEmpty(zip))
             {
-                Blank.Count += 1;
+                // A value that gave no zip is invalid, not blank (a bad zip was counted as blank and Invalid never).
+                if (originalValue != "") Invalid.Count += 1; else Blank.Count += 1;
                 return;
             }
             if (isCorrectLength(zip))

@@ -8,8 +8,9 @@ namespace DevExpress.XtraPrinting.Control
     /// <summary>
     /// Shows the pages of its printing system as text and follows the system when a document is
     /// (re)built. Page commands move the view between pages.
+    /// A panel, since under mono a plain control does not lay its docked text box out again when it is resized.
     /// </summary>
-    public class PrintControl : System.Windows.Forms.Control
+    public class PrintControl : Panel
     {
         private readonly TextBox textBox = new TextBox();
         private PrintingSystemBase printingSystem;
@@ -23,6 +24,8 @@ namespace DevExpress.XtraPrinting.Control
             textBox.ScrollBars = ScrollBars.Both;
             textBox.Dock = DockStyle.Fill;
             textBox.Font = new Font(FontFamily.GenericMonospace, 9f);
+            // Focus would select the whole document; the view starts at its top with nothing selected.
+            textBox.Enter += delegate { BeginInvoke(new MethodInvoker(delegate { textBox.Select(0, 0); })); };
             Controls.Add(textBox);
         }
 
