@@ -91,6 +91,7 @@ namespace App
                 format.Dock = DockStyle.Fill;
                 formatPage.Controls.Add(format);
                 format.Project = document;
+                fieldsPanel.FieldControl = format.MergedFieldControl;
             }
             matchPage.SetProject(document);
             reportsPage.ClearData();

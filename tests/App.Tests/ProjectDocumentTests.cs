@@ -1,4 +1,6 @@
+using System.Data;
 using System.IO;
+using App.Index;
 using ColumnMapping;
 using Matching;
 using Xunit;
@@ -142,6 +144,34 @@ namespace App.Tests
             extra.MergeFormat.OutputFieldsList.MapMergeInFieldToOuterFieldName(extra.MergeFormat.OutputFieldsList[0], "Nowhere");
             Assert.False(host.Validate(out err));
             Assert.Contains(UiText.MergeFieldErrPleaseReview(), err);
+        }
+
+        [Fact]
+        public void DefinitionsOutliveAFieldRebuildAndTheHeaderComesBack()
+        {
+            string folder = FoundationTests.NewFolder();
+            DataSource primary, extra;
+            ProjectDocument doc = NewProject(folder, out primary, out extra);
+            doc.Host.SetData(true, RowOf(doc.Host, "Name"), (int)ColumnOption.Selected);
+
+            // A formatter that rebuilds its fields puts the definitions back through the layout.
+            DataTable layout = primary.MergeFormat.OutputFieldsList.ToDataTable();
+            FieldCollection rebuilt = new FieldCollection();
+            MatchField name = new MatchField();
+            name.Name = "Name";
+            rebuilt.Add(name);
+            rebuilt.ApplyLayout(layout, null);
+            Assert.True(name.IsCurrentChecked());
+
+            // The reopened source still has its header, so the first row read is data.
+            string file = Path.Combine(folder, "project.xml");
+            doc.SaveToFile(file);
+            ProjectDocument opened = new ProjectDocument();
+            Assert.True(opened.Open(file));
+            IMapperDataSource csv = opened.SourceAt(0).GetConnector();
+            csv.SetFieldSelected(csv.GetCurrentField(), true);
+            Assert.True(csv.Read());
+            Assert.Equal("Ann", csv.Value(0));
         }
     }
 }

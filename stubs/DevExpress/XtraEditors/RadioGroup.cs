@@ -1,4 +1,5 @@
-// Stand-in for part of the DevExpress WinForms suite: the radio group editor; SelectedIndex is the first item whose Value equals EditValue.
+// Stand-in for part of the DevExpress WinForms suite: the radio group editor. It keeps the chosen item, so items that
+// share a Value stay apart; EditValue set directly selects the first item with that Value.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -13,6 +14,7 @@ namespace DevExpress.XtraEditors
         private readonly List<RadioButton> buttons = new List<RadioButton>();
         private bool updatingButtons;
         private int lastIndex = -1;
+        private int chosenIndex = -1;
 
         public RadioGroup()
         {
@@ -32,14 +34,21 @@ namespace DevExpress.XtraEditors
             remove { Properties.SelectedIndexChanged -= value; }
         }
 
-        /// <summary>Index of the first item whose Value equals EditValue, -1 if none; setting it sets EditValue to that item's Value.</summary>
+        /// <summary>The chosen item while its Value is EditValue, else the first item whose Value equals EditValue, -1 if none; setting it sets EditValue to that item's Value.</summary>
         public int SelectedIndex
         {
-            get { return Properties.Items.GetItemIndexByValue(EditValue); }
+            get
+            {
+                if (chosenIndex >= 0 && chosenIndex < Properties.Items.Count && Equals(Properties.Items[chosenIndex].Value, EditValue)) return chosenIndex;
+                return Properties.Items.GetItemIndexByValue(EditValue);
+            }
             set
             {
-                if (value >= 0 && value < Properties.Items.Count) EditValue = Properties.Items[value].Value;
-                else EditValue = null;
+                int previous = SelectedIndex;
+                chosenIndex = value;
+                object newValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null;
+                if (!Equals(EditValue, newValue)) EditValue = newValue;
+                else if (SelectedIndex != previous) OnEditValueChanged();
             }
         }
 

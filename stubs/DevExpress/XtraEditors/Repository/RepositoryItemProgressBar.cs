@@ -38,10 +38,11 @@ namespace DevExpress.XtraEditors.Repository
 
         protected override string FormatDisplayText(object editValue)
         {
-            int position = editValue is int ? (int)editValue : minimum;
+            double position;
+            if (editValue == null || !double.TryParse(System.Convert.ToString(editValue), out position)) position = minimum;
             if (!PercentView) return position.ToString();
             int range = maximum - minimum;
-            return (range <= 0 ? 0 : (position - minimum) * 100 / range) + "%";
+            return (range <= 0 ? 0 : (int)((position - minimum) * 100 / range)) + "%";
         }
 
         protected override BaseEdit CreateEditorInstance()

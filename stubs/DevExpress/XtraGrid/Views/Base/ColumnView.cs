@@ -246,7 +246,7 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>Position in the data source of the row shown at this handle, -1 for no row.</summary>
         public int GetDataSourceRowIndex(int rowHandle)
         {
-            return IsValidRowHandle(rowHandle) ? rows[rowHandle] : -1;
+            return IsValidRowHandle(rowHandle) ? rows[rowHandle] : GridControl.InvalidRowHandle;
         }
 
         /// <summary>Handle of the shown row that holds this data source position.</summary>
