@@ -295,6 +295,11 @@ namespace Analysis {
 			this.dateEditDate.DateTime = start.Date;
 			this.timeEditTime.Time = start;			
 			this.descriptionEdit.Text = GetAppointment().Description;
+			// A pattern's recurrence is shown for editing: its type picks the control, which takes its settings.
+			if (GetAppointment().Type == AppointmentType.Pattern) {
+				DialogRadioGroup.SelectedIndex = (int)GetAppointment().RecurrenceInfo.Type;
+				GetRecurrenceControl().RecurrenceInfo = GetAppointment().RecurrenceInfo;
+			}
 		}
 		#endregion
 

@@ -192,6 +192,37 @@ namespace App.Tests
         }
 
         [Fact]
+        public void RecurringScheduleComesBackInTheAppointmentFormAndIsSavedAsItWas()
+        {
+            BackupRunner.JobSettings settings = new BackupRunner.JobSettings();
+            SchedulerStorage storage = new SchedulerStorage();
+            Analysis.SchedulerForm.BindStorage(storage, settings.Table);
+            Appointment weekly = new Appointment(AppointmentType.Pattern, DateTime.Now, DateTime.Now);
+            weekly.RecurrenceInfo.Type = RecurrenceType.Weekly;
+            weekly.RecurrenceInfo.Periodicity = 2;
+            weekly.RecurrenceInfo.WeekDays = WeekDays.Monday | WeekDays.Wednesday;
+            storage.Appointments.Add(weekly);
+
+            // Reopened from the table, the form shows the weekly pattern, and its OK keeps it.
+            SchedulerStorage reread = new SchedulerStorage();
+            Analysis.SchedulerForm.BindStorage(reread, settings.Table);
+            using (Analysis.AppointmentForm form = new Analysis.AppointmentForm(reread.Appointments[0]))
+            {
+                RecurrenceInfo shown = form.GetRecurrenceControl().RecurrenceInfo;
+                Assert.Equal(RecurrenceType.Weekly, shown.Type);
+                Assert.Equal(2, shown.Periodicity);
+                Assert.Equal(WeekDays.Monday | WeekDays.Wednesday, shown.WeekDays);
+                typeof(Analysis.AppointmentForm).GetMethod("OnSave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { form, EventArgs.Empty });
+            }
+            SchedulerStorage saved = new SchedulerStorage();
+            Analysis.SchedulerForm.BindStorage(saved, settings.Table);
+            Assert.Equal(RecurrenceType.Weekly, saved.Appointments[0].RecurrenceInfo.Type);
+            Assert.Equal(2, saved.Appointments[0].RecurrenceInfo.Periodicity);
+            Assert.Equal(WeekDays.Monday | WeekDays.Wednesday, saved.Appointments[0].RecurrenceInfo.WeekDays);
+        }
+
+        [Fact]
         public void JobWithoutProjectOrTargetIsNotReadyAndAFailedRunIsMarked()
         {
             string folder = FoundationTests.NewFolder();

@@ -1,5 +1,6 @@
 // Stand-in for part of the DevExpress WinForms suite: the recurrence editing controls (daily, weekly, monthly, yearly), here plain numeric boxes and check boxes.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
@@ -15,12 +16,14 @@ namespace DevExpress.XtraScheduler.UI
     public class RecurrenceControlBase : XtraUserControl
     {
         private readonly FlowLayoutPanel panel = new FlowLayoutPanel();
+        private readonly List<Action> showValues = new List<Action>();
+        private RecurrenceInfo recurrenceInfo;
 
         protected RecurrenceControlBase(RecurrenceType type)
         {
             Appearance = new AppearanceObject();
             Appearance.Changed += delegate { if (Appearance.Options.UseBackColor) BackColor = Appearance.BackColor; };
-            RecurrenceInfo = new RecurrenceInfo();
+            recurrenceInfo = new RecurrenceInfo();
             RecurrenceInfo.Type = type;
             RecurrenceInfo.Range = RecurrenceRange.NoEndDate;
             panel.Dock = DockStyle.Fill;
@@ -29,10 +32,29 @@ namespace DevExpress.XtraScheduler.UI
         }
 
         public AppearanceObject Appearance { get; private set; }
-        public RecurrenceInfo RecurrenceInfo { get; private set; }
 
-        /// <summary>Adds a captioned number box whose value goes to the given setter.</summary>
-        protected void AddNumber(string caption, int value, int minimum, int maximum, Action<int> apply)
+        /// <summary>
+        /// The settings the boxes edit. Setting copies the given settings into them and shows
+        /// them in the boxes, so editing never changes the given object itself.
+        /// </summary>
+        public RecurrenceInfo RecurrenceInfo
+        {
+            get { return recurrenceInfo; }
+            set
+            {
+                recurrenceInfo.FromXml(value.ToXml());
+                foreach (Action show in showValues)
+                {
+                    show();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds a captioned number box, starting at value, whose value goes to the given setter;
+        /// read gives the value to show when RecurrenceInfo is set.
+        /// </summary>
+        protected void AddNumber(string caption, int value, int minimum, int maximum, Func<int> read, Action<int> apply)
         {
             NumericUpDown box = new NumericUpDown();
             box.Minimum = minimum;
@@ -41,6 +63,7 @@ namespace DevExpress.XtraScheduler.UI
             box.Width = 60;
             box.ValueChanged += delegate { apply((int)box.Value); };
             apply((int)box.Value);
+            showValues.Add(delegate { box.Value = Math.Max(minimum, Math.Min(maximum, read())); });
             AddCaption(caption);
             panel.Controls.Add(box);
         }
@@ -72,6 +95,15 @@ namespace DevExpress.XtraScheduler.UI
                 boxes[i] = box;
                 panel.Controls.Add(box);
             }
+            showValues.Add(delegate
+            {
+                // Each box change writes WeekDays again, so the days to show are taken first.
+                WeekDays shown = RecurrenceInfo.WeekDays;
+                for (int i = 0; i < days.Length; i++)
+                {
+                    boxes[i].Checked = (shown & days[i]) != 0;
+                }
+            });
         }
 
         private void AddCaption(string caption)
@@ -88,7 +120,7 @@ namespace DevExpress.XtraScheduler.UI
     {
         public DailyRecurrenceControl() : base(RecurrenceType.Daily)
         {
-            AddNumber("Every (days)", 1, 1, 999, v => RecurrenceInfo.Periodicity = v);
+            AddNumber("Every (days)", 1, 1, 999, () => RecurrenceInfo.Periodicity, v => RecurrenceInfo.Periodicity = v);
         }
     }
 
@@ -96,7 +128,7 @@ namespace DevExpress.XtraScheduler.UI
     {
         public WeeklyRecurrenceControl() : base(RecurrenceType.Weekly)
         {
-            AddNumber("Every (weeks)", 1, 1, 99, v => RecurrenceInfo.Periodicity = v);
+            AddNumber("Every (weeks)", 1, 1, 99, () => RecurrenceInfo.Periodicity, v => RecurrenceInfo.Periodicity = v);
             AddWeekDays();
         }
     }
@@ -105,8 +137,8 @@ namespace DevExpress.XtraScheduler.UI
     {
         public MonthlyRecurrenceControl() : base(RecurrenceType.Monthly)
         {
-            AddNumber("Day", DateTime.Today.Day, 1, 31, v => RecurrenceInfo.DayNumber = v);
-            AddNumber("of every (months)", 1, 1, 99, v => RecurrenceInfo.Periodicity = v);
+            AddNumber("Day", DateTime.Today.Day, 1, 31, () => RecurrenceInfo.DayNumber, v => RecurrenceInfo.DayNumber = v);
+            AddNumber("of every (months)", 1, 1, 99, () => RecurrenceInfo.Periodicity, v => RecurrenceInfo.Periodicity = v);
         }
     }
 
@@ -114,8 +146,8 @@ namespace DevExpress.XtraScheduler.UI
     {
         public YearlyRecurrenceControl() : base(RecurrenceType.Yearly)
         {
-            AddNumber("Month", DateTime.Today.Month, 1, 12, v => RecurrenceInfo.Month = v);
-            AddNumber("Day", DateTime.Today.Day, 1, 31, v => RecurrenceInfo.DayNumber = v);
+            AddNumber("Month", DateTime.Today.Month, 1, 12, () => RecurrenceInfo.Month, v => RecurrenceInfo.Month = v);
+            AddNumber("Day", DateTime.Today.Day, 1, 31, () => RecurrenceInfo.DayNumber, v => RecurrenceInfo.DayNumber = v);
         }
     }
 }
