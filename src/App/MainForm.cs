@@ -256,6 +256,12 @@ namespace App
                 source.A(reader);
                 source.j();
                 project.AddLoadedSource(source);
+                // As on opening a project, the first source becomes the primary while none is selected.
+                if (project.FindSelectedSource() == null)
+                {
+                    project.SelectSource(source);
+                    project.Host.Refresh();
+                }
             }
             catch (Exception ex)
             {

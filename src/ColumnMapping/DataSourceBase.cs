@@ -59,7 +59,8 @@ namespace ColumnMapping
 		}
 
 		/// <summary>
-		/// Reloads only when the name changes. fields and styleFlags are appended to, not cleared.
+		/// Reloads only when the name changes and the file exists: an export target may not exist
+		/// yet. fields and styleFlags are appended to, not cleared.
 		/// </summary>
 		public virtual string SourceName
 		{
@@ -69,7 +70,10 @@ namespace ColumnMapping
 				if (flag)
 				{
 					this.sourceName = value;
-					this.Reload();
+					if (File.Exists(value))
+					{
+						this.Reload();
+					}
 				}
 			}
 		}

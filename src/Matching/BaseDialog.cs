@@ -5,8 +5,8 @@ using DevExpress.XtraEditors;
 namespace Matching
 {
     /// <summary>
-    /// OK/Cancel dialog base: a button panel docked at the bottom with the OK button (bar) and the
-    /// Cancel button (baq). OK sets no DialogResult of its own, so each dialog decides in its Click
+    /// OK/Cancel dialog base: a button panel docked at the bottom with the OK button (bar) at its left and the
+    /// Cancel button (baq) beside it, where subclasses move it. OK sets no DialogResult of its own, so each dialog decides in its Click
     /// handler (or in its designer code) whether to close; Cancel closes with Cancel. Subclasses
     /// reach the same three controls under three sets of names.
     /// </summary>
@@ -24,14 +24,12 @@ namespace Matching
             ((System.ComponentModel.ISupportInitialize)(this.bas)).BeginInit();
             this.bas.SuspendLayout();
             this.SuspendLayout();
-            this.baq.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.baq.DialogResult = DialogResult.Cancel;
-            this.baq.Location = new Point(324, 4);
+            this.baq.Location = new Point(93, 4);
             this.baq.Size = new Size(75, 23);
             this.baq.TabIndex = 1;
             this.baq.Text = UiText.CancelText();
-            this.bar.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.bar.Location = new Point(243, 4);
+            this.bar.Location = new Point(12, 4);
             this.bar.Size = new Size(75, 23);
             this.bar.TabIndex = 0;
             this.bar.Text = UiText.OK();

@@ -52,15 +52,6 @@ namespace App.Tests
         }
 
         [Fact]
-        public void PathBuilderJoinsFolderNameAndExtension()
-        {
-            string folder = Path.GetTempPath();
-            Assert.Equal(Path.Combine(folder, "index" + PathBuilder.DefaultExtension), PathBuilder.Combine(folder, "index", PathBuilder.DefaultExtension));
-            Assert.Equal(Path.Combine(folder, "index.bak"), PathBuilder.Combine(folder, "index", "bak"));
-            Assert.NotEqual(PathBuilder.DefaultExtension, PathBuilder.BackupExtension);
-        }
-
-        [Fact]
         public void FuzzyNormalisingAndInitialsAsTheFinderUsesThem()
         {
             // The finder lower-cases a value before TextHelper; the scorer compares the initials

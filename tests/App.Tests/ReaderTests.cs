@@ -286,7 +286,8 @@ namespace App.Tests
             // A missing file fails when the reader opens it.
             IMapperDataSource csv = SourceFactory.OpenSource(PathOf("missing.csv"));
             Assert.Throws<FileNotFoundException>(() => csv.SetFieldSelected(csv.GetCurrentField(), true));
-            Assert.Throws<FileNotFoundException>(() => SourceFactory.OpenSource(PathOf("missing.xlsx")));
+            // A missing workbook (a new export target) has no sheets to read.
+            Assert.Equal(0, SourceFactory.OpenSource(PathOf("missing.xlsx")).GetTables().Rows.Count);
 
             string xls = PathOf("one.xls");
             Export(new NET10Excel(xls), "Only");

@@ -94,6 +94,11 @@ namespace App.Tests
             controller.StateChanged += delegate(JobState state) { reported = state; };
             controller.AddRecord(job);
             WaitForRun(job);
+            // The status reaches the list from the job's own thread.
+            for (int i = 0; i < 50 && reported != JobState.Idle; i++)
+            {
+                Thread.Sleep(100);
+            }
             controller.RemoveRecord(job);
 
             Assert.Equal(JobState.Idle, settings.Status);
