@@ -53,7 +53,7 @@ namespace App
             AddMenu("&Project", Item("&New", OnNewClick), Item("&Open...", OnOpenClick), Item("&Save", OnSaveClick),
                 Item("Save &as...", OnSaveAsClick), Item("E&xit", delegate { Close(); }));
             AddMenu("&Match", Item("&Find duplicates", OnFindClick), Item("&Rule exploration...", OnExploreClick),
-                Item("Match &definitions report", OnDefinitionsReportClick));
+                Item("Match &definitions report", OnDefinitionsReportClick), Item("&Auto-map fields", OnAutoMapClick));
             AddMenu("&Tools", Item("&Work folders...", OnFoldersClick));
             AddMenu("&Help", Item("&About", delegate { ContactDetails.Show(); }));
             Controls.Add(menu);
@@ -208,6 +208,13 @@ namespace App
             form.Show(this);
         }
 
+        /// <summary>Maps the fields of the other sources onto the primary by name, type and similarity.</summary>
+        private void OnAutoMapClick(object sender, EventArgs e)
+        {
+            project.ApplyZoom(project.HorizontalScale);
+            SetProject(project);
+        }
+
         private void OnDefinitionsReportClick(object sender, EventArgs e)
         {
             MatchReport report = new MatchReport();
@@ -290,35 +297,11 @@ namespace App
                         return dialog.ShowDialog(this) == DialogResult.OK ? view.Datos : null;
                     }
                 case DataSourceType.MySql:
-                    using (ConnectionForm dialog = new ConnectionForm())
-                    {
-                        return dialog.ShowDialog(this) == DialogResult.OK ? new MySqlDataSource(dialog.BuildConnectionString()) : null;
-                    }
                 case DataSourceType.SqlServer:
                 case DataSourceType.Odbc:
                 case DataSourceType.DB2:
                 case DataSourceType.OleUniversal:
-                    MSDASC.DataLinksClass dataLink = new MSDASC.DataLinksClass();
-                    dataLink.hWnd = Handle.ToInt32();
-                    ADODB.Connection connection = (ADODB.Connection)dataLink.PromptNew();
-                    if (connection == null)
-                    {
-                        return null;
-                    }
-                    string connectionString = connection.ConnectionString;
-                    if (type == DataSourceType.SqlServer)
-                    {
-                        return new SqlServerProvider(connectionString);
-                    }
-                    if (type == DataSourceType.Odbc)
-                    {
-                        return new OdbcDataSource(connectionString);
-                    }
-                    if (type == DataSourceType.DB2)
-                    {
-                        return new Db2DataSource(connectionString);
-                    }
-                    return new OleDbSource(connectionString);
+                    return DataSource.AskForConnection(this, type);
                 default:
                     using (OpenFileDialog dialog = new OpenFileDialog())
                     {

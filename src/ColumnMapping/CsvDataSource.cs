@@ -15,7 +15,7 @@ namespace ColumnMapping
     /// escape character) and line breaks; lines starting with the comment character and empty
     /// lines are skipped.
     /// </summary>
-    public class CsvDataSource : IMapperDataSource, IDataSource, IFieldsProvider, IDisposable
+    public class CsvDataSource : FileDataSource
     {
         public static char DefaultSeparator = ',';
         public static char DefaultQuote = '"';
@@ -30,29 +30,22 @@ namespace ColumnMapping
         private const string EncodingKey = "Encoding";
         private const string HeaderKey = "HDR";
 
-        private string path = string.Empty;
-        private bool hasHeader = true;
         private char separator = DefaultSeparator;
         private char quote = DefaultQuote;
         private char escape = DefaultEscapeChar;
         private char comment = DefaultCommentChar;
         private Encoding encoding = Encoding.UTF8;
-        private string tableName = string.Empty;
-        private int dataSourceId;
-        private readonly FieldCollection fields = new FieldCollection();
 
         private TextReader reader;
         private List<string> current;
         private TextWriter writer;
 
-        public CsvDataSource()
+        public CsvDataSource() : base(DataSourceType.CSV)
         {
         }
 
-        public CsvDataSource(string file)
+        public CsvDataSource(string file) : base(DataSourceType.CSV, file)
         {
-            this.path = file;
-            this.tableName = Path.GetFileNameWithoutExtension(file);
         }
 
         public CsvDataSource(string file, bool hasHeader, char separator, char quote, char escape, char comment, string encodingName)
@@ -113,18 +106,7 @@ namespace ColumnMapping
             get { return this.separator; }
         }
 
-        public string SourceName
-        {
-            get { return DataSourceType.CSV.ToString(); }
-            set { }
-        }
-
-        public string SourceTitle
-        {
-            get { return this.path; }
-        }
-
-        private string OptionsText()
+        protected override string OptionsText()
         {
             DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
             builder[SeparatorKey] = ((int)this.separator).ToString();
@@ -136,8 +118,9 @@ namespace ColumnMapping
             return builder.ConnectionString;
         }
 
-        private void ReadOptions(string text)
+        protected override void ReadOptions(ExportTarget target)
         {
+            string text = target.Prefix;
             if (string.IsNullOrEmpty(text))
             {
                 return;
@@ -170,78 +153,16 @@ namespace ColumnMapping
             return fallback;
         }
 
-        public ExportTarget GetCurrentField()
-        {
-            return new ExportTarget
-            {
-                Position = this.DataSourceId,
-                Name = this.SourceName,
-                Prefix = this.OptionsText(),
-                Suffix = UiText.BQ(),
-                DataType = this.tableName,
-                ReplaceText = this.path,
-                DefaultValue = UiText.BQ(),
-                Table = this.Fields.byf(),
-                HasHeader = this.hasHeader
-            };
-        }
-
-        public void SetCurrentField(ExportTarget target)
-        {
-            this.dataSourceId = target.Position;
-            // The saved options, header included, win over the target's flag.
-            this.hasHeader = target.HasHeader;
-            this.ReadOptions(target.Prefix);
-            if (!string.IsNullOrEmpty(target.ReplaceText))
-            {
-                this.path = target.ReplaceText;
-            }
-            this.tableName = target.DataType ?? string.Empty;
-            if (target.Table != null)
-            {
-                this.Fields.A(target.Table);
-            }
-        }
-
-        /// <summary>One table: the file itself.</summary>
-        public DataTable GetTables()
-        {
-            DataTable table = new DataTable(UiText.dw());
-            table.Columns.Add(new DataColumn(UiText.dV(), typeof(string)));
-            table.Columns.Add(new DataColumn(UiText.du(), typeof(string)));
-            DataRow row = table.NewRow();
-            row[UiText.dV()] = Path.GetFileNameWithoutExtension(this.path);
-            row[UiText.du()] = UiText.BQ();
-            table.Rows.Add(row);
-            return table;
-        }
-
         #endregion
 
         #region reading
-
-        public FieldCollection Fields
-        {
-            get { return this.fields; }
-        }
-
-        public int DataSourceId
-        {
-            get { return this.dataSourceId; }
-            set { this.dataSourceId = value; }
-        }
-
-        public string GetDataSourceName(int recordsetId)
-        {
-            return this.tableName;
-        }
 
         /// <summary>
         /// Opens the file at its start. With rebuildFields the field list is made from the header
         /// (or numbered when the file has none); a blank name becomes the prefix plus its index and
         /// a taken name gets the first free number from 2 up.
         /// </summary>
-        public void SetFieldSelected(ExportTarget target, bool rebuildFields)
+        public override void SetFieldSelected(ExportTarget target, bool rebuildFields)
         {
             if (!string.IsNullOrEmpty(target.DataType))
             {
@@ -250,12 +171,7 @@ namespace ColumnMapping
             this.Open(rebuildFields);
         }
 
-        public void ExecuteReader(string query, bool showIndexField)
-        {
-            this.Open(showIndexField);
-        }
-
-        private void Open(bool rebuildFields)
+        protected override void Open(bool rebuildFields)
         {
             this.CloseReader();
             this.reader = new StreamReader(this.path, this.encoding, true);
@@ -270,24 +186,7 @@ namespace ColumnMapping
                 int count = first == null ? 0 : first.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    string name = this.hasHeader ? first[i].Trim() : string.Empty;
-                    if (string.IsNullOrEmpty(name))
-                    {
-                        name = UiText.Ib() + i;
-                    }
-                    if (this.Fields.A(name) != null)
-                    {
-                        int j = 2;
-                        while (this.Fields.A(name + j) != null)
-                        {
-                            j++;
-                        }
-                        name += j;
-                    }
-                    MatchField field = new MatchField();
-                    field.Name = name;
-                    field.SetValueType(typeof(string));
-                    this.Fields.A(field);
+                    this.AddHeaderField(this.hasHeader ? first[i].Trim() : string.Empty, i);
                 }
             }
             if (!this.hasHeader && first != null)
@@ -380,12 +279,7 @@ namespace ColumnMapping
             }
         }
 
-        public void MarkFieldsForRead()
-        {
-            this.Fields.A(false);
-        }
-
-        public bool Read()
+        public override bool Read()
         {
             if (this.reader == null)
             {
@@ -400,13 +294,8 @@ namespace ColumnMapping
             return true;
         }
 
-        public int FieldCount
-        {
-            get { return this.Fields.RecordCount; }
-        }
-
         /// <summary>A column the current record lacks reads as DBNull.</summary>
-        public object Value(int columnNumber)
+        public override object Value(int columnNumber)
         {
             if (this.current == null || columnNumber >= this.current.Count)
             {
@@ -428,7 +317,7 @@ namespace ColumnMapping
 
         #region writing
 
-        public void ResetMapping()
+        public override void ResetMapping()
         {
             this.CloseReader();
             this.CloseWriter();
@@ -438,7 +327,7 @@ namespace ColumnMapping
         /// Opens the file for writing: overwrite (or a missing or empty file) starts it anew with
         /// the header, otherwise rows are appended.
         /// </summary>
-        public bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
+        public override bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
         {
             this.CloseReader();
             this.CloseWriter();
@@ -456,15 +345,12 @@ namespace ColumnMapping
             this.Fields.D();
             foreach (MatchField field in fields)
             {
-                MatchField copy = new MatchField();
-                copy.Name = field.Name;
-                copy.SetValueType(typeof(string));
-                this.Fields.A(copy);
+                this.AddField(field.Name, typeof(string));
             }
             return true;
         }
 
-        public void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
+        public override void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
         {
             if (this.writer == null)
             {
@@ -494,7 +380,7 @@ namespace ColumnMapping
         }
 
         /// <summary>Closes the file, finishing what was written.</summary>
-        public void CommitMapping()
+        public override void CommitMapping()
         {
             this.CloseReader();
             this.CloseWriter();
@@ -509,7 +395,7 @@ namespace ColumnMapping
             }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             this.CloseReader();
             this.CloseWriter();

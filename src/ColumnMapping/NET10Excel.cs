@@ -14,14 +14,8 @@ namespace ColumnMapping
     /// holds the field names. As an export target a sheet named after the target is written and
     /// the workbook saved on commit.
     /// </summary>
-    public class NET10Excel : IMapperDataSource, IDataSource, IFieldsProvider, IDisposable
+    public class NET10Excel : FileDataSource
     {
-        private string path = string.Empty;
-        private string sheetName = string.Empty;
-        private int dataSourceId;
-        private bool hasHeader = true;
-        private readonly FieldCollection fields = new FieldCollection();
-
         private IWorkbook workbook;
         private ISheet sheet;
         private int rowIndex;
@@ -29,73 +23,33 @@ namespace ColumnMapping
 
         private WorkbookWriter writer;
 
-        public NET10Excel()
+        public NET10Excel() : base(DataSourceType.Excel)
         {
         }
 
-        public NET10Excel(string file)
+        /// <summary>The table is a sheet of the workbook, chosen later.</summary>
+        public NET10Excel(string file) : base(DataSourceType.Excel)
         {
             this.path = file;
         }
 
-        public string SourceName
+        /// <summary>The header flag goes with the saved connection text (the HDR keyword of spreadsheet drivers).</summary>
+        protected override string OptionsText()
         {
-            get { return DataSourceType.Excel.ToString(); }
-            set { }
+            return this.hasHeader ? "HDR=Yes" : "HDR=No";
         }
 
-        public string SourceTitle
+        protected override void ReadOptions(ExportTarget target)
         {
-            get { return this.path; }
-        }
-
-        public FieldCollection Fields
-        {
-            get { return this.fields; }
-        }
-
-        public int DataSourceId
-        {
-            get { return this.dataSourceId; }
-            set { this.dataSourceId = value; }
-        }
-
-        public string GetDataSourceName(int recordsetId)
-        {
-            return this.sheetName;
-        }
-
-        public ExportTarget GetCurrentField()
-        {
-            return new ExportTarget
+            if (!string.IsNullOrEmpty(target.Prefix))
             {
-                Position = this.DataSourceId,
-                Name = this.SourceName,
-                // The header flag goes with the saved connection text (the HDR keyword of spreadsheet drivers).
-                Prefix = this.hasHeader ? "HDR=Yes" : "HDR=No",
-                Suffix = UiText.BQ(),
-                DataType = this.sheetName,
-                ReplaceText = this.path,
-                DefaultValue = UiText.BQ(),
-                Table = this.Fields.byf(),
-                HasHeader = this.hasHeader
-            };
-        }
-
-        public void SetCurrentField(ExportTarget target)
-        {
-            this.dataSourceId = target.Position;
-            if (!string.IsNullOrEmpty(target.ReplaceText) && target.ReplaceText != this.path)
-            {
-                this.path = target.ReplaceText;
-                this.workbook = null;
+                this.hasHeader = target.Prefix.IndexOf("HDR=No", StringComparison.OrdinalIgnoreCase) < 0;
             }
-            this.sheetName = target.DataType ?? string.Empty;
-            this.hasHeader = string.IsNullOrEmpty(target.Prefix) ? target.HasHeader : target.Prefix.IndexOf("HDR=No", StringComparison.OrdinalIgnoreCase) < 0;
-            if (target.Table != null)
-            {
-                this.Fields.A(target.Table);
-            }
+        }
+
+        protected override void FileChanged()
+        {
+            this.workbook = null;
         }
 
         private IWorkbook Workbook()
@@ -110,19 +64,14 @@ namespace ColumnMapping
             return this.workbook;
         }
 
-        /// <summary>The workbook's sheets, in the layout SpreadsheetDataReader uses.</summary>
-        public DataTable GetTables()
+        /// <summary>The workbook's sheets.</summary>
+        public override DataTable GetTables()
         {
-            DataTable table = new DataTable(UiText.dw());
-            table.Columns.Add(new DataColumn(UiText.dV(), typeof(string)));
-            table.Columns.Add(new DataColumn(UiText.du(), typeof(string)));
+            DataTable table = NewTables();
             IWorkbook book = this.Workbook();
             for (int i = 0; i < book.NumberOfSheets; i++)
             {
-                DataRow dataRow = table.NewRow();
-                dataRow[UiText.dV()] = book.GetSheetName(i);
-                dataRow[UiText.du()] = UiText.BQ();
-                table.Rows.Add(dataRow);
+                AddTable(table, book.GetSheetName(i));
             }
             return table;
         }
@@ -134,24 +83,19 @@ namespace ColumnMapping
         /// come from its first row: a blank name becomes the prefix plus its index and a taken name
         /// gets the first free number from 2 up.
         /// </summary>
-        public void SetFieldSelected(ExportTarget target, bool rebuildFields)
+        public override void SetFieldSelected(ExportTarget target, bool rebuildFields)
         {
-            this.sheetName = target.DataType ?? string.Empty;
+            this.tableName = target.DataType ?? string.Empty;
             this.Open(rebuildFields);
         }
 
-        public void ExecuteReader(string query, bool showIndexField)
-        {
-            this.Open(showIndexField);
-        }
-
-        private void Open(bool rebuildFields)
+        protected override void Open(bool rebuildFields)
         {
             IWorkbook book = this.Workbook();
             this.sheet = null;
             for (int i = 0; i < book.NumberOfSheets; i++)
             {
-                if (string.Equals(book.GetSheetName(i), this.sheetName, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(book.GetSheetName(i), this.tableName, StringComparison.OrdinalIgnoreCase))
                 {
                     this.sheet = book.GetSheetAt(i);
                     break;
@@ -159,7 +103,7 @@ namespace ColumnMapping
             }
             if (this.sheet == null)
             {
-                throw new ArgumentException(this.sheetName);
+                throw new ArgumentException(this.tableName);
             }
             int first = this.sheet.FirstRowNum;
             IRow header = this.sheet.GetRow(first);
@@ -170,24 +114,7 @@ namespace ColumnMapping
                 for (int i = 0; i < count; i++)
                 {
                     object value = this.hasHeader ? CellValue(header.GetCell(i)) : DBNull.Value;
-                    string name = value == DBNull.Value ? string.Empty : Convert.ToString(value).Trim();
-                    if (string.IsNullOrEmpty(name))
-                    {
-                        name = UiText.Ib() + i;
-                    }
-                    if (this.Fields.A(name) != null)
-                    {
-                        int j = 2;
-                        while (this.Fields.A(name + j) != null)
-                        {
-                            j++;
-                        }
-                        name += j;
-                    }
-                    MatchField field = new MatchField();
-                    field.Name = name;
-                    field.SetValueType(typeof(string));
-                    this.Fields.A(field);
+                    this.AddHeaderField(value == DBNull.Value ? string.Empty : Convert.ToString(value).Trim(), i);
                 }
             }
             this.rowIndex = this.hasHeader ? first : first - 1;
@@ -218,12 +145,7 @@ namespace ColumnMapping
             }
         }
 
-        public void MarkFieldsForRead()
-        {
-            this.Fields.A(false);
-        }
-
-        public bool Read()
+        public override bool Read()
         {
             if (this.sheet == null)
             {
@@ -242,12 +164,7 @@ namespace ColumnMapping
             return false;
         }
 
-        public int FieldCount
-        {
-            get { return this.Fields.RecordCount; }
-        }
-
-        public object Value(int columnNumber)
+        public override object Value(int columnNumber)
         {
             return this.row == null ? DBNull.Value : CellValue(this.row.GetCell(columnNumber));
         }
@@ -256,7 +173,7 @@ namespace ColumnMapping
 
         #region writing
 
-        public void ResetMapping()
+        public override void ResetMapping()
         {
             if (this.writer != null)
             {
@@ -269,16 +186,16 @@ namespace ColumnMapping
         /// Prepares the sheet named targetName in the workbook, or in a new one when the file is
         /// missing: overwrite replaces a sheet of that name, otherwise rows go below its last row.
         /// </summary>
-        public bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
+        public override bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
         {
             this.writer = new WorkbookWriter(this.path, () => new HSSFWorkbook(), s => new HSSFWorkbook(s));
             this.writer.Open(targetName, fields, overwrite, this.hasHeader);
-            this.sheetName = this.writer.SheetName;
+            this.tableName = this.writer.SheetName;
             this.workbook = null;
             return true;
         }
 
-        public void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
+        public override void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
         {
             if (this.writer == null)
             {
@@ -288,7 +205,7 @@ namespace ColumnMapping
         }
 
         /// <summary>Saves the workbook when rows were mapped into it.</summary>
-        public void CommitMapping()
+        public override void CommitMapping()
         {
             if (this.writer != null)
             {
@@ -297,7 +214,7 @@ namespace ColumnMapping
             }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             this.sheet = null;
             this.row = null;

@@ -14,7 +14,7 @@ namespace ColumnMapping
     /// 32-byte descriptor per field, a 0x0D terminator, fixed-length records each led by a
     /// deletion flag, and a 0x1A end mark. The table is the file; its name is the file name.
     /// </summary>
-    public class clsDbase : IMapperDataSource, IDataSource, IFieldsProvider, IDisposable
+    public class clsDbase : FileDataSource
     {
         private class Column
         {
@@ -25,11 +25,6 @@ namespace ColumnMapping
             public int Offset;
         }
 
-        private string path = string.Empty;
-        private string tableName = string.Empty;
-        private int dataSourceId;
-        private bool hasHeader = true;
-        private readonly FieldCollection fields = new FieldCollection();
         private readonly Encoding encoding = Encoding.Default;
 
         private List<Column> columns = new List<Column>();
@@ -44,84 +39,12 @@ namespace ColumnMapping
         private FileStream output;
         private int written;
 
-        public clsDbase()
+        public clsDbase() : base(DataSourceType.DBase)
         {
         }
 
-        public clsDbase(string file)
+        public clsDbase(string file) : base(DataSourceType.DBase, file)
         {
-            this.path = file;
-            this.tableName = Path.GetFileNameWithoutExtension(file);
-        }
-
-        public string SourceName
-        {
-            get { return DataSourceType.DBase.ToString(); }
-            set { }
-        }
-
-        public string SourceTitle
-        {
-            get { return this.path; }
-        }
-
-        public FieldCollection Fields
-        {
-            get { return this.fields; }
-        }
-
-        public int DataSourceId
-        {
-            get { return this.dataSourceId; }
-            set { this.dataSourceId = value; }
-        }
-
-        public string GetDataSourceName(int recordsetId)
-        {
-            return this.tableName;
-        }
-
-        public ExportTarget GetCurrentField()
-        {
-            return new ExportTarget
-            {
-                Position = this.DataSourceId,
-                Name = this.SourceName,
-                Prefix = UiText.BQ(),
-                Suffix = UiText.BQ(),
-                DataType = this.tableName,
-                ReplaceText = this.path,
-                DefaultValue = UiText.BQ(),
-                Table = this.Fields.byf(),
-                HasHeader = this.hasHeader
-            };
-        }
-
-        public void SetCurrentField(ExportTarget target)
-        {
-            this.dataSourceId = target.Position;
-            if (!string.IsNullOrEmpty(target.ReplaceText))
-            {
-                this.path = target.ReplaceText;
-            }
-            this.tableName = target.DataType ?? string.Empty;
-            this.hasHeader = target.HasHeader;
-            if (target.Table != null)
-            {
-                this.Fields.A(target.Table);
-            }
-        }
-
-        public DataTable GetTables()
-        {
-            DataTable table = new DataTable(UiText.dw());
-            table.Columns.Add(new DataColumn(UiText.dV(), typeof(string)));
-            table.Columns.Add(new DataColumn(UiText.du(), typeof(string)));
-            DataRow row = table.NewRow();
-            row[UiText.dV()] = Path.GetFileNameWithoutExtension(this.path);
-            row[UiText.du()] = UiText.BQ();
-            table.Rows.Add(row);
-            return table;
         }
 
         #region reading
@@ -193,17 +116,7 @@ namespace ColumnMapping
         }
 
         /// <summary>Opens the table before its first record; with rebuildFields the fields come from the descriptors.</summary>
-        public void SetFieldSelected(ExportTarget target, bool rebuildFields)
-        {
-            this.Open(rebuildFields);
-        }
-
-        public void ExecuteReader(string query, bool showIndexField)
-        {
-            this.Open(showIndexField);
-        }
-
-        private void Open(bool rebuildFields)
+        protected override void Open(bool rebuildFields)
         {
             this.CloseReader();
             this.stream = new FileStream(this.path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
@@ -216,21 +129,13 @@ namespace ColumnMapping
                 this.Fields.D();
                 foreach (Column column in this.columns)
                 {
-                    MatchField field = new MatchField();
-                    field.Name = column.Name;
-                    field.SetValueType(ColumnType(column));
-                    this.Fields.A(field);
+                    this.AddField(column.Name, ColumnType(column));
                 }
             }
         }
 
-        public void MarkFieldsForRead()
-        {
-            this.Fields.A(false);
-        }
-
         /// <summary>Moves to the next record that is not marked deleted.</summary>
-        public bool Read()
+        public override bool Read()
         {
             if (this.stream == null)
             {
@@ -249,12 +154,7 @@ namespace ColumnMapping
             return false;
         }
 
-        public int FieldCount
-        {
-            get { return this.Fields.RecordCount; }
-        }
-
-        public object Value(int columnNumber)
+        public override object Value(int columnNumber)
         {
             Column column = this.columns[columnNumber];
             string text = this.encoding.GetString(this.record, column.Offset, column.Length);
@@ -308,7 +208,7 @@ namespace ColumnMapping
 
         #region writing
 
-        public void ResetMapping()
+        public override void ResetMapping()
         {
             this.CloseReader();
             this.CloseWriter();
@@ -318,7 +218,7 @@ namespace ColumnMapping
         /// Starts the file anew with one column per field (overwrite, or no file yet); otherwise
         /// opens the existing table to append rows in its own column order.
         /// </summary>
-        public bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
+        public override bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
         {
             this.CloseReader();
             this.CloseWriter();
@@ -369,10 +269,7 @@ namespace ColumnMapping
             this.Fields.D();
             foreach (Column column in this.columns)
             {
-                MatchField copy = new MatchField();
-                copy.Name = column.Name;
-                copy.SetValueType(ColumnType(column));
-                this.Fields.A(copy);
+                this.AddField(column.Name, ColumnType(column));
             }
             return true;
         }
@@ -445,7 +342,7 @@ namespace ColumnMapping
         }
 
         /// <summary>Appends one record; values go to the columns in order.</summary>
-        public void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
+        public override void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
         {
             if (this.output == null)
             {
@@ -511,7 +408,7 @@ namespace ColumnMapping
         }
 
         /// <summary>Writes the record count and end mark and closes the file.</summary>
-        public void CommitMapping()
+        public override void CommitMapping()
         {
             this.CloseReader();
             this.CloseWriter();
@@ -533,7 +430,7 @@ namespace ColumnMapping
             }
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             this.CloseReader();
             this.CloseWriter();

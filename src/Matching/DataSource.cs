@@ -740,7 +740,8 @@ namespace Matching
 		/// </summary>
 		public static IMapperDataSource PrepareExport(IWin32Window owner, DataSourceType type, ref string fileName, UserLookAndFeel lookAndFeel, bool overwrite)
 		{
-			IMapperDataSource writer = SourceFactory.CreateSourceOfType(type);
+			// A database kind asks for its connection as adding a source does; null when cancelled.
+			IMapperDataSource writer = IsDatabase(type) ? AskForConnection(owner, type) : SourceFactory.CreateSourceOfType(type);
 			if (writer != null && !string.IsNullOrEmpty(fileName))
 			{
 				ExportTarget exportTarget = writer.GetCurrentField();
@@ -750,6 +751,48 @@ namespace Matching
 				fileName = exportTarget.FilePath;
 			}
 			return writer;
+		}
+
+		/// <summary>The kinds whose reader or writer needs a connection rather than a file.</summary>
+		public static bool IsDatabase(DataSourceType type)
+		{
+			return type == DataSourceType.MySql || type == DataSourceType.SqlServer || type == DataSourceType.Odbc || type == DataSourceType.DB2 || type == DataSourceType.OleUniversal;
+		}
+
+		/// <summary>
+		/// Asks for the connection of a database kind (MySQL in ConnectionForm, the others in the
+		/// Data Link dialog) and returns the source on it; null when cancelled.
+		/// </summary>
+		public static IMapperDataSource AskForConnection(IWin32Window owner, DataSourceType type)
+		{
+			if (type == DataSourceType.MySql)
+			{
+				using (ConnectionForm dialog = new ConnectionForm())
+				{
+					return dialog.ShowDialog(owner) == DialogResult.OK ? new MySqlDataSource(dialog.BuildConnectionString()) : null;
+				}
+			}
+			MSDASC.DataLinksClass dataLink = new MSDASC.DataLinksClass();
+			dataLink.hWnd = owner == null ? 0 : owner.Handle.ToInt32();
+			ADODB.Connection connection = (ADODB.Connection)dataLink.PromptNew();
+			if (connection == null)
+			{
+				return null;
+			}
+			string connectionString = connection.ConnectionString;
+			if (type == DataSourceType.SqlServer)
+			{
+				return new SqlServerProvider(connectionString);
+			}
+			if (type == DataSourceType.Odbc)
+			{
+				return new OdbcDataSource(connectionString);
+			}
+			if (type == DataSourceType.DB2)
+			{
+				return new Db2DataSource(connectionString);
+			}
+			return new OleDbSource(connectionString);
 		}
 
 		#endregion

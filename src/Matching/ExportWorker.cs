@@ -583,10 +583,12 @@ namespace Matching
                         }
                     }
 
-                    // The after-transfer SQL runs only once all rows have been mapped.
+                    // The after-transfer SQL runs only once all rows have been mapped and committed,
+                    // so that it sees them on its own connection.
                     // UpdateSchema pairs with the CreateSchema call made before the transfer.
                     if (this._isInsertData)
                     {
+                        this._databaseAdapter.CommitMapping();
                         this.Provider.ExecuteSql(this.TargetPath);
                         if (this.IsSaveToNew)
                         {

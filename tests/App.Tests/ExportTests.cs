@@ -244,6 +244,8 @@ namespace App.Tests
                     press.Stop();
                     typeof(ExportWorker).GetMethod("OnTransferItemClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                         .Invoke(worker, new object[] { null, null });
+                    // A failed transfer leaves the form open.
+                    worker.Close();
                 }
             };
             press.Start();
@@ -273,6 +275,38 @@ namespace App.Tests
             Assert.Equal(5L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM " + table)));
             Assert.Equal("3", Scalar("SELECT MIN(step) FROM export_log"));
             Assert.Equal("after", Scalar("SELECT MAX(step) FROM export_log"));
+        }
+
+        [Fact]
+        public void AfterScriptSeesTheWrittenRows()
+        {
+            string table = "export_seen";
+            Scalar("DROP TABLE IF EXISTS " + table);
+            Scalar("DROP TABLE IF EXISTS export_log");
+            Scalar("CREATE TABLE export_log (step VARCHAR(10))");
+            // The table exists, so no CREATE TABLE commits along the way. The script reads it with
+            // a short lock wait: it must not wait on rows still held in the writer's transaction.
+            // A failure's message box is answered.
+            Scalar("CREATE TABLE " + table + " (Id INT, Name VARCHAR(5), Score FLOAT)");
+            Timer answer = new Timer();
+            answer.Interval = 200;
+            answer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.Modal && !(form is ExportWorker))
+                    {
+                        form.Close();
+                        return;
+                    }
+                }
+            };
+            answer.Start();
+            bool done = TransferWithScripts(MySqlTarget(table), SmallTable(3), "",
+                "SET SESSION innodb_lock_wait_timeout = 1; INSERT INTO export_log SELECT COUNT(*) FROM " + table);
+            answer.Dispose();
+            Assert.True(done);
+            Assert.Equal("3", Scalar("SELECT step FROM export_log"));
         }
 
         [Fact]

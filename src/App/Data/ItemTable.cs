@@ -18,7 +18,7 @@ namespace App.Data
     /// file (C(path) saves it, c(path) loads it); a layout file beside the data file with the
     /// layout extension is loaded when the table is opened by file name.
     /// </summary>
-    public class ItemTable : IMapperDataSource, IDataSource, IFieldsProvider, IDisposable
+    public class ItemTable : FileDataSource
     {
         public delegate void ReaderStatusHandler();
 
@@ -46,14 +46,9 @@ namespace App.Data
         private const string TypeAttribute = "type";
         private const string WidthAttribute = "width";
 
-        private string path = string.Empty;
-        private string tableName = string.Empty;
-        private bool hasHeader;
         private int startLine;
         private bool fixedSizes = true;
-        private int dataSourceId;
         private readonly FixedWidthLayout layout = new FixedWidthLayout();
-        private readonly FieldCollection fields = new FieldCollection();
 
         // preview lines (A(out)/a(out))
         private StreamReader lineReader;
@@ -64,8 +59,9 @@ namespace App.Data
 
         private StreamWriter writer;
 
-        public ItemTable()
+        public ItemTable() : base(DataSourceType.FixedWidthTextFile)
         {
+            this.hasHeader = false;
         }
 
         /// <summary>Opens the file and the layout file beside it, when there is one.</summary>
@@ -73,10 +69,8 @@ namespace App.Data
         {
         }
 
-        public ItemTable(string file, bool hasHeader, bool loadLayout)
+        public ItemTable(string file, bool hasHeader, bool loadLayout) : base(DataSourceType.FixedWidthTextFile, file)
         {
-            this.path = file;
-            this.tableName = Path.GetFileNameWithoutExtension(file);
             this.hasHeader = hasHeader;
             if (loadLayout)
             {
@@ -86,18 +80,6 @@ namespace App.Data
                     this.c(layoutFile);
                 }
             }
-        }
-
-        public string SourceName
-        {
-            get { return DataSourceType.FixedWidthTextFile.ToString(); }
-            set { }
-        }
-
-        /// <summary>The data file.</summary>
-        public string SourceTitle
-        {
-            get { return this.path; }
         }
 
         #region layout
@@ -278,23 +260,8 @@ namespace App.Data
 
         #region IMapperDataSource: reading
 
-        public FieldCollection Fields
-        {
-            get { return this.fields; }
-        }
-
-        public int DataSourceId
-        {
-            get { return this.dataSourceId; }
-            set { this.dataSourceId = value; }
-        }
-
-        public string GetDataSourceName(int recordsetId)
-        {
-            return this.tableName;
-        }
-
-        private string LayoutText()
+        /// <summary>The layout file's text, kept in the target's Suffix.</summary>
+        protected override string LayoutText()
         {
             string file = Path.GetTempFileName();
             try
@@ -308,33 +275,9 @@ namespace App.Data
             }
         }
 
-        public ExportTarget GetCurrentField()
+        /// <summary>Restores the layout kept in Suffix; its header flag wins over the target's.</summary>
+        protected override void ReadOptions(ExportTarget target)
         {
-            return new ExportTarget
-            {
-                Position = this.DataSourceId,
-                Name = this.SourceName,
-                Prefix = UiText.BQ(),
-                Suffix = this.LayoutText(),
-                DataType = this.tableName,
-                ReplaceText = this.path,
-                DefaultValue = UiText.BQ(),
-                Table = this.Fields.byf(),
-                HasHeader = this.hasHeader
-            };
-        }
-
-        /// <summary>Restores the file, the layout (kept in Suffix) and the field list.</summary>
-        public void SetCurrentField(ExportTarget target)
-        {
-            this.dataSourceId = target.Position;
-            if (!string.IsNullOrEmpty(target.ReplaceText))
-            {
-                this.path = target.ReplaceText;
-            }
-            this.tableName = target.DataType ?? string.Empty;
-            // The saved layout (Suffix), header flag included, wins over the target's flag.
-            this.hasHeader = target.HasHeader;
             if (!string.IsNullOrEmpty(target.Suffix))
             {
                 string file = Path.GetTempFileName();
@@ -348,36 +291,10 @@ namespace App.Data
                     File.Delete(file);
                 }
             }
-            if (target.Table != null)
-            {
-                this.Fields.A(target.Table);
-            }
-        }
-
-        public DataTable GetTables()
-        {
-            DataTable table = new DataTable(UiText.dw());
-            table.Columns.Add(new DataColumn(UiText.dV(), typeof(string)));
-            table.Columns.Add(new DataColumn(UiText.du(), typeof(string)));
-            DataRow row = table.NewRow();
-            row[UiText.dV()] = Path.GetFileNameWithoutExtension(this.path);
-            row[UiText.du()] = UiText.BQ();
-            table.Rows.Add(row);
-            return table;
         }
 
         /// <summary>Starts reading before the first record; with rebuildFields the fields come from the layout.</summary>
-        public void SetFieldSelected(ExportTarget target, bool rebuildFields)
-        {
-            this.Open(rebuildFields);
-        }
-
-        public void ExecuteReader(string query, bool showIndexField)
-        {
-            this.Open(showIndexField);
-        }
-
-        private void Open(bool rebuildFields)
+        protected override void Open(bool rebuildFields)
         {
             this.OpenRecords();
             if (rebuildFields || this.Fields.RecordCount == 0)
@@ -385,20 +302,12 @@ namespace App.Data
                 this.Fields.D();
                 for (int i = 0; i < this.layout.c(); i++)
                 {
-                    MatchField field = new MatchField();
-                    field.Name = this.layout.A(i).A();
-                    field.SetValueType(this.layout.A(i).DataType);
-                    this.Fields.A(field);
+                    this.AddField(this.layout.A(i).A(), this.layout.A(i).DataType);
                 }
             }
         }
 
-        public void MarkFieldsForRead()
-        {
-            this.Fields.A(false);
-        }
-
-        public bool Read()
+        public override bool Read()
         {
             if (this.recordReader == null)
             {
@@ -407,13 +316,8 @@ namespace App.Data
             return this.C(this.recordIndex + 1);
         }
 
-        public int FieldCount
-        {
-            get { return this.Fields.RecordCount; }
-        }
-
         /// <summary>The column's trimmed text converted to its type; blank text is DBNull.</summary>
-        public object Value(int columnNumber)
+        public override object Value(int columnNumber)
         {
             Analysis.Cell cell = this.layout.A(columnNumber);
             string text = Convert.ToString(cell.b()).Trim();
@@ -428,7 +332,7 @@ namespace App.Data
 
         #region IMapperDataSource: writing
 
-        public void ResetMapping()
+        public override void ResetMapping()
         {
             this.CloseWriter();
         }
@@ -438,7 +342,7 @@ namespace App.Data
         /// header is written), and opens the file: overwrite starts it anew, otherwise rows are
         /// appended.
         /// </summary>
-        public bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
+        public override bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite)
         {
             this.CloseRecords();
             this.CloseWriter();
@@ -480,7 +384,7 @@ namespace App.Data
             return 1;
         }
 
-        public void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
+        public override void MapFieldValues(string fieldName, List<object> values, List<MatchField> fields)
         {
             if (this.writer == null)
             {
@@ -495,7 +399,7 @@ namespace App.Data
             this.writer.WriteLine(this.layout.Format(texts));
         }
 
-        public void CommitMapping()
+        public override void CommitMapping()
         {
             this.CloseWriter();
         }
@@ -511,7 +415,7 @@ namespace App.Data
 
         #endregion
 
-        public void Dispose()
+        public override void Dispose()
         {
             if (this.lineReader != null)
             {

@@ -86,6 +86,8 @@ namespace DevExpress.XtraEditors
             if (Properties.ReadOnly || !IsHandleCreated) return;
             ClosePopup();
             MonthCalendar calendar = new MonthCalendar { MaxSelectionCount = 1 };
+            // Mono's calendar draws no days at the default 8.25 pt font; at 8 pt it does.
+            calendar.Font = new System.Drawing.Font(calendar.Font.FontFamily, 8f);
             if (Properties.MinValue != DateTime.MinValue) calendar.MinDate = Properties.MinValue;
             if (Properties.MaxValue != DateTime.MinValue) calendar.MaxDate = Properties.MaxValue;
             DateTime current = EditValue is DateTime ? (DateTime)EditValue : DateTime.Today;

@@ -18,6 +18,13 @@ namespace DevExpress.XtraEditors
 
         public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
 
+        /// <summary>Under mono a docked multi-line box keeps its first height, so the box is sized to the editor here.</summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            if (Box != null) Box.Bounds = ClientRectangle;
+        }
+
         public string[] Lines
         {
             get { return Box.Lines; }

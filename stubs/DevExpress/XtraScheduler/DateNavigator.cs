@@ -10,6 +10,8 @@ namespace DevExpress.XtraScheduler
     {
         public DateNavigator()
         {
+            // Mono's calendar draws no days at the default 8.25 pt font; at 8 pt it does.
+            Font = new System.Drawing.Font(Font.FontFamily, 8f);
             DateSelected += delegate
             {
                 if (SchedulerControl != null)
