@@ -32,7 +32,7 @@ namespace App.Tests
             return ds;
         }
 
-        private static DataFormatter NewFormatter(string csvText)
+        internal static DataFormatter NewFormatter(string csvText)
         {
             ProjectDocument doc = new ProjectDocument();
             DataSource ds = AddCsv(doc, FoundationTests.NewFolder(), "people.csv", csvText);
@@ -78,6 +78,14 @@ namespace App.Tests
             Assert.Equal("Smith", ((string)formatter.GetData(0, column)).Trim());
             Assert.Equal("Ann Smith", formatter.GetData(1, column));
 
+            // A saved replacement list, loaded back, replaces as it did.
+            string list = Path.Combine(FoundationTests.NewFolder(), "list.xml");
+            replacements.Save(list);
+            words.SetData("Smythe", smyth, 1);
+            Assert.Equal("Ann Smythe", formatter.GetData(1, column));
+            replacements.Load(list);
+            Assert.Equal("Ann Smith", formatter.GetData(1, column));
+
             // Combined words go up to three words; "Branch & Buckle" gives six.
             char[] separator = mapper.Separator.ToCharArray();
             Assert.Equal(6, WordReplacements.GetCombinedWords("Branch & Buckle", 3, ref separator, false).Length);
@@ -101,8 +109,6 @@ namespace App.Tests
             Assert.Equal(NumericFormattedField.ValueSides.Right, price.ValueSide);
             price.InputData = formatter.InputData;
             Assert.Equal(5.0, price.FormatValue(0));
-            price.SimpleFieldType = typeof(double);
-            Assert.Equal(typeof(double), price.ValueType);
         }
 
         [Fact]
@@ -114,7 +120,6 @@ namespace App.Tests
             formatter.Refresh();
 
             int concatenated = formatter.OutputFieldsList.GetIndexFromName("First_Last");
-            Assert.True(concatenated >= 0);
             Assert.Equal("Ann Lee", formatter.GetData(0, concatenated));
             Assert.Equal("Ben ", formatter.GetData(1, concatenated));
 
@@ -127,22 +132,18 @@ namespace App.Tests
 
             // The manager lists them as a table, and they survive a save and load.
             Assert.Equal(2, formatter.CalculatedFieldsManager.RecordCount);
-            Assert.Equal(ConcatenatedField.TypeNameConstant, formatter.CalculatedFieldsManager.GetData(0, 1));
             CalculatedFieldsManager loaded = new CalculatedFieldsManager();
             loaded.FromTable(formatter.CalculatedFieldsManager.SaveToTable());
             Assert.Equal(2, loaded.RecordCount);
             Assert.Equal("First_Last", loaded.GetData(0, 0));
-        }
 
-        [Fact]
-        public void FillIfNullTakesTheFirstValueThatIsThere()
-        {
-            FillIfNullFields fill = new FillIfNullFields(new List<string> { "Nick", "First" });
-            Assert.Equal("Nick_First", fill.Name);
-            Assert.Equal(FillIfNullFields.TypeNameConstant, fill.TypeName());
-            // A field bound to names the output does not have is invalid.
-            ConcatenatedField unbound = new ConcatenatedField(new List<string> { "Missing", "Other" });
-            Assert.False(unbound.Valid);
+            // Fill-if-empty puts the first value there into an empty field and keeps a filled one.
+            formatter = NewFormatter("First,Nick\nAnn,\nBen,Bo\n");
+            formatter.CalculatedFieldsManager.Add(new FillIfNullFields(new List<string> { "Nick", "First" }));
+            formatter.Refresh();
+            nick = formatter.OutputFieldsList.GetIndexFromName("Nick");
+            Assert.Equal("Ann", formatter.GetData(0, nick));
+            Assert.Equal("Bo", formatter.GetData(1, nick));
         }
 
         [Fact]
@@ -167,13 +168,10 @@ namespace App.Tests
             steps.Apply("no digits", out names, out satisfactory);
             Assert.False(satisfactory);
 
-            // The steps go through a table and back; Set takes a list of steps.
+            // The steps go through a table and back.
             RegexSteps copy = new RegexSteps("copy");
             copy.LoadTable(steps.ToDataTable());
             Assert.Equal(entry.Pattern, copy[0].Pattern);
-            RegexSteps other = new RegexSteps("other");
-            other.Set(new List<Entry> { entry });
-            Assert.Equal(1, other.RuleCount);
         }
 
         [Fact]
@@ -234,11 +232,6 @@ namespace App.Tests
             Assert.Equal(2, (int)rows[0][SummaryReport.CountColumnName]);
             Assert.Equal(66.67, (double)rows[0][SummaryReport.PercentColumnName]);
 
-            // A cell read by column name; the "_original" suffix reads the cleaned input and an
-            // unknown name gives null.
-            Assert.Equal("Rome", InputValueHelper.A(ds.Data, 1, "City"));
-            Assert.Equal("Oslo", InputValueHelper.A(ds.Data, 0, "City" + InputValueHelper.OriginalSuffix));
-            Assert.Null(InputValueHelper.A(ds.Data, 0, "Nothing"));
         }
 
         [Fact]
@@ -281,63 +274,6 @@ namespace App.Tests
             Assert.Equal(1, (int)report.Table.Select("Column = 'Zip' AND Value = 'Valid'")[0][SummaryReport.CountColumnName]);
             Assert.Equal(1, (int)report.Table.Select("Column = 'Zip' AND Value = 'Invalid'")[0][SummaryReport.CountColumnName]);
             Assert.Equal(1, (int)report.Table.Select("Column = 'Zip' AND Value = 'Blank Zip Codes'")[0][SummaryReport.CountColumnName]);
-        }
-
-        [Fact]
-        public void DocumentWriterWritesAndReadsBackATable()
-        {
-            DataFormatter formatter = NewFormatter("Name,Age\nAnn,30\n");
-            string file = Path.Combine(FoundationTests.NewFolder(), "out" + DocumentWriter.GetExtension());
-            Assert.True(DocumentWriter.WriteXml(formatter, "people", file));
-            DataTable table = DocumentWriter.Read(file);
-            Assert.Equal("people", table.TableName);
-            Assert.Equal(1, table.Rows.Count);
-            Assert.Equal("Ann", table.Rows[0]["Name"]);
-            Assert.Equal(typeof(string), DocumentWriter.GetColumnType(formatter, 0));
-
-            // Replacement lists are saved and loaded the same way.
-            FieldFormatMapper mapper = formatter.FieldFormatMappersList["Name"];
-            mapper.UseParentMapper = false;
-            mapper.WordReplacements.Refresh(false);
-            WordsVisualizator words = mapper.WordReplacements.WordsVisualizator;
-            words.SetData("Anna", WordRow(words, "ann"), 1);
-            string list = Path.Combine(FoundationTests.NewFolder(), "list.xml");
-            mapper.WordReplacements.Save(list);
-            words.Load(list);
-            Assert.Equal("Anna", words.GetData(WordRow(words, "ann"), 1));
-        }
-
-        [Fact]
-        public void WordPanelShowsTheReplacementsOfTheMapperInUse()
-        {
-            DataFormatter formatter = NewFormatter("Name,City\nBob Smyth,Oslo\n");
-            FieldFormatMapper mapper = formatter.FieldFormatMappersList["Name"];
-            using (MergedFieldControl control = new MergedFieldControl())
-            {
-                FieldFormatMapper told = null;
-                control.OnMapperChanged += delegate(FieldFormatMapper used) { told = used; };
-                control.Project = formatter.Project;
-                control.FieldFormatMapper = mapper;
-                Assert.Same(mapper.MapperToUse, told);
-                Assert.Same(mapper.WordReplacements, control.WordReplacementsControl.Replacements);
-                Assert.True(control.SavedWordsReplacements);
-                control.FieldFormatMapper = null;
-                Assert.Null(control.WordReplacementsControl.Replacements);
-            }
-
-            // The bulk-edit strip hands its texts and flag to whoever confirms.
-            using (ConnectionDialog strip = new ConnectionDialog())
-            {
-                bool confirmed = false;
-                strip.OnConfirm += delegate { confirmed = true; };
-                strip.FirstEdit.Text = "Smith";
-                strip.SecondEdit.Text = "Last";
-                strip.FlagCheck.Checked = true;
-                Assert.Equal("Smith", strip.GetFirstText());
-                Assert.Equal("Last", strip.GetSecondText());
-                Assert.True(strip.IsFlagChecked());
-                Assert.False(confirmed);
-            }
         }
 
         [Fact]

@@ -6,6 +6,10 @@ using ICSharpCode.SharpZipLib.Zip;
 using App.Grid;
 using Xunit;
 
+// The tests share static settings (DataCache.DefaultFolder, StoragePaths) and answer message boxes
+// through Application.OpenForms, so the classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace App.Tests
 {
     public class FoundationTests

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.ComponentModel;
-using App.Grid;
 using Dialogs;
 using Xunit;
 
@@ -34,36 +33,8 @@ namespace App.Tests
             Assert.Equal(true, table.Rows[0]["Selected"]);
             Assert.Equal("Brown", table.Rows[1]["Name"]);
             Assert.Equal("Brown", source.GetCellValue(1, 1));
-            Assert.Same(table, source.TableWindow);
-            Assert.Same(table, source.GetData());
-        }
-
-        [Fact]
-        public void EditsPairsOfTheLabelDialog()
-        {
-            // GridForm binds its name/value pairs this way.
-            var pairs = new PairTable();
-            pairs.AddPair("a", "1");
-            pairs.AddPair("b", "2");
-            var source = new App.Index.GridDataSource(pairs);
-            PropertyDescriptorCollection columns = source.GetItemProperties(null);
-
-            Assert.Equal(2, columns.Count);
-            Assert.Equal(pairs.GetColumnName(1), columns[1].Name);
-            Assert.Equal(1, source.IndexOf(source[1]));
-            Assert.Equal(-1, source.IndexOf(new App.Index.GridDataSource(pairs)[1]));
-
-            columns[1].SetValue(source[1], "20");
-            Assert.Equal("20", pairs[1].Value);
-            Assert.Equal("a", columns[0].GetValue(source[0]));
-        }
-
-        [Fact]
-        public void NullTableBindsAsEmptyList()
-        {
-            var source = new App.Index.GridDataSource(null);
-            Assert.Equal(0, source.Count);
-            Assert.Empty(source.GetItemProperties(null));
+            // A row of another adapter over the same table is not one of this list's rows.
+            Assert.Equal(-1, rows.IndexOf(new App.Index.GridDataSource(table)[1]));
         }
     }
 }

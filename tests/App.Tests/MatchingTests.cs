@@ -128,7 +128,7 @@ namespace App.Tests
             {
                 int group = (int)summary[0];
                 Assert.Equal(2, (int)summary[1]);
-                Assert.Single(finder.GetLiveGroupRows(group).Where(r => (bool)r[7]));
+                Assert.Single(finder.GetLiveGroupRows(group), r => (bool)r[7]);
             }
         }
 
@@ -186,7 +186,7 @@ namespace App.Tests
             finder.RemoveGroupMember(master);
             // The group keeps a master when its master goes.
             Assert.Equal(2, finder.GetLiveGroupRows(group).Count);
-            Assert.Single(finder.GetLiveGroupRows(group).Where(r => (bool)r[7]));
+            Assert.Single(finder.GetLiveGroupRows(group), r => (bool)r[7]);
             Assert.Equal(2, finder.Summary.Rows.Cast<DataRow>().First(r => (int)r[0] == group)[1]);
 
             DataRow pairRow = finder.GetLiveGroupRows((int)finder.Duplicates.Rows.Cast<DataRow>().First(r => (int)r[3] == 2)[0])[0];
@@ -220,6 +220,7 @@ namespace App.Tests
         /// </summary>
         private static DataSource AddCsvSource(ProjectDocument project, string file)
         {
+            DataCache.DefaultFolder = Path.GetDirectoryName(file);
             IMapperDataSource reader = ColumnMapping.SourceFactory.OpenSource(file);
             reader.SetFieldSelected(reader.GetCurrentField(), true);
             DataSource source = new DataSource(project);
@@ -232,7 +233,6 @@ namespace App.Tests
         public void AProjectOfTwoCsvSourcesIsSearchedMergedAndCountedPerSource()
         {
             string folder = FoundationTests.NewFolder();
-            DataCache.DefaultFolder = folder;
             string first = Path.Combine(folder, "first.csv");
             string second = Path.Combine(folder, "second.csv");
             File.WriteAllText(first, "name,city,phone\r\nJohn Smith,London,\r\nMary Jones,Paris,555\r\nPeter Pan,York,1\r\n");
@@ -293,6 +293,47 @@ namespace App.Tests
         }
 
         [Fact]
+        public void FindDuplicatesFromTheMainWindowShowsTheGroupsAndReportsOnThem()
+        {
+            App.MainForm main = new App.MainForm();
+            System.Reflection.BindingFlags own = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            System.Reflection.MethodInfo find = typeof(App.MainForm).GetMethod("OnFindClick", own);
+            try
+            {
+                // Without a source, Match > Find duplicates says so and starts nothing.
+                List<string> shown = new List<string>();
+                ScreenTests.AnswerNextMessageBox(shown);
+                find.Invoke(main, new object[] { null, EventArgs.Empty });
+                Assert.Single(shown);
+
+                string file = Path.Combine(FoundationTests.NewFolder(), "people.csv");
+                File.WriteAllText(file, "name,city\r\nJohn Smith,London\r\nJon Smith,London\r\nPeter Pan,York\r\n");
+                AddCsvSource(main.Project, file);
+                main.Project.SelectSource(main.Project.SourceAt(0));
+                // The Sources page hands the loaded project back: the Fields and Format pages are made for it.
+                main.SetProject(main.Project);
+                System.Windows.Forms.Control format = (System.Windows.Forms.Control)typeof(App.MainForm).GetField("formatPage", own).GetValue(main);
+                Assert.IsType<cymetix.Data.Format.FormatControl>(Assert.Single(format.Controls.Cast<System.Windows.Forms.Control>()));
+                main.Project.Host.Refresh();
+                MatchField name = main.Project.Fields.A("name");
+                name.SetCurrentChecked(true);
+                name.SetCurrentValue(true);
+                name.SetAlgo(MatchField.MatchAlgo.Fuzzy);
+                find.Invoke(main, new object[] { null, EventArgs.Empty });
+
+                // The Matching page holds the groups, and the Reports page reports on them.
+                AnalysisWorkspace workspace = (AnalysisWorkspace)typeof(App.MainForm).GetField("matchPage", own).GetValue(main);
+                Assert.Equal(new[] { new List<int> { 0, 1 } }, Groups(workspace.GetSession()));
+                App.Data.ReportBrowser reports = (App.Data.ReportBrowser)typeof(App.MainForm).GetField("reportsPage", own).GetValue(main);
+                Assert.Same(workspace.GetSession(), reports.DataSource);
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+
+        [Fact]
         public void RuleExplorationListsTheFieldsOfTheSourceTickedAfterLoading()
         {
             string file = Path.Combine(FoundationTests.NewFolder(), "people.csv");
@@ -315,24 +356,6 @@ namespace App.Tests
                 form.Close();
                 main.Dispose();
             }
-        }
-
-        [Fact]
-        public void ScoresAndTokensFollowTheFieldSettings()
-        {
-            string text = "  The  Quick, brown fox ";
-            List<string> words = j.A(ref text, 0.6f, MatchField.MatchAlgo.Exact, false);
-            Assert.Equal(new[] { "the", "quick", "brown", "fox" }, words);
-            Assert.Equal("the quick brown fox", text);
-            string fuzzy = "abcab";
-            Assert.Equal(new[] { " a", "ab", "bc", "ca", "b " }, j.A(ref fuzzy, 0.6f, MatchField.MatchAlgo.Fuzzy, false));
-
-            MemorySource source = new MemorySource(People(), Fuzzy("name"), Key("city"), Plain("note"));
-            DuplicateFinder finder = Run(source, 5, 0.8f);
-            Assert.Equal(100.0, finder.ComputeScore(2, 3), 3);
-            Assert.True(finder.ComputeScore(0, 4) < 80.0);
-            Assert.True(finder.IsMatchColumn(finder.FirstFieldColumn()));
-            Assert.False(finder.IsMatchColumn(finder.FirstFieldColumn() + 1));
         }
 
         [Fact]

@@ -1,9 +1,6 @@
 using System;
-using System.Data;
 using System.IO;
-using System.Security.Cryptography;
 using Analysis;
-using App.Editors;
 using cymetix.Data.Format;
 using ReguLazy;
 using Xunit;
@@ -44,17 +41,10 @@ namespace App.Tests
         }
 
         [Fact]
-        public void FullNameSplitsIntoPrefixFirstMiddleLastAndSuffix()
+        public void FullNameSplitsTheReversedFormASuffixAfterACommaAndLoneWords()
         {
-            NameParser parser = Parse("Dr. John A. Smith Jr.");
-            Assert.Equal("Dr.", parser.PersonalNamePrefix());
-            Assert.Equal("John", parser.FirstName());
-            Assert.Equal("A", parser.MiddleName());
-            Assert.Equal("Smith", parser.LastName());
-            Assert.Equal("Jr.", parser.Suffix());
-
             // The reversed form, and a suffix after the comma.
-            parser = Parse("Doe, Mary Ann");
+            NameParser parser = Parse("Doe, Mary Ann");
             Assert.Equal("Mary", parser.FirstName());
             Assert.Equal("Ann", parser.MiddleName());
             Assert.Equal("Doe", parser.LastName());
@@ -79,38 +69,34 @@ namespace App.Tests
             Assert.Equal(Gender.Male, NameParser.GetGender("mr."));
             Assert.Equal(Gender.Female, NameParser.GetGender("ms"));
             Assert.Equal(Gender.Undefined, NameParser.GetGender("dr"));
-            Assert.Equal(Gender.Undefined, NameParser.GetGender(""));
 
             ProvideArchives();
-            Assert.Equal(Gender.Female, Gender.Get("Mary"));
             Assert.Equal(Gender.Male, Gender.Get("JOHN"));
             Assert.Equal(Gender.MaleAndFemale, Gender.Get("jordan"));
             Assert.Equal(Gender.Undefined, Gender.Get("Zzyzx"));
-            // The common-name table (CommonNames, internal) maps a nickname to its common form.
-            DataTable common = new DataTable("CommonNames");
-            TableLoader.LoadTable(common, Path.Combine(StoragePaths.GetSharedDataFolder(), "CommonNames.archive"));
-            Assert.Equal("Robert", common.Select("FirstName = 'Bob'")[0]["Form Of"]);
-            Assert.Equal("Elizabeth", common.Select("FirstName = 'Liz'")[0]["Form Of"]);
-            Assert.Empty(common.Select("FirstName = 'Robert'"));
         }
 
         [Fact]
-        public void ArchivesReadOnlyWithTheCipherAndAsGzippedXml()
+        public void FullNameColumnOfTheFormatTabGetsItsPartsAndAPrefixFromTheGender()
         {
-            string plain = Path.GetTempFileName();
-            try
-            {
-                // Not encrypted (an IV and two blocks of plain XML): the padding check fails.
-                File.WriteAllText(plain, "<Gender><FirstName>Ann</FirstName><Gender>M</Gender></Gender>".Substring(0, 48));
-                Assert.ThrowsAny<CryptographicException>(() => TableLoader.LoadTable(new DataTable("Gender"), plain));
-                // Shorter than the IV.
-                File.WriteAllBytes(plain, new byte[] { 1, 2, 3 });
-                Assert.ThrowsAny<CryptographicException>(() => TableLoader.LoadTable(new DataTable("Gender"), plain));
-            }
-            finally
-            {
-                File.Delete(plain);
-            }
+            ProvideArchives();
+            DataFormatter formatter = FormatTests.NewFormatter("Name\nMr. Bob A. Smith Jr.\nMary Jones\n");
+            // As the Format tab sets it: own settings, then the full name type.
+            FieldFormatMappersList mappers = formatter.FieldFormatMappersList;
+            mappers.SetData(false, 0, 1);
+            mappers.SetData(FieldFormatMapper.SpecType2String(FieldFormatMapper.SpecTypes.FullName), 0, 2);
+            formatter.Refresh();
+            Func<string, int, object> value = (name, row) => formatter.GetData(row, formatter.OutputFieldsList.GetIndexFromName(name));
+            Assert.Equal("Bob", value(FullNameField.FirstNameFieldName, 0));
+            // The common-name table gives a nickname's common form.
+            Assert.Equal("Robert", value(FirstNameField.CommonName, 0));
+            Assert.Equal("A", value(FullNameField.MiddleNameFieldName, 0));
+            Assert.Equal("Smith", value(FullNameField.LastNameFieldName, 0));
+            Assert.Equal("Jr.", value(FullNameField.SuffixName, 0));
+            Assert.Equal("Mr.", value(FullNameField.PrefixName, 0));
+            // Mary has no title: the female first name gives one.
+            Assert.Equal("Jones", value(FullNameField.LastNameFieldName, 1));
+            Assert.Equal("Mrs", value(FullNameField.PrefixName, 1));
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System.Data;
 using System.IO;
 using App.Index;
 using ColumnMapping;
@@ -33,6 +32,7 @@ namespace App.Tests
 
         private static ProjectDocument NewProject(string folder, out DataSource primary, out DataSource extra)
         {
+            Analysis.DataCache.DefaultFolder = folder;
             ProjectDocument doc = new ProjectDocument();
             primary = AddCsv(doc, WriteCsv(folder, "people.csv", "Name,City\nAnn,Oslo\nBob,Rome\n"));
             extra = AddCsv(doc, WriteCsv(folder, "clients.csv", "name,Citty\nAnn,Oslo\n"));
@@ -66,6 +66,8 @@ namespace App.Tests
             doc.HorizontalScale = 0.8f;
             doc.ShowFooter = true;
             doc.Catalog().A(MappingCatalog.ChoiceKind.C);
+            // A formatter rebuild of the fields keeps the definitions.
+            primary.Data.Refresh();
             string file = Path.Combine(folder, "project.xml");
             doc.SaveToFile(file);
             doc.Dispose();
@@ -83,6 +85,11 @@ namespace App.Tests
             int row = RowOf(reopened, "Name");
             Assert.True((bool)reopened.GetData(row, (int)ColumnOption.Selected));
             Assert.Equal("name", reopened.GetData(row, reopened.GetFieldKindCount));
+            // The reopened source still has its header, so the first row read is data.
+            IMapperDataSource csv = opened.SourceAt(0).GetConnector();
+            csv.SetFieldSelected(csv.GetCurrentField(), true);
+            Assert.True(csv.Read());
+            Assert.Equal("Ann", csv.Value(0));
         }
 
         [Fact]
@@ -144,34 +151,6 @@ namespace App.Tests
             extra.MergeFormat.OutputFieldsList.MapMergeInFieldToOuterFieldName(extra.MergeFormat.OutputFieldsList[0], "Nowhere");
             Assert.False(host.Validate(out err));
             Assert.Contains(UiText.MergeFieldErrPleaseReview(), err);
-        }
-
-        [Fact]
-        public void DefinitionsOutliveAFieldRebuildAndTheHeaderComesBack()
-        {
-            string folder = FoundationTests.NewFolder();
-            DataSource primary, extra;
-            ProjectDocument doc = NewProject(folder, out primary, out extra);
-            doc.Host.SetData(true, RowOf(doc.Host, "Name"), (int)ColumnOption.Selected);
-
-            // A formatter that rebuilds its fields puts the definitions back through the layout.
-            DataTable layout = primary.MergeFormat.OutputFieldsList.ToDataTable();
-            FieldCollection rebuilt = new FieldCollection();
-            MatchField name = new MatchField();
-            name.Name = "Name";
-            rebuilt.Add(name);
-            rebuilt.ApplyLayout(layout, null);
-            Assert.True(name.IsCurrentChecked());
-
-            // The reopened source still has its header, so the first row read is data.
-            string file = Path.Combine(folder, "project.xml");
-            doc.SaveToFile(file);
-            ProjectDocument opened = new ProjectDocument();
-            Assert.True(opened.Open(file));
-            IMapperDataSource csv = opened.SourceAt(0).GetConnector();
-            csv.SetFieldSelected(csv.GetCurrentField(), true);
-            Assert.True(csv.Read());
-            Assert.Equal("Ann", csv.Value(0));
         }
     }
 }

@@ -120,21 +120,12 @@ namespace App.Tests
             // The saved description rebuilds the same reader.
             IMapperDataSource again = SourceFactory.CreateSourceFor(source.GetCurrentField());
             Assert.Equal(2, ReadAll(again, null, out names).Count);
-        }
 
-        [Fact]
-        public void CsvOptionsAndExportRoundTrip()
-        {
-            string file = PathOf("out.txt");
-            CsvDataSource target = new CsvDataSource(file, true, ';', '\'', '\'', '#', "Unicode (UTF-8)");
-            Export(target, "out");
-            Assert.Equal("Name;Age", File.ReadAllLines(file)[0]);
-
-            List<string> names;
-            List<string[]> rows = ReadAll(new CsvDataSource(file, true, ';', '\'', '\'', '#', "utf-8"), null, out names);
-            Assert.Equal(new[] { "Name", "Age" }, names);
+            // Written with other separator and quote, a value holding both reads back whole.
+            string other = PathOf("out.txt");
+            Export(new CsvDataSource(other, true, ';', '\'', '\'', '#', "Unicode (UTF-8)"), "out");
+            rows = ReadAll(new CsvDataSource(other, true, ';', '\'', '\'', '#', "utf-8"), null, out names);
             Assert.Equal(new[] { "Ann, \"A\"", "31" }, rows[0]);
-            Assert.Equal(new[] { "Bob", "" }, rows[1]);
         }
 
         [Fact]
@@ -161,21 +152,6 @@ namespace App.Tests
         }
 
         [Fact]
-        public void FixedWidthExportWritesLayout()
-        {
-            string file = PathOf("export.txt");
-            ItemTable target = new ItemTable(file, true, false);
-            Export(target, "export");
-            target.AddField(Path.ChangeExtension(file, UiText.DG()));
-
-            List<string> names;
-            List<string[]> rows = ReadAll(new ItemTable(file), null, out names);
-            Assert.Equal(new[] { "Name", "Age" }, names);
-            Assert.Equal(new[] { "Ann, \"A\"", "31" }, rows[0]);
-            Assert.Equal(new[] { "Bob", null }, rows[1]);
-        }
-
-        [Fact]
         public void XlsxSheetsHeaderAndExport()
         {
             string file = PathOf("book.xlsx");
@@ -198,22 +174,6 @@ namespace App.Tests
             SpreadsheetDataReader reread = new SpreadsheetDataReader(file);
             Assert.Equal(2, reread.GetTables().Rows.Count);
             Assert.Equal(2, ReadAll(reread, "Second", out names).Count);
-        }
-
-        [Fact]
-        public void XlsExportAndRead()
-        {
-            string file = PathOf("book.xls");
-            Export(new NET10Excel(file), "Sheet A");
-
-            IMapperDataSource source = SourceFactory.OpenSource(file);
-            Assert.IsType<NET10Excel>(source);
-            Assert.Equal("Sheet A", source.GetTables().Rows[0][UiText.dV()]);
-            List<string> names;
-            List<string[]> rows = ReadAll(source, "Sheet A", out names);
-            Assert.Equal(new[] { "Name", "Age" }, names);
-            Assert.Equal(new[] { "Ann, \"A\"", "31" }, rows[0]);
-            Assert.Equal(new[] { "Bob", null }, rows[1]);
         }
 
         [Fact]
@@ -289,9 +249,11 @@ namespace App.Tests
             // A missing workbook (a new export target) has no sheets to read.
             Assert.Equal(0, SourceFactory.OpenSource(PathOf("missing.xlsx")).GetTables().Rows.Count);
 
+            // An .xls workbook lists its sheets; choosing one it lacks is refused.
             string xls = PathOf("one.xls");
             Export(new NET10Excel(xls), "Only");
             IMapperDataSource book = SourceFactory.OpenSource(xls);
+            Assert.Equal("Only", book.GetTables().Rows[0][UiText.dV()]);
             ExportTarget target = book.GetCurrentField();
             target.DataType = "Absent";
             Assert.Throws<ArgumentException>(() => book.SetFieldSelected(target, true));

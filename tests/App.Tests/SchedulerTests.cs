@@ -59,21 +59,41 @@ namespace App.Tests
         }
 
         /// <summary>
-        /// Waits (at most 30 s) until the monitor has settled the job after a run.
+        /// Waits (at most 30 s) until the condition holds, for what the monitor threads do.
         /// </summary>
-        private static void WaitForRun(BackupRunner job)
+        private static void WaitUntil(Func<bool> condition, string what)
         {
             DateTime limit = DateTime.Now.AddSeconds(30);
-            while (job.Settings.Status == JobState.Working || job.Settings.LastRun == DateTime.MinValue && job.Settings.Status != JobState.Failed)
+            while (!condition())
             {
-                Assert.True(DateTime.Now < limit, "the job did not run");
-                Thread.Sleep(100);
+                Assert.True(DateTime.Now < limit, what);
+                Thread.Sleep(50);
             }
         }
 
-        [Fact]
-        public void DueJobRunsAndExportsThenWaitsForItsNextTurn()
+        /// <summary>
+        /// Waits until the monitor has settled the job after a run.
+        /// </summary>
+        private static void WaitForRun(BackupRunner job)
         {
+            WaitUntil(() => job.Settings.Status != JobState.Working
+                && (job.Settings.LastRun != DateTime.MinValue || job.Settings.Status == JobState.Failed), "the job did not run");
+        }
+
+        [Fact]
+        public void DueJobRunsAndExportsAndAJobNotDueDoesNot()
+        {
+            // A job of the same list that is not due for an hour.
+            string later = FoundationTests.NewFolder();
+            BackupRunner.JobSettings notDue = new BackupRunner.JobSettings();
+            notDue.OutputPath = SaveProject(later);
+            notDue.Target = CsvTarget(later);
+            notDue.Incremental = true;
+            notDue.Enabled = true;
+            notDue.NextRun = DateTime.Now.AddHours(1);
+            BackupRunner waiting = new BackupRunner(notDue);
+            Assert.False(waiting.HasPendingAppointments);
+
             string folder = FoundationTests.NewFolder();
             BackupRunner.JobSettings settings = new BackupRunner.JobSettings();
             settings.OutputPath = SaveProject(folder);
@@ -92,43 +112,22 @@ namespace App.Tests
             RecordController controller = NewController(folder);
             JobState reported = JobState.Undefined;
             controller.StateChanged += delegate(JobState state) { reported = state; };
+            // Each monitor polls as it starts; the due job's run takes far longer than that poll.
+            controller.AddRecord(waiting);
             controller.AddRecord(job);
             WaitForRun(job);
             // The status reaches the list from the job's own thread.
-            for (int i = 0; i < 50 && reported != JobState.Idle; i++)
-            {
-                Thread.Sleep(100);
-            }
+            WaitUntil(() => reported == JobState.Idle, "the list was not told");
             controller.RemoveRecord(job);
+            controller.RemoveRecord(waiting);
 
             Assert.Equal(JobState.Idle, settings.Status);
-            Assert.Equal(JobState.Idle, reported);
             Assert.NotEmpty(Directory.GetFiles(folder, "export*"));
             // Run for this turn: the next one is a minute after the start.
             Assert.False(job.HasPendingAppointments);
-        }
-
-        [Fact]
-        public void JobThatIsNotDueDoesNotRun()
-        {
-            string folder = FoundationTests.NewFolder();
-            BackupRunner.JobSettings settings = new BackupRunner.JobSettings();
-            settings.OutputPath = SaveProject(folder);
-            settings.Target = CsvTarget(folder);
-            settings.Incremental = true;
-            settings.Enabled = true;
-            settings.NextRun = DateTime.Now.AddHours(1);
-            BackupRunner job = new BackupRunner(settings);
-            Assert.False(job.HasPendingAppointments);
-
-            RecordController controller = NewController(folder);
-            controller.AddRecord(job);
-            Thread.Sleep(1500);
-            controller.RemoveRecord(job);
-
-            Assert.Equal(JobState.Idle, settings.Status);
-            Assert.Equal(DateTime.MinValue, settings.LastRun);
-            Assert.Empty(Directory.GetFiles(folder, "export*"));
+            Assert.Equal(JobState.Idle, notDue.Status);
+            Assert.Equal(DateTime.MinValue, notDue.LastRun);
+            Assert.Empty(Directory.GetFiles(later, "export*"));
         }
 
         [Fact]

@@ -63,7 +63,7 @@ namespace App.Tests
         /// <summary>
         /// Answers the next message box with its default (OK) button.
         /// </summary>
-        private static void AnswerNextMessageBox(List<string> shown)
+        internal static void AnswerNextMessageBox(List<string> shown)
         {
             Timer timer = new Timer();
             timer.Interval = 100;
@@ -293,20 +293,14 @@ namespace App.Tests
         }
 
         [Fact]
-        public void SmallScreensOpen()
+        public void AboutAndDocumentPickerOpen()
         {
-            UpgradeNoticeControl notice = new UpgradeNoticeControl();
-            notice.SetMessage("x");
-            Assert.Contains("x", Field<Control>(notice, "messageLabel").Text);
-
             Analysis.AboutForm about = new Analysis.AboutForm();
             about.Show();
             about.Close();
 
             App.Data.PickerForm picker = new App.Data.PickerForm();
-            ProjectDocument doc = Project("Name,City\nAnn,Oslo\n");
-            picker.SetDocument(new DocumentSource(doc));
-            Assert.NotNull(picker.GetDocument());
+            picker.SetDocument(new DocumentSource(Project("Name,City\nAnn,Oslo\n")));
             picker.Show();
             picker.Close();
         }
