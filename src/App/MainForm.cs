@@ -87,6 +87,7 @@ namespace App
                 fieldsPanel.Dock = DockStyle.Fill;
                 fieldsPage.Controls.Add(fieldsPanel);
                 fieldsPanel.Source = document;
+                document.ValidateFieldCounts();
                 FormatControl format = new FormatControl();
                 format.Dock = DockStyle.Fill;
                 formatPage.Controls.Add(format);
