@@ -330,6 +330,7 @@ namespace ColumnMapping
         {
             this.CloseReader();
             this.CloseWriter();
+            this.UseTableFile(targetName);
             bool fresh = overwrite || !File.Exists(this.path) || new FileInfo(this.path).Length == 0;
             this.writer = new StreamWriter(this.path, !fresh, this.encoding);
             if (fresh && this.hasHeader)

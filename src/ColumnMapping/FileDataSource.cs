@@ -216,6 +216,19 @@ namespace ColumnMapping
 
         #region writing
 
+        /// <summary>
+        /// A file holds one table: the table named name is written to the file of that name in
+        /// the target's folder, with the target's extension.
+        /// </summary>
+        protected void UseTableFile(string name)
+        {
+            if (!string.IsNullOrEmpty(name))
+            {
+                this.path = Path.Combine(Path.GetDirectoryName(this.path), name + Path.GetExtension(this.path));
+                this.tableName = name;
+            }
+        }
+
         public abstract void ResetMapping();
 
         public abstract bool TryMapFields(string sourceName, string targetName, List<MatchField> fields, bool overwrite);

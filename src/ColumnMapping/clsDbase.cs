@@ -221,6 +221,7 @@ namespace ColumnMapping
         {
             this.CloseReader();
             this.CloseWriter();
+            this.UseTableFile(targetName);
             if (!overwrite && File.Exists(this.path) && new FileInfo(this.path).Length >= 33)
             {
                 this.output = new FileStream(this.path, FileMode.Open, FileAccess.ReadWrite);

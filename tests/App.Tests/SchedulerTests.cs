@@ -123,6 +123,12 @@ namespace App.Tests
 
             Assert.Equal(JobState.Idle, settings.Status);
             Assert.NotEmpty(Directory.GetFiles(folder, "export*"));
+            // Each part goes to its own file in the target's folder, named after the part.
+            Func<string, string> part = name => Path.Combine(folder, App.Index.ExportDialog.SanitizeFileName(name) + ".csv");
+            Assert.Equal(new[] { "Name,City", "Ann,Oslo", "Bob,Rome", "Ann,Oslo" }, File.ReadAllLines(part("export" + UiText.DV() + "people" + UiText.hk())));
+            Assert.Equal(4, File.ReadAllLines(part("export" + UiText.DV() + "people" + UiText.hL())).Length);
+            Assert.True(File.Exists(part("export" + UiText.hM())));
+            Assert.False(File.Exists(Path.Combine(folder, "export.csv")));
             // Run for this turn: the next one is a minute after the start.
             Assert.False(job.HasPendingAppointments);
             Assert.Equal(JobState.Idle, notDue.Status);

@@ -345,6 +345,7 @@ namespace App.Data
         {
             this.CloseRecords();
             this.CloseWriter();
+            this.UseTableFile(targetName);
             this.layout.Clear();
             foreach (MatchField field in fields)
             {

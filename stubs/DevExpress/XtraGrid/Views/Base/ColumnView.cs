@@ -76,9 +76,33 @@ namespace DevExpress.XtraGrid.Views.Base
         private void ReadFields()
         {
             if (list is ITypedList) fields = ((ITypedList)list).GetItemProperties(null);
+            else if (list != null && IsPlainValue(ListBindingHelper.GetListItemType(list))) fields = new PropertyDescriptorCollection(new PropertyDescriptor[] { new ItemValueDescriptor(ListBindingHelper.GetListItemType(list)) });
             else if (list != null) fields = ListBindingHelper.GetListItemProperties(list);
             else fields = null;
             fieldIndexes.Clear();
+        }
+
+        // A list of strings or other plain values shows the values themselves, not their properties (such as Length).
+        private static bool IsPlainValue(Type type)
+        {
+            return type != null && (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime));
+        }
+
+        private bool PlainValues { get { return fields != null && fields.Count == 1 && fields[0] is ItemValueDescriptor; } }
+
+        /// <summary>The one field of a list of plain values: the item itself.</summary>
+        private sealed class ItemValueDescriptor : PropertyDescriptor
+        {
+            private readonly Type type;
+            public ItemValueDescriptor(Type type) : base("Column", null) { this.type = type; }
+            public override Type ComponentType { get { return typeof(object); } }
+            public override Type PropertyType { get { return type; } }
+            public override bool IsReadOnly { get { return true; } }
+            public override bool CanResetValue(object component) { return false; }
+            public override object GetValue(object component) { return component; }
+            public override void ResetValue(object component) { }
+            public override void SetValue(object component, object value) { throw new NotSupportedException(); }
+            public override bool ShouldSerializeValue(object component) { return false; }
         }
 
         protected override void OnGridControlChanged()
@@ -102,6 +126,8 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>Index of the data source field of this name, -1 when there is none.</summary>
         internal int GetFieldIndex(string fieldName)
         {
+            // Any column the caller defines over a list of plain values shows the value.
+            if (PlainValues) return 0;
             if (fields == null || string.IsNullOrEmpty(fieldName)) return -1;
             int index;
             if (fieldIndexes.TryGetValue(fieldName, out index)) return index;
