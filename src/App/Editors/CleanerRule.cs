@@ -711,11 +711,6 @@ namespace App.Editors
             this.mappedName = value;
         }
 
-        public double GetDistance()
-        {
-            return distance;
-        }
-
         public void SetDistance(double value)
         {
             this.distance = value;
