@@ -90,21 +90,6 @@ namespace ColumnMapping
 
         #region settings
 
-        public string FilePath
-        {
-            get { return this.path; }
-        }
-
-        public bool HasHeader
-        {
-            get { return this.hasHeader; }
-        }
-
-        public char Separator
-        {
-            get { return this.separator; }
-        }
-
         protected override string OptionsText()
         {
             DbConnectionStringBuilder builder = new DbConnectionStringBuilder();

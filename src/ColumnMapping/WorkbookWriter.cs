@@ -88,11 +88,6 @@ namespace ColumnMapping
             }
         }
 
-        public bool IsOpen
-        {
-            get { return this.sheet != null; }
-        }
-
         /// <summary>Adds one row; null and DBNull leave the cell empty.</summary>
         public void Write(List<object> values)
         {

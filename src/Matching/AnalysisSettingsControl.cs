@@ -22,7 +22,6 @@ namespace Matching
 
         public OutputSettings baj;
 
-        private ProjectDocument document;
         private readonly PanelControl buttonPanel;
         private readonly SimpleButton openButton;
         private readonly GridControl grid;
@@ -55,7 +54,6 @@ namespace Matching
         /// </summary>
         public void A(ProjectDocument value)
         {
-            this.document = value;
             if (value != null && value.Host != null)
             {
                 GridHelper.BindDataSource(this.grid, new global::App.Index.GridDataSource(value.Host));
@@ -65,11 +63,6 @@ namespace Matching
                 this.grid.DataSource = null;
                 this.view.Columns.Clear();
             }
-        }
-
-        public ProjectDocument Document
-        {
-            get { return this.document; }
         }
 
         private void OnOpenClick(object sender, EventArgs e)

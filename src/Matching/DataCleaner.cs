@@ -78,11 +78,6 @@ namespace Matching
 			get { return layout; }
 		}
 
-		public ReaderDataSource Reader
-		{
-			get { return reader; }
-		}
-
 		public FieldCollection Fields
 		{
 			get { return reader.Fields; }

@@ -186,11 +186,6 @@ namespace Matching
 
 		#region parts
 
-		public ProjectDocument Project
-		{
-			get { return project; }
-		}
-
 		public IMapperDataSource GetConnector()
 		{
 			return connector;
@@ -563,14 +558,6 @@ namespace Matching
 					}
 				}
 			}
-		}
-
-		/// <summary>
-		/// True once this source is the project's selected (primary) source.
-		/// </summary>
-		public bool IsSelectedSource
-		{
-			get { return isSelected; }
 		}
 
 		#endregion

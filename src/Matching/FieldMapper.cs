@@ -65,11 +65,6 @@ namespace Matching
 			this.project = project;
 		}
 
-		public ProjectDocument Project
-		{
-			get { return project; }
-		}
-
 		public bool IsEditable
 		{
 			get { return isEditable; }

@@ -17,11 +17,6 @@ namespace Matching
 			get { return names.Count; }
 		}
 
-		public string GetName(int index)
-		{
-			return names[index];
-		}
-
 		/// <summary>
 		/// Takes the current field names of the source.
 		/// </summary>

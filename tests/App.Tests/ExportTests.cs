@@ -41,12 +41,6 @@ namespace App.Tests
             return Path.Combine(this.folder, name);
         }
 
-        private static string MySqlConnection()
-        {
-            return Environment.GetEnvironmentVariable("APP_TEST_MYSQL")
-                ?? "Server=127.0.0.1;Database=apptest;User ID=apptest;Password=apptest";
-        }
-
         /// <summary>Id (int), Name (text up to 5 characters), Score (double); rows rows.</summary>
         private static CloneableTable SmallTable(int rows)
         {
@@ -206,7 +200,7 @@ namespace App.Tests
 
         private static MySqlDataSource MySqlTarget(string table)
         {
-            MySqlDataSource target = new MySqlDataSource(MySqlConnection());
+            MySqlDataSource target = new MySqlDataSource(ReaderTests.MySqlConnection());
             ExportTarget field = target.GetCurrentField();
             field.DataType = table;
             target.SetCurrentField(field);
@@ -215,7 +209,7 @@ namespace App.Tests
 
         private static object Scalar(string sql)
         {
-            using (MySqlConnection connection = new MySqlConnection(MySqlConnection()))
+            using (MySqlConnection connection = new MySqlConnection(ReaderTests.MySqlConnection()))
             {
                 connection.Open();
                 using (MySqlCommand command = new MySqlCommand(sql, connection))

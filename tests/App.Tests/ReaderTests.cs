@@ -35,7 +35,7 @@ namespace App.Tests
             return Path.Combine(this.folder, name);
         }
 
-        private static string MySqlConnection()
+        internal static string MySqlConnection()
         {
             return Environment.GetEnvironmentVariable("APP_TEST_MYSQL")
                 ?? "Server=127.0.0.1;Database=apptest;User ID=apptest;Password=apptest";

@@ -52,11 +52,6 @@ namespace App.Core
             }
         }
 
-        public int RecordCount
-        {
-            get { return this.recordCount; }
-        }
-
         public int MatchedCount
         {
             get { return this.matchedCount; }

@@ -30,6 +30,7 @@ namespace cymetix.Aids
         private readonly IDataCleaner reader;
         private readonly ProjectDocument document;
         private readonly int sampleSize;
+        // The type name guessed for each rule of the reader, in rule order; "" where nothing was guessed.
         private readonly List<string> guesses = new List<string>();
 
         public MatchingFinder(IDataCleaner reader, ProjectDocument document, int sampleSize)
@@ -37,15 +38,6 @@ namespace cymetix.Aids
             this.reader = reader;
             this.document = document;
             this.sampleSize = sampleSize;
-        }
-
-        /// <summary>
-        /// The type name guessed for each rule of the reader, in rule order; "" where nothing was
-        /// guessed. Filled by Search.
-        /// </summary>
-        public List<string> Guesses
-        {
-            get { return guesses; }
         }
 
         public void Search()

@@ -16,11 +16,6 @@ namespace cymetix.Data.Format
             this.cleaner = cleaner;
         }
 
-        public IDataCleaner Cleaner
-        {
-            get { return cleaner; }
-        }
-
         /// <summary>
         /// The cleaner rules, one per input field (GetRule(name) gives a field's rule or null).
         /// </summary>

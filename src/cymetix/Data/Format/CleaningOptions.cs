@@ -4,8 +4,8 @@ namespace cymetix.Data.Format
 {
     /// <summary>
     /// The cleaning settings a typed field asks of the cleaner rule of its input column. Settings
-    /// the rule holds itself (defaults, trimming) are written through to it; the others are kept
-    /// here for the typed field.
+    /// the rule holds itself (defaults, trimming) are written through to it; the others are only
+    /// recorded here.
     /// </summary>
     public class CleaningOptions
     {
@@ -26,11 +26,6 @@ namespace cymetix.Data.Format
         public CleaningOptions(CleanerRule rule)
         {
             this.rule = rule;
-        }
-
-        public CleanerRule Rule
-        {
-            get { return rule; }
         }
 
         /// <summary>
@@ -57,19 +52,12 @@ namespace cymetix.Data.Format
         }
 
         public void SetPrefix(bool value) { prefix = value; }
-        public bool GetPrefix() { return prefix; }
         public void SetRemovePrefix(bool value) { removePrefix = value; }
-        public bool GetRemovePrefix() { return removePrefix; }
         public void SetSuffix(bool value) { suffix = value; }
-        public bool GetSuffix() { return suffix; }
         public void SetRemoveSuffix(bool value) { removeSuffix = value; }
-        public bool GetRemoveSuffix() { return removeSuffix; }
         public void SetRemoveCredentials(bool value) { removeCredentials = value; }
-        public bool GetRemoveCredentials() { return removeCredentials; }
         public void SetRemoveMasterStrings(bool value) { removeMasterStrings = value; }
-        public bool GetRemoveMasterStrings() { return removeMasterStrings; }
         public void SetFirstInitial(bool value) { firstInitial = value; }
-        public bool GetFirstInitial() { return firstInitial; }
 
         /// <summary>
         /// Spaces around the value are trimmed, by the rule as well.
@@ -82,13 +70,10 @@ namespace cymetix.Data.Format
                 rule.SetTrimmed(true);
             }
         }
-        public bool IsTrimSpace() { return trimSpace; }
 
         public void ExtraChars(bool value) { extraChars = value; }
-        public bool IsExtraChars() { return extraChars; }
 
         public void DeleteLeadingZeroes(bool value) { deleteLeadingZeroes = value; }
-        public bool IsDeleteLeadingZeroes() { return deleteLeadingZeroes; }
 
         /// <summary>
         /// The characters that mask a value; "" means none.
@@ -100,7 +85,6 @@ namespace cymetix.Data.Format
         }
 
         public void CheckSpelling(bool value) { checkSpelling = value; }
-        public bool IsCheckSpelling() { return checkSpelling; }
 
         // The short names ZipCodeField.SyncWithCleaner calls for the same settings.
         public void A() { TrimSpace(); }
