@@ -24,6 +24,7 @@ namespace App
     /// </summary>
     public class MainForm : XtraForm, DataProvider
     {
+        private static readonly string ProjectFilter = "*" + PathBuilder.DefaultExtension + "|*" + PathBuilder.DefaultExtension;
         private readonly MenuStrip menu = new MenuStrip();
         private readonly XtraTabControl pages = new XtraTabControl();
         private readonly ExportForm sourcesPage = new ExportForm();
@@ -44,8 +45,6 @@ namespace App
             AddPage(sourcesPage, "Sources");
             AddPage(fieldsPage, "Fields");
             AddPage(formatPage, "Format");
-            fieldsPage.Controls.Clear();
-            formatPage.Controls.Clear();
             AddPage(matchPage, "Matching");
             AddPage(reportsPage, "Reports");
             AddPage(jobsPage, "Jobs");
@@ -59,7 +58,7 @@ namespace App
             Controls.Add(menu);
             MainMenuStrip = menu;
             sourcesPage.formatSelected = OnFormatSelected;
-            sourcesPage.exportCompleted = OnSourcesChanged;
+            sourcesPage.exportCompleted = SetProject;
             sourcesPage.jobCreated = delegate { pages.SelectedTabPage = (XtraTabPage)jobsPage.Parent; };
             jobsPage.RecordProvider = delegate { return project; };
             SetProject(new ProjectDocument());
@@ -96,7 +95,19 @@ namespace App
             }
             matchPage.SetProject(document);
             reportsPage.ClearData();
-            Text = Application.ProductName + (string.IsNullOrEmpty(document.DocumentPath) ? "" : " - " + document.DocumentPath);
+            ShowTitle();
+        }
+
+        /// <summary>The program's name and the project's file, once it has one.</summary>
+        private void ShowTitle()
+        {
+            Text = Application.ProductName + (string.IsNullOrEmpty(project.DocumentPath) ? "" : " - " + project.DocumentPath);
+        }
+
+        /// <summary>Runs the search on the Matching page with the project's threshold and weight.</summary>
+        private void StartSearch()
+        {
+            matchPage.StartSession(this, project.HorizontalScale, project.VerticalScale, true, false);
         }
 
         /// <summary>The match run is finished and has duplicate groups: the report browser reports on it.</summary>
@@ -140,7 +151,7 @@ namespace App
             using (OpenFileDialog dialog = new OpenFileDialog())
             {
                 dialog.InitialDirectory = StoragePaths.GetDataFolder();
-                dialog.Filter = "*" + PathBuilder.DefaultExtension + "|*" + PathBuilder.DefaultExtension;
+                dialog.Filter = ProjectFilter;
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     ProjectDocument document = new ProjectDocument();
@@ -171,11 +182,11 @@ namespace App
             {
                 dialog.InitialDirectory = StoragePaths.GetDataFolder();
                 dialog.DefaultExt = PathBuilder.DefaultExtension;
-                dialog.Filter = "*" + PathBuilder.DefaultExtension + "|*" + PathBuilder.DefaultExtension;
+                dialog.Filter = ProjectFilter;
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
                     project.SaveToFile(dialog.FileName);
-                    Text = Application.ProductName + " - " + dialog.FileName;
+                    ShowTitle();
                 }
             }
         }
@@ -190,7 +201,7 @@ namespace App
                 return;
             }
             pages.SelectedTabPage = (XtraTabPage)matchPage.Parent;
-            matchPage.StartSession(this, project.HorizontalScale, project.VerticalScale, true, false);
+            StartSearch();
         }
 
         /// <summary>The rule exploration window runs its analysis through the Matching page.</summary>
@@ -203,7 +214,7 @@ namespace App
             form.loadedCallback = delegate(AnalysisWorkspace.SessionReadyHandler ready)
             {
                 matchPage.SetSessionReady(ready);
-                matchPage.StartSession(this, project.HorizontalScale, project.VerticalScale, true, false);
+                StartSearch();
             };
             form.closedCallback = delegate { matchPage.SetSessionReady(null); };
             form.Show(this);
@@ -235,18 +246,12 @@ namespace App
             }
         }
 
-        private void OnSourcesChanged(ProjectDocument document)
-        {
-            SetProject(document);
-        }
-
         /// <summary>Asks for a source of the chosen kind and adds it to the project.</summary>
         private void OnFormatSelected(DataSourceType type)
         {
-            IMapperDataSource reader = null;
             try
             {
-                reader = AskForSource(type);
+                IMapperDataSource reader = AskForSource(type);
                 if (reader == null)
                 {
                     return;

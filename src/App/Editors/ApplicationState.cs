@@ -33,7 +33,6 @@ namespace App.Editors
 
         private static ApplicationState current;
         private DateTime firstRun;
-        private DateTime registeredUntil = DateTime.MinValue;
 
         private static string StateKey
         {
@@ -167,27 +166,25 @@ namespace App.Editors
             return TrialDays - GetDaysUsed();
         }
 
-        /// <summary>True while a registration holds; supportEnd is the end of its support.</summary>
+        /// <summary>
+        /// True while a registration holds; supportEnd is the end of its support. No key is ever accepted, so no
+        /// registration holds.
+        /// </summary>
         public bool IsRegisteredUntil(out DateTime supportEnd)
         {
-            supportEnd = registeredUntil;
-            return registeredUntil != DateTime.MinValue;
+            supportEnd = DateTime.MinValue;
+            return false;
         }
 
+        /// <summary>The evaluation period is over.</summary>
         public bool IsExpired()
         {
-            DateTime supportEnd;
-            if (IsRegisteredUntil(out supportEnd))
-            {
-                return supportEnd < DateTime.Today;
-            }
             return GetDaysRemaining() <= 0;
         }
 
         public bool IsTrialActive()
         {
-            DateTime supportEnd;
-            return !IsRegisteredUntil(out supportEnd) && !IsExpired();
+            return !IsExpired();
         }
     }
 }
