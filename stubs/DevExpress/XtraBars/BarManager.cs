@@ -1,58 +1,24 @@
 // Stand-in for part of the DevExpress WinForms suite: the bar manager, which puts a form's bars into its dock controls as tool strips.
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraBars
 {
-    public class BarCollection : Collection<Bar>
+    public class BarCollection : OwnedCollection<Bar>
     {
-        private readonly BarManager manager;
-
-        internal BarCollection(BarManager manager)
+        internal BarCollection(BarManager manager) : base(bar => bar.Manager = manager)
         {
-            this.manager = manager;
-        }
-
-        public void AddRange(Bar[] bars)
-        {
-            foreach (Bar bar in bars)
-            {
-                Add(bar);
-            }
-        }
-
-        protected override void InsertItem(int index, Bar item)
-        {
-            base.InsertItem(index, item);
-            item.Manager = manager;
         }
     }
 
-    public class BarItems : Collection<BarItem>
+    public class BarItems : OwnedCollection<BarItem>
     {
-        private readonly BarManager manager;
-
-        internal BarItems(BarManager manager)
+        internal BarItems(BarManager manager) : base(item => item.Manager = manager)
         {
-            this.manager = manager;
-        }
-
-        public void AddRange(BarItem[] items)
-        {
-            foreach (BarItem item in items)
-            {
-                Add(item);
-            }
-        }
-
-        protected override void InsertItem(int index, BarItem item)
-        {
-            base.InsertItem(index, item);
-            item.Manager = manager;
         }
     }
 

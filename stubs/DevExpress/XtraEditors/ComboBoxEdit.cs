@@ -7,10 +7,9 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class ComboBoxEdit : ButtonEdit
+    public class ComboBoxEdit : PopupBaseEdit
     {
         private readonly EditorButton implicitComboButton = new EditorButton(ButtonPredefines.Combo);
-        private ToolStripDropDown popup;
         private int lastIndex = -1;
 
         protected override RepositoryItem CreateRepositoryItem()
@@ -43,8 +42,6 @@ namespace DevExpress.XtraEditors
             set { EditValue = value; }
         }
 
-        public bool IsPopupOpen { get { return popup != null && popup.Visible; } }
-
         protected override object ParseEditText(string text)
         {
             foreach (object item in Properties.Items)
@@ -75,22 +72,11 @@ namespace DevExpress.XtraEditors
             return new EditorButton[] { implicitComboButton };
         }
 
-        protected override void OnClickButton(EditorButton button)
-        {
-            base.OnClickButton(button);
-            if (button.Kind == ButtonPredefines.Combo) ShowPopup();
-        }
-
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
             if (e.Handled) return;
-            if (e.KeyCode == Keys.F4 || (e.Alt && e.KeyCode == Keys.Down))
-            {
-                ShowPopup();
-                e.Handled = true;
-            }
-            else if (e.KeyCode == Keys.Down && Properties.Items.Count > 0 && !Properties.ReadOnly)
+            if (e.KeyCode == Keys.Down && Properties.Items.Count > 0 && !Properties.ReadOnly)
             {
                 SelectedIndex = Math.Min(SelectedIndex + 1, Properties.Items.Count - 1);
                 e.Handled = true;
@@ -109,7 +95,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>Drops down the list of items under the editor.</summary>
-        public void ShowPopup()
+        public override void ShowPopup()
         {
             if (Properties.ReadOnly || !IsHandleCreated) return;
             ClosePopup();
@@ -118,26 +104,14 @@ namespace DevExpress.XtraEditors
             list.SelectedIndex = SelectedIndex;
             list.Width = Width;
             list.Height = Math.Max(1, Math.Min(Properties.Items.Count, Properties.DropDownRows)) * list.ItemHeight + 4;
-            popup = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
-            ToolStripControlHost host = new ToolStripControlHost(list) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = list.Size };
-            popup.Items.Add(host);
             list.MouseClick += delegate { Pick(list.SelectedIndex); };
             list.KeyDown += delegate(object sender, KeyEventArgs e)
             {
                 if (e.KeyCode == Keys.Enter) Pick(list.SelectedIndex);
                 else if (e.KeyCode == Keys.Escape) ClosePopup();
             };
-            popup.Show(this, 0, Height);
+            ShowPopup(new ToolStripControlHost(list) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = list.Size });
             list.Focus();
-        }
-
-        public void ClosePopup()
-        {
-            if (popup == null) return;
-            ToolStripDropDown closing = popup;
-            popup = null;
-            closing.Close();
-            closing.Dispose();
         }
 
         private void Pick(int index)

@@ -8,10 +8,9 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class DateEdit : ButtonEdit
+    public class DateEdit : PopupBaseEdit
     {
         private readonly EditorButton[] comboButtons = { new EditorButton(ButtonPredefines.Combo) };
-        private ToolStripDropDown popup;
 
         protected override RepositoryItem CreateRepositoryItem()
         {
@@ -64,24 +63,8 @@ namespace DevExpress.XtraEditors
             return comboButtons;
         }
 
-        protected override void OnClickButton(EditorButton button)
-        {
-            base.OnClickButton(button);
-            if (button.Kind == ButtonPredefines.Combo) ShowPopup();
-        }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            if (!e.Handled && (e.KeyCode == Keys.F4 || (e.Alt && e.KeyCode == Keys.Down)))
-            {
-                ShowPopup();
-                e.Handled = true;
-            }
-        }
-
         /// <summary>Drops down a calendar; picking a day sets the date (keeping the time of day).</summary>
-        public void ShowPopup()
+        public override void ShowPopup()
         {
             if (Properties.ReadOnly || !IsHandleCreated) return;
             ClosePopup();
@@ -92,8 +75,6 @@ namespace DevExpress.XtraEditors
             if (Properties.MaxValue != DateTime.MinValue) calendar.MaxDate = Properties.MaxValue;
             DateTime current = EditValue is DateTime ? (DateTime)EditValue : DateTime.Today;
             if (current >= calendar.MinDate && current <= calendar.MaxDate) calendar.SetDate(current);
-            popup = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
-            popup.Items.Add(new ToolStripControlHost(calendar) { Padding = Padding.Empty, Margin = Padding.Empty });
             calendar.DateSelected += delegate(object sender, DateRangeEventArgs e)
             {
                 DateTime picked = e.Start.Date + current.TimeOfDay;
@@ -101,17 +82,8 @@ namespace DevExpress.XtraEditors
                 DateTime = picked;
                 Focus();
             };
-            popup.Show(this, 0, Height);
+            ShowPopup(new ToolStripControlHost(calendar) { Padding = Padding.Empty, Margin = Padding.Empty });
             calendar.Focus();
-        }
-
-        public void ClosePopup()
-        {
-            if (popup == null) return;
-            ToolStripDropDown closing = popup;
-            popup = null;
-            closing.Close();
-            closing.Dispose();
         }
     }
 }

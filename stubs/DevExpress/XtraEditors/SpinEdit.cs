@@ -1,17 +1,12 @@
 // Stand-in for part of the DevExpress WinForms suite: the number editor with up/down buttons (Value within MinValue..MaxValue).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Windows.Forms;
-using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class SpinEdit : ButtonEdit
+    public class SpinEdit : BaseSpinEdit
     {
-        private readonly EditorButton[] spinButtons = { new EditorButton(ButtonPredefines.SpinUp), new EditorButton(ButtonPredefines.SpinDown) };
-
         public SpinEdit()
         {
             EditValue = 0m;
@@ -62,31 +57,9 @@ namespace DevExpress.XtraEditors
             if (handler != null) handler(this, EventArgs.Empty);
         }
 
-        protected override void OnLeave(EventArgs e)
+        protected override void Spin(int direction)
         {
-            base.OnLeave(e);
-            ShowValue();
-        }
-
-        protected override IList<EditorButton> GetShownButtons()
-        {
-            return spinButtons;
-        }
-
-        protected override void OnClickButton(EditorButton button)
-        {
-            base.OnClickButton(button);
-            if (Properties.ReadOnly) return;
-            if (button.Kind == ButtonPredefines.SpinUp) Value = Value + Properties.Increment;
-            else if (button.Kind == ButtonPredefines.SpinDown) Value = Value - Properties.Increment;
-        }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            if (e.Handled || Properties.ReadOnly) return;
-            if (e.KeyCode == Keys.Up) { Value = Value + Properties.Increment; e.Handled = true; }
-            else if (e.KeyCode == Keys.Down) { Value = Value - Properties.Increment; e.Handled = true; }
+            Value = direction > 0 ? Value + Properties.Increment : Value - Properties.Increment;
         }
     }
 }

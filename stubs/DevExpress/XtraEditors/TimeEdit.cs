@@ -1,17 +1,12 @@
 // Stand-in for part of the DevExpress WinForms suite: the time editor (Time, shown as the time of day, with up/down buttons).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Windows.Forms;
-using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public class TimeEdit : ButtonEdit
+    public class TimeEdit : BaseSpinEdit
     {
-        private readonly EditorButton[] spinButtons = { new EditorButton(ButtonPredefines.SpinUp), new EditorButton(ButtonPredefines.SpinDown) };
-
         public TimeEdit()
         {
             EditValue = DateTime.Today;
@@ -63,31 +58,9 @@ namespace DevExpress.XtraEditors
             return EditValue;
         }
 
-        protected override void OnLeave(EventArgs e)
+        protected override void Spin(int direction)
         {
-            base.OnLeave(e);
-            ShowValue();
-        }
-
-        protected override IList<EditorButton> GetShownButtons()
-        {
-            return spinButtons;
-        }
-
-        protected override void OnClickButton(EditorButton button)
-        {
-            base.OnClickButton(button);
-            if (Properties.ReadOnly) return;
-            if (button.Kind == ButtonPredefines.SpinUp) Time = Time.AddMinutes(1);
-            else if (button.Kind == ButtonPredefines.SpinDown) Time = Time.AddMinutes(-1);
-        }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            if (e.Handled || Properties.ReadOnly) return;
-            if (e.KeyCode == Keys.Up) { Time = Time.AddMinutes(1); e.Handled = true; }
-            else if (e.KeyCode == Keys.Down) { Time = Time.AddMinutes(-1); e.Handled = true; }
+            Time = Time.AddMinutes(direction);
         }
     }
 }

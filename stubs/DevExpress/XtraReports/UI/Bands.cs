@@ -1,5 +1,5 @@
 // Stand-in for part of the DevExpress WinForms suite: report bands, the horizontal parts of a report holding its controls.
-using System.Collections.ObjectModel;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraReports.UI
 {
@@ -46,27 +46,10 @@ namespace DevExpress.XtraReports.UI
     {
     }
 
-    public class BandCollection : Collection<Band>
+    public class BandCollection : OwnedCollection<Band>
     {
-        private readonly XtraReport report;
-
-        internal BandCollection(XtraReport report)
+        internal BandCollection(XtraReport report) : base(band => band.Parent = report)
         {
-            this.report = report;
-        }
-
-        public void AddRange(Band[] bands)
-        {
-            foreach (Band band in bands)
-            {
-                Add(band);
-            }
-        }
-
-        protected override void InsertItem(int index, Band item)
-        {
-            base.InsertItem(index, item);
-            item.Parent = report;
         }
     }
 }

@@ -1,11 +1,11 @@
 // Stand-in for part of the DevExpress WinForms suite: the base report control, which holds what is set and writes itself as plain text.
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Text;
+using DevExpress.Utils;
 using DevExpress.XtraPrinting;
 
 namespace DevExpress.XtraReports.UI
@@ -18,27 +18,10 @@ namespace DevExpress.XtraReports.UI
         public bool UseTextAlignment { get; set; }
     }
 
-    public class XRControlCollection : Collection<XRControl>
+    public class XRControlCollection : OwnedCollection<XRControl>
     {
-        private readonly XRControl owner;
-
-        internal XRControlCollection(XRControl owner)
+        internal XRControlCollection(XRControl owner) : base(control => control.Parent = owner)
         {
-            this.owner = owner;
-        }
-
-        public void AddRange(XRControl[] controls)
-        {
-            foreach (XRControl control in controls)
-            {
-                Add(control);
-            }
-        }
-
-        protected override void InsertItem(int index, XRControl item)
-        {
-            base.InsertItem(index, item);
-            item.Parent = owner;
         }
     }
 
