@@ -581,13 +581,13 @@ namespace Matching
 				{
 					target.Prefix = connectionString;
 					connector.SetCurrentField(target);
-					if (IsFileSource(target.GetSourceType()))
+					if (IsDatabase(target.GetSourceType()))
 					{
-						opened = File.Exists(target.FilePath);
+						opened = connector.GetTables() != null;
 					}
 					else
 					{
-						opened = connector.GetTables() != null;
+						opened = File.Exists(target.FilePath);
 					}
 				}
 			}
@@ -597,13 +597,6 @@ namespace Matching
 			}
 			isOpen = opened;
 			return opened;
-		}
-
-		private static bool IsFileSource(DataSourceType type)
-		{
-			return type == DataSourceType.Excel || type == DataSourceType.Excel2007 || type == DataSourceType.Access
-				|| type == DataSourceType.Access2007 || type == DataSourceType.DBase || type == DataSourceType.CSV
-				|| type == DataSourceType.FixedWidthTextFile || type == DataSourceType.XML;
 		}
 
 		/// <summary>

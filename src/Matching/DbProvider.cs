@@ -41,7 +41,6 @@ namespace Matching
         private DbConnection writeConnection;
         private DbTransaction writeTransaction;
         private string mappedTable;
-        private List<string> mappedColumns;
         private UpdateMode updateMode = UpdateMode.Insert;
 
         private enum UpdateMode
@@ -64,14 +63,8 @@ namespace Matching
 
         #region connection
 
-        /// <summary>
-        /// A new connection the caller owns. The base opens ODBC, the one driver manager every
-        /// machine here has; each provider overrides it with its own connection type.
-        /// </summary>
-        public virtual DbConnection CreateConnection()
-        {
-            return new System.Data.Odbc.OdbcConnection(this.ConnectionString);
-        }
+        /// <summary>A new connection the caller owns, of the provider's own connection type.</summary>
+        public abstract DbConnection CreateConnection();
 
         public virtual DbConnection GetConnection()
         {
@@ -98,7 +91,7 @@ namespace Matching
             set { this.bob.ConnectionString = value; }
         }
 
-        /// <summary>The DataSourceType name of the provider; the base connection is ODBC.</summary>
+        /// <summary>The DataSourceType name of the provider; Odbc where a provider names none.</summary>
         public virtual string ProviderName
         {
             get { return DataSourceType.Odbc.ToString(); }
@@ -613,7 +606,6 @@ namespace Matching
             this.CloseReader();
             this.CloseWriter(false);
             this.mappedTable = null;
-            this.mappedColumns = null;
             this.updateMode = UpdateMode.Insert;
         }
 
@@ -656,7 +648,7 @@ namespace Matching
                 sql.Append(")");
                 this.Execute(sql.ToString());
             }
-            this.SetMapping(name, fields, UpdateMode.Insert);
+            this.SetMapping(name, UpdateMode.Insert);
         }
 
         /// <summary>Later rows update the rows with the same primary key and add no rows.</summary>
@@ -665,7 +657,7 @@ namespace Matching
             string name = TargetTable(table, provider);
             this.LoadPrimaryKeys(this.Database, name);
             this.OpenWriter();
-            this.SetMapping(name, null, UpdateMode.UpdateOnly);
+            this.SetMapping(name, UpdateMode.UpdateOnly);
         }
 
         /// <summary>Later rows update the rows with the same primary key and add the others.</summary>
@@ -674,22 +666,13 @@ namespace Matching
             string name = TargetTable(table, provider);
             this.LoadPrimaryKeys(this.Database, name);
             this.OpenWriter();
-            this.SetMapping(name, null, UpdateMode.UpdateOrInsert);
+            this.SetMapping(name, UpdateMode.UpdateOrInsert);
         }
 
-        private void SetMapping(string table, List<MatchField> fields, UpdateMode mode)
+        private void SetMapping(string table, UpdateMode mode)
         {
             this.mappedTable = table;
             this.updateMode = mode;
-            this.mappedColumns = null;
-            if (fields != null)
-            {
-                this.mappedColumns = new List<string>();
-                foreach (MatchField field in fields)
-                {
-                    this.mappedColumns.Add(field.Name);
-                }
-            }
         }
 
         /// <summary>Writes one row of values, in the order of fields, to the mapped table.</summary>
@@ -697,7 +680,7 @@ namespace Matching
         {
             if (this.mappedTable == null)
             {
-                this.SetMapping(fieldName, fields, UpdateMode.Insert);
+                this.SetMapping(fieldName, UpdateMode.Insert);
             }
             this.OpenWriter();
             List<string> columns = new List<string>();

@@ -126,16 +126,7 @@ namespace App.Index
 
 		public int GetIndexFromName(string name)
 		{
-			int index = -1;
-			for (int i = 0; i < items.Count; i++)
-			{
-				if (SameName(items[i].Name, name))
-				{
-					index = i;
-					break;
-				}
-			}
-			return index;
+			return items.FindIndex(field => SameName(field.Name, name));
 		}
 
 		private MatchField Find(string name)
@@ -155,16 +146,7 @@ namespace App.Index
 
 		public void Add(MatchField field)
 		{
-			int index = items.Count;
-			if (sorted)
-			{
-				// A sorted list keeps ascending SortOrder; equal orders keep their adding order.
-				while (index > 0 && items[index - 1].GetSortOrder() > field.GetSortOrder())
-				{
-					index--;
-				}
-			}
-			items.Insert(index, field);
+			items.Insert(sorted ? SortedIndex(field) : items.Count, field);
 			if (field.Owner() == null || field.Owner() == this)
 			{
 				field.SetOwner(this);
@@ -234,15 +216,24 @@ namespace App.Index
 				items.Clear();
 				foreach (MatchField field in ordered)
 				{
-					int index = items.Count;
-					while (index > 0 && items[index - 1].GetSortOrder() > field.GetSortOrder())
-					{
-						index--;
-					}
-					items.Insert(index, field);
+					items.Insert(SortedIndex(field), field);
 				}
 				Renumber();
 			}
+		}
+
+		/// <summary>
+		/// Where a sorted list takes the field: it keeps ascending SortOrder, equal orders in their
+		/// adding order.
+		/// </summary>
+		private int SortedIndex(MatchField field)
+		{
+			int index = items.Count;
+			while (index > 0 && items[index - 1].GetSortOrder() > field.GetSortOrder())
+			{
+				index--;
+			}
+			return index;
 		}
 
 		/// <summary>
@@ -294,15 +285,7 @@ namespace App.Index
 		{
 			get
 			{
-				List<MatchField> list = new List<MatchField>();
-				foreach (MatchField field in items)
-				{
-					if (!field.IsCurrentFinal())
-					{
-						list.Add(field);
-					}
-				}
-				return list;
+				return items.FindAll(field => !field.IsCurrentFinal());
 			}
 		}
 
@@ -314,15 +297,7 @@ namespace App.Index
 		{
 			get
 			{
-				List<MatchField> list = new List<MatchField>();
-				foreach (MatchField field in items)
-				{
-					if (field.IsCurrentFinal())
-					{
-						list.Add(field);
-					}
-				}
-				return list;
+				return items.FindAll(field => field.IsCurrentFinal());
 			}
 		}
 
@@ -331,15 +306,7 @@ namespace App.Index
 		/// </summary>
 		public List<MatchField> A()
 		{
-			List<MatchField> list = new List<MatchField>();
-			foreach (MatchField field in items)
-			{
-				if (field.HasSelectedRecord())
-				{
-					list.Add(field);
-				}
-			}
-			return list;
+			return items.FindAll(field => field.HasSelectedRecord());
 		}
 
 		/// <summary>
@@ -347,15 +314,7 @@ namespace App.Index
 		/// </summary>
 		public List<MatchField> B()
 		{
-			List<MatchField> list = new List<MatchField>();
-			foreach (MatchField field in items)
-			{
-				if (!field.IsPending())
-				{
-					list.Add(field);
-				}
-			}
-			return list;
+			return items.FindAll(field => !field.IsPending());
 		}
 
 		/// <summary>
@@ -363,15 +322,7 @@ namespace App.Index
 		/// </summary>
 		public List<MatchField> a()
 		{
-			List<MatchField> list = new List<MatchField>();
-			foreach (MatchField field in items)
-			{
-				if (field.IsPending())
-				{
-					list.Add(field);
-				}
-			}
-			return list;
+			return items.FindAll(field => field.IsPending());
 		}
 
 		#endregion
