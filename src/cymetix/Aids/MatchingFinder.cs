@@ -78,12 +78,10 @@ namespace cymetix.Aids
 
         private int FindColumn(string name, int fallback)
         {
-            for (int c = 0; c < reader.ColumnCount; c++)
+            int c = InputValueHelper.findColumn(reader, name);
+            if (c >= 0)
             {
-                if (reader.GetColumnName(c) == name)
-                {
-                    return c;
-                }
+                return c;
             }
             return fallback < reader.ColumnCount ? fallback : -1;
         }
@@ -122,15 +120,15 @@ namespace cymetix.Aids
             string guess = "";
             if (values.Count > 0)
             {
-                if (Share(values, EmailRegex) >= RequiredShare)
+                if (Share(values, EmailRegex.IsMatch) >= RequiredShare)
                 {
                     guess = FieldFormatMapper.SpecType2String(FieldFormatMapper.SpecTypes.Email);
                 }
-                else if (Share(values, ZipRegex) >= RequiredShare)
+                else if (Share(values, ZipRegex.IsMatch) >= RequiredShare)
                 {
                     guess = FieldFormatMapper.SpecType2String(FieldFormatMapper.SpecTypes.Zip);
                 }
-                else if (Share(values, TelephoneRegex) >= RequiredShare && DigitCount(values) >= 7)
+                else if (Share(values, TelephoneRegex.IsMatch) >= RequiredShare && DigitCount(values) >= 7)
                 {
                     guess = FieldFormatMapper.SpecType2String(FieldFormatMapper.SpecTypes.Telephone);
                 }
@@ -139,15 +137,7 @@ namespace cymetix.Aids
                     for (int p = 0; p < document.Pages.RecordCount; p++)
                     {
                         FieldItem item = document.Pages[p];
-                        int matches = 0;
-                        foreach (string value in values)
-                        {
-                            if (item.Matches(value))
-                            {
-                                matches++;
-                            }
-                        }
-                        if ((double)matches / values.Count >= RequiredShare)
+                        if (Share(values, item.Matches) >= RequiredShare)
                         {
                             guess = ((FilterBase)item).Pattern;
                             break;
@@ -158,12 +148,12 @@ namespace cymetix.Aids
             return guess;
         }
 
-        private static double Share(List<string> values, Regex regex)
+        private static double Share(List<string> values, Predicate<string> fits)
         {
             int matches = 0;
             foreach (string value in values)
             {
-                if (regex.IsMatch(value))
+                if (fits(value))
                 {
                     matches++;
                 }

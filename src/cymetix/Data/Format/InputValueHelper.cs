@@ -38,7 +38,10 @@ namespace cymetix.Data.Format
             return value;
         }
 
-        private static int findColumn(ITableData data, string name)
+        /// <summary>
+        /// The first column of data with the given name; -1 when there is none (MatchingFinder too).
+        /// </summary>
+        internal static int findColumn(ITableData data, string name)
         {
             int index = -1;
             if (data != null)
