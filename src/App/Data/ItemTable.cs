@@ -110,9 +110,17 @@ namespace App.Data
         /// <summary>Saves the layout file.</summary>
         public void C(string layoutFile)
         {
+            using (FileStream stream = File.Create(layoutFile))
+            {
+                this.WriteLayout(stream);
+            }
+        }
+
+        private void WriteLayout(Stream stream)
+        {
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
-            using (XmlWriter xml = XmlWriter.Create(layoutFile, settings))
+            using (XmlWriter xml = XmlWriter.Create(stream, settings))
             {
                 xml.WriteStartElement(LayoutElement);
                 xml.WriteAttributeString(StartAttribute, this.startLine.ToString(CultureInfo.InvariantCulture));
@@ -137,7 +145,11 @@ namespace App.Data
         {
             XmlDocument document = new XmlDocument();
             document.Load(layoutFile);
-            XmlElement root = document.DocumentElement;
+            this.ReadLayout(document.DocumentElement);
+        }
+
+        private void ReadLayout(XmlElement root)
+        {
             this.layout.Clear();
             int start;
             int.TryParse(root.GetAttribute(StartAttribute), NumberStyles.Integer, CultureInfo.InvariantCulture, out start);
@@ -262,15 +274,11 @@ namespace App.Data
         /// <summary>The layout file's text, kept in the target's Suffix.</summary>
         protected override string LayoutText()
         {
-            string file = Path.GetTempFileName();
-            try
+            using (MemoryStream stream = new MemoryStream())
             {
-                this.C(file);
-                return File.ReadAllText(file);
-            }
-            finally
-            {
-                File.Delete(file);
+                this.WriteLayout(stream);
+                stream.Position = 0L;
+                return new StreamReader(stream).ReadToEnd();
             }
         }
 
@@ -279,16 +287,9 @@ namespace App.Data
         {
             if (!string.IsNullOrEmpty(target.Suffix))
             {
-                string file = Path.GetTempFileName();
-                try
-                {
-                    File.WriteAllText(file, target.Suffix);
-                    this.c(file);
-                }
-                finally
-                {
-                    File.Delete(file);
-                }
+                XmlDocument document = new XmlDocument();
+                document.LoadXml(target.Suffix);
+                this.ReadLayout(document.DocumentElement);
             }
         }
 
