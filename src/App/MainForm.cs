@@ -19,7 +19,7 @@ namespace App
     /// <summary>
     /// The program's main window. One ProjectDocument is handed to every page: the source picker and source list,
     /// the field mapping workspace, the Format tab, the match run with its results, the report browser and the
-    /// scheduled jobs. The menu holds the project commands, the settings, the rule exploration, the
+    /// scheduled jobs. The menu holds the project commands, the settings, the rule exploration, the merger window, the
     /// match-definition report and About. As the match run's provider it gets the finished session.
     /// </summary>
     public class MainForm : XtraForm, DataProvider
@@ -35,6 +35,7 @@ namespace App
         private readonly ReportBrowser reportsPage = new ReportBrowser();
         private readonly RecordsControl jobsPage = new RecordsControl();
         private ProjectDocument project;
+        private StatisticsDataSource statistics;
 
         public MainForm()
         {
@@ -52,7 +53,8 @@ namespace App
             AddMenu("&Project", Item("&New", OnNewClick), Item("&Open...", OnOpenClick), Item("&Save", OnSaveClick),
                 Item("Save &as...", OnSaveAsClick), Item("E&xit", delegate { Close(); }));
             AddMenu("&Match", Item("&Find duplicates", OnFindClick), Item("&Rule exploration...", OnExploreClick),
-                Item("Match &definitions report", OnDefinitionsReportClick), Item("&Auto-map fields", OnAutoMapClick));
+                Item("Match &definitions report", OnDefinitionsReportClick), Item("&Auto-map fields", OnAutoMapClick),
+                Item("&Merger...", OnMergerClick));
             AddMenu("&Tools", Item("&Work folders...", OnFoldersClick));
             AddMenu("&Help", Item("&About", delegate { ContactDetails.Show(); }));
             Controls.Add(menu);
@@ -61,6 +63,7 @@ namespace App
             sourcesPage.exportCompleted = SetProject;
             sourcesPage.jobCreated = delegate { pages.SelectedTabPage = (XtraTabPage)jobsPage.Parent; };
             jobsPage.RecordProvider = delegate { return project; };
+            matchPage.ReportRequested = delegate(StatisticsDataSource source) { statistics = source; };
             SetProject(new ProjectDocument());
         }
 
@@ -94,6 +97,7 @@ namespace App
                 fieldsPanel.FieldControl = format.MergedFieldControl;
             }
             matchPage.SetProject(document);
+            statistics = null;
             reportsPage.ClearData();
             ShowTitle();
         }
@@ -225,6 +229,16 @@ namespace App
         {
             project.ApplyZoom(project.HorizontalScale);
             SetProject(project);
+        }
+
+        /// <summary>The merger window: the merge fields, and the statistics per source of the last finished run.</summary>
+        private void OnMergerClick(object sender, EventArgs e)
+        {
+            using (App.Editors.EditorForm form = new App.Editors.EditorForm(project))
+            {
+                form.SetStatistics(statistics);
+                form.ShowDialog(this);
+            }
         }
 
         private void OnDefinitionsReportClick(object sender, EventArgs e)

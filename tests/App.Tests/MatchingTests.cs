@@ -326,6 +326,24 @@ namespace App.Tests
                 Assert.Equal(new[] { new List<int> { 0, 1 } }, Groups(workspace.GetSession()));
                 App.Data.ReportBrowser reports = (App.Data.ReportBrowser)typeof(App.MainForm).GetField("reportsPage", own).GetValue(main);
                 Assert.Same(workspace.GetSession(), reports.DataSource);
+
+                // Match > Merger shows the statistics of the run: the one source, then the totals.
+                int statisticsRows = -1;
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    App.Editors.EditorForm merger = System.Windows.Forms.Application.OpenForms.OfType<App.Editors.EditorForm>().FirstOrDefault();
+                    if (merger != null)
+                    {
+                        timer.Stop();
+                        System.Windows.Forms.Control page = (System.Windows.Forms.Control)typeof(App.Editors.EditorForm).GetField("statisticsPage", own).GetValue(merger);
+                        statisticsRows = ((App.Core.DataGridPanel)page.Controls[0]).DataSource.Count;
+                        merger.Close();
+                    }
+                };
+                timer.Start();
+                typeof(App.MainForm).GetMethod("OnMergerClick", own).Invoke(main, new object[] { null, EventArgs.Empty });
+                Assert.Equal(2, statisticsRows);
             }
             finally
             {

@@ -24,6 +24,17 @@ namespace App.Editors
             }
         }
 
+        /// <summary>
+        /// Shows the per-source statistics of a finished run on the Statistics page; null leaves it empty.
+        /// </summary>
+        public void SetStatistics(global::Analysis.StatisticsDataSource statistics)
+        {
+            App.Core.DataGridPanel panel = new App.Core.DataGridPanel();
+            panel.Dock = DockStyle.Fill;
+            panel.DataSource = statistics == null ? null : new App.Index.GridDataSource(statistics);
+            this.statisticsPage.Controls.Add(panel);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (this.components != null))
