@@ -80,11 +80,10 @@ namespace App.Tests
         public void FullNameColumnOfTheFormatTabGetsItsPartsAndAPrefixFromTheGender()
         {
             ProvideArchives();
-            DataFormatter formatter = FormatTests.NewFormatter("Name\nMr. Bob A. Smith Jr.\nMary Jones\n");
-            // As the Format tab sets it: own settings, then the full name type.
+            DataFormatter formatter = FormatTests.NewFormatter("Id,Name\n1,Mr. Bob A. Smith Jr.\n2,Mary Jones\n");
+            // As the Format tab sets it, with Shared Settings left ticked: the full name type on the second column.
             FieldFormatMappersList mappers = formatter.FieldFormatMappersList;
-            mappers.SetData(false, 0, 1);
-            mappers.SetData(FieldFormatMapper.SpecType2String(FieldFormatMapper.SpecTypes.FullName), 0, 2);
+            mappers.SetData(FieldFormatMapper.SpecType2String(FieldFormatMapper.SpecTypes.FullName), 1, 2);
             formatter.Refresh();
             Func<string, int, object> value = (name, row) => formatter.GetData(row, formatter.OutputFieldsList.GetIndexFromName(name));
             Assert.Equal("Bob", value(FullNameField.FirstNameFieldName, 0));

@@ -806,6 +806,10 @@ namespace cymetix.Data.Format
                 if (specType != value)
                 {
                     specType = value;
+                    // A typed subfield is parsed from this mapper's own column, so, as in
+                    // RegexDescription, the mapper stops following its parent before it is made.
+                    if (specType == SpecTypes.FullName || specType == SpecTypes.FirstName || specType == SpecTypes.Zip || specType == SpecTypes.State || specType == SpecTypes.Address)
+                        UseParentMapper = false;
                     if (specType == SpecTypes.FullName)
                         CreateFullNameSubField();
                     else if (specType == SpecTypes.FirstName)
