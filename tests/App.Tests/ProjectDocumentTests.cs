@@ -96,12 +96,20 @@ namespace App.Tests
         public void AutoMappingMapsEqualNamesAndCloseNames()
         {
             string folder = FoundationTests.NewFolder();
-            DataSource primary, extra;
-            ProjectDocument doc = NewProject(folder, out primary, out extra);
-            doc.ApplyZoom(0.8);
+            Analysis.DataCache.DefaultFolder = folder;
+            ProjectDocument doc = new ProjectDocument();
+            DataSource primary = AddCsv(doc, WriteCsv(folder, "people.csv", "Id,FirstName,LastName,City,Email\n1,Ann,Lee,Oslo,a@x\n"));
+            AddCsv(doc, WriteCsv(folder, "customers.csv", "CustNo,First_Name,Surname,Town,EMail\n7,Ann,Lee,Oslo,a@x\n"));
+            doc.SelectSource(primary);
+            doc.Host.Refresh();
+            doc.ApplyZoom(0.7);
             FieldMatcher host = doc.Host;
-            Assert.Equal("name", host.GetData(RowOf(host, "Name"), host.GetFieldKindCount));
-            Assert.Equal("Citty", host.GetData(RowOf(host, "City"), host.GetFieldKindCount));
+            Assert.Equal("EMail", host.GetData(RowOf(host, "Email"), host.GetFieldKindCount));
+            // Each field is mapped once, the best pair first: Surname scores higher with FirstName
+            // than with LastName, but FirstName is already taken by First_Name.
+            Assert.Equal("First_Name", host.GetData(RowOf(host, "FirstName"), host.GetFieldKindCount));
+            Assert.Equal("Surname", host.GetData(RowOf(host, "LastName"), host.GetFieldKindCount));
+            Assert.Null(host.GetData(RowOf(host, "City"), host.GetFieldKindCount));
             Assert.True(doc.HasAnyMatch());
         }
 

@@ -356,8 +356,8 @@ namespace App.Index
 
 		/// <summary>
 		/// Maps field (of this extra list) onto the primary field called outerName; an empty name
-		/// unmaps it. A primary field takes one field of a list, so any other field of this list
-		/// mapped to the same name is unmapped.
+		/// unmaps it. A primary field takes one field of a list: while another field of this list
+		/// is mapped to the same name, the earlier mapping stays and field is left as it is.
 		/// </summary>
 		public void MapMergeInFieldToOuterFieldName(MatchField field, string outerName)
 		{
@@ -371,7 +371,7 @@ namespace App.Index
 				{
 					if (other != field && SameName(other.Text, outerName))
 					{
-						other.SetText(UiText.Empty());
+						return;
 					}
 				}
 			}
