@@ -225,12 +225,12 @@ namespace Dialogs
 					if (dataRow2.RowState != DataRowState.Detached && !(bool)dataRow2[8])
 					{
 						int num2 = 0;
-						// The scan covers only the source field columns, which start just after
-						// the match columns.
-						for (int j = finder.MatchColumnCount(); j < finder.MatchColumnCount() + finder.Source.Fields.GetList().Count; j++)
+						// The scan covers only the value columns, as CollectLongestValues does;
+						// the score columns are left out.
+						for (int j = 0; j < dataRow2.Table.Columns.Count; j++)
 						{
 							object obj = dataRow2[j];
-							if (obj != DBNull.Value)
+							if (finder.IsValueColumn(j) && obj != DBNull.Value)
 							{
 								num2 += obj.ToString().Trim().Length;
 							}

@@ -133,6 +133,23 @@ namespace App.Tests
         }
 
         [Fact]
+        public void TheMasterIsTheRowWithTheLongestValuesNotTheLongestScores()
+        {
+            List<object[]> rows = new List<object[]>
+            {
+                new object[] { "John Smith", "London", "555", 0 },
+                new object[] { "John Smith", "London", "555", 0 },
+                new object[] { "Jon Smith", "London", "", 0 },
+            };
+            MatchField phone = Plain("phone");
+            phone.SetPending(true);
+            DuplicateFinder finder = Run(new MemorySource(rows, Fuzzy("name"), Key("city"), phone), 3, 0.8f);
+            // The typo row's score is the longest text, its values the shortest.
+            Assert.True((bool)finder.Duplicates.Rows[0][7]);
+            Assert.False((bool)finder.Duplicates.Rows[2][7]);
+        }
+
+        [Fact]
         public void FuzzyMatchingAloneFindsNamesWithTyposAndKeepsOthersApart()
         {
             List<object[]> rows = new List<object[]>
