@@ -997,6 +997,8 @@ namespace Matching
                             MatchField outField = definableMatchCriteria.MergeFormat.OutputFieldsList[(string)value];
                             if (outField != null)
                             {
+                                // The field this primary field had gives way to the one named.
+                                definableMatchCriteria.MergeFormat.OutputFieldsList.MapMergeInFieldToOuterFieldName(definableMatchCriteria.MergeFormat.OutputFieldsList.FindMappedField(outerField.Name), UiText.Empty());
                                 definableMatchCriteria.MergeFormat.OutputFieldsList.MapMergeInFieldToOuterFieldName(outField, outerField.Name);
                             }
                             else

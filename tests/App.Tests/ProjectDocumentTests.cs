@@ -111,6 +111,9 @@ namespace App.Tests
             Assert.Equal("Surname", host.GetData(RowOf(host, "LastName"), host.GetFieldKindCount));
             Assert.Null(host.GetData(RowOf(host, "City"), host.GetFieldKindCount));
             Assert.True(doc.HasAnyMatch());
+            // Picked in the grid, another field takes the place of the one a primary field had.
+            host.SetData("Town", RowOf(host, "FirstName"), host.GetFieldKindCount);
+            Assert.Equal("Town", host.GetData(RowOf(host, "FirstName"), host.GetFieldKindCount));
         }
 
         [Fact]
