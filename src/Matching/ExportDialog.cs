@@ -325,10 +325,11 @@ namespace Matching {
         this.openFileDialog.InitialDirectory = StoragePaths.LoadSetting(StoragePaths.PathVariant.Personal, DataSourceType.CSV);
         // Show the dialog and get result.
         if (this.openFileDialog.ShowDialog() == DialogResult.OK) {
-          this.cn.Text = this.openFileDialog.FileName;
-          // Detection runs before the folder is stored; an unreadable file makes StreamReader
+          // Detection runs before the path is set, so its kind change keeps the chosen file's
+          // extension, and before the folder is stored; an unreadable file makes StreamReader
           // throw here, out of this handler.
           this.DetectSeparator(this.openFileDialog.FileName);
+          this.cn.Text = this.openFileDialog.FileName;
           string path = Path.GetDirectoryName(this.openFileDialog.FileName);
           StoragePaths.SaveSetting(path, StoragePaths.PathVariant.Personal, DataSourceType.CSV);
         }

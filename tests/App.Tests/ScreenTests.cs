@@ -293,6 +293,22 @@ namespace App.Tests
         }
 
         [Fact]
+        public void CsvDialogKeepsTheChosenFileWhateverSeparatorItFinds()
+        {
+            string file = Path.Combine(TempFolder(), "people.csv");
+            File.WriteAllText(file, "Name;City\n\"Ann\";Oslo\n");
+            Matching.ExportDialog dialog = new Matching.ExportDialog();
+            dialog.Show();
+            // The file dialog opens on the file, and its Open button is pressed.
+            Field<OpenFileDialog>(dialog, "openFileDialog").FileName = file;
+            AnswerNextMessageBox(new List<string>());
+            Click(dialog, "btnFileDialog");
+            Assert.Equal(file, dialog.FilePath);
+            Assert.Equal(';', dialog.Separator);
+            dialog.Close();
+        }
+
+        [Fact]
         public void AboutAndDocumentPickerOpen()
         {
             Analysis.AboutForm about = new Analysis.AboutForm();
