@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
 using System.Data.Odbc;
 using System.IO;
 using App.Index;
@@ -43,6 +47,53 @@ namespace ColumnMapping
         {
             get { return Path.GetFileNameWithoutExtension(this.SourceTitle); }
             set { }
+        }
+
+        /// <summary>
+        /// The MDBTools driver reads only an upper-case DBQ, which the builder lowers when
+        /// SetCurrentField gives it a whole connection string.
+        /// </summary>
+        public override DbConnection CreateConnection()
+        {
+            string file = this.SourceTitle;
+            this.bob.Remove("DBQ");
+            this.bob["DBQ"] = file;
+            return base.CreateConnection();
+        }
+
+        /// <summary>
+        /// The user tables, from the MSysObjects catalog: the driver knows neither the ODBC
+        /// catalog that GetSchema needs under Mono nor INFORMATION_SCHEMA.
+        /// </summary>
+        public override DataTable GetTables()
+        {
+            DataTable result = new DataTable(UiText.dw());
+            result.Columns.Add(UiText.dV(), typeof(string));
+            result.Columns.Add(UiText.du(), typeof(string));
+            foreach (DataRow row in this.QueryDB("SELECT Name FROM MSysObjects WHERE Type=1 AND Flags=0", true).Rows)
+            {
+                result.Rows.Add(row[0], string.Empty);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Mono's OdbcDataReader gets no column names from the MDBTools driver (empty, or cut in
+        /// half by its W variant), so the selected table's names come from the driver's DESCRIBE
+        /// TABLE, in column order.
+        /// </summary>
+        protected override List<string> ColumnNames(DbDataReader reader, string sql)
+        {
+            List<string> names = base.ColumnNames(reader, sql);
+            if (names.Contains(string.Empty) && sql == this.SelectText())
+            {
+                names.Clear();
+                foreach (DataRow row in this.QueryDB("DESCRIBE TABLE " + this.QuoteName(this.TableName)).Rows)
+                {
+                    names.Add(Convert.ToString(row[0]));
+                }
+            }
+            return names;
         }
 
         protected override string QuoteName(string name)

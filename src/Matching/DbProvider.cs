@@ -543,21 +543,34 @@ namespace Matching
             if (rebuildFields || this.Fields.RecordCount == 0)
             {
                 this.Fields.D();
+                List<string> names = this.ColumnNames(this.reader, sql);
                 for (int i = 0; i < this.reader.FieldCount; i++)
                 {
                     MatchField field = new MatchField();
-                    field.Name = this.reader.GetName(i);
+                    field.Name = names[i];
                     field.SetValueType(this.reader.GetFieldType(i));
                     this.Fields.A(field);
                 }
             }
         }
 
+        /// <summary>The names of the columns the reader of sql returns.</summary>
+        protected virtual List<string> ColumnNames(DbDataReader reader, string sql)
+        {
+            List<string> names = new List<string>();
+            for (int i = 0; i < reader.FieldCount; i++)
+            {
+                names.Add(reader.GetName(i));
+            }
+            return names;
+        }
+
         private void CloseReader()
         {
             if (this.reader != null)
             {
-                this.reader.Close();
+                // OdbcDataReader.Close throws where the driver refuses SQLMoreResults (MDBTools); Dispose does not.
+                this.reader.Dispose();
                 this.reader = null;
             }
             if (this.readConnection != null)

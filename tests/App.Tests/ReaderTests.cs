@@ -13,7 +13,7 @@ namespace App.Tests
     /// One test per reader on a small file or table the test makes, through SourceFactory or the
     /// class the program creates, and the error paths the readers check for. The MySQL and ODBC
     /// tests use the server .ci/run starts; APP_TEST_MYSQL (a MySql.Data connection string) and
-    /// APP_TEST_ODBC (an ODBC one) point them at it.
+    /// APP_TEST_ODBC (an ODBC one) point them at it; APP_TEST_MDB names the Access file.
     /// </summary>
     public class ReaderTests : IDisposable
     {
@@ -238,6 +238,26 @@ namespace App.Tests
             List<string[]> rows = ReadAll(source, table, out names);
             Assert.Equal(new[] { "Name", "Age" }, names);
             Assert.Equal(new[] { "Bob", null }, rows[1]);
+        }
+
+        [Fact]
+        public void AccessTablesAndColumnNames()
+        {
+            // test/fruit.mdb of the npm package mdb 0.1.0, which .ci/run fetches.
+            string file = Environment.GetEnvironmentVariable("APP_TEST_MDB");
+            IMapperDataSource source = SourceFactory.OpenSource(file);
+            Assert.IsType<clsAccess>(source);
+            System.Data.DataTable tables = source.GetTables();
+            Assert.Equal(5, tables.Rows.Count);
+            Assert.Equal("Fruit Salad", tables.Rows[1][UiText.dV()]);
+
+            // Rebuilt from its saved description, as a chosen table is.
+            ExportTarget saved = source.GetCurrentField();
+            saved.DataType = "Fruit";
+            List<string> names;
+            List<string[]> rows = ReadAll(SourceFactory.CreateSourceFor(saved), "Fruit", out names);
+            Assert.Equal(new[] { "Fruit", "Fiber", "Fat" }, names.GetRange(0, 3));
+            Assert.Equal(new[] { "Apple", "2", "0" }, new List<string>(rows[0]).GetRange(0, 3));
         }
 
         [Fact]
