@@ -129,8 +129,9 @@ namespace ColumnMapping
         }
 
         /// <summary>
-        /// Writes the table as XML under the name given. An empty path means the data folder, in a
-        /// file named after the table. withSchema false writes the rows only. True when written.
+        /// Writes the table as XML under the name given. An empty path means the file name is the
+        /// name as given, in the data folder unless it is a full path, and the table is named after
+        /// the file. withSchema false writes the rows only. True when written.
         /// </summary>
         public static bool WriteXml(ITableData table, string name, string path, bool withSchema)
         {
@@ -139,7 +140,8 @@ namespace ColumnMapping
             {
                 if (string.IsNullOrEmpty(path))
                 {
-                    path = Path.Combine(StoragePaths.GetDataFolder(), name + Extension);
+                    path = Path.Combine(StoragePaths.GetDataFolder(), name);
+                    name = Path.GetFileNameWithoutExtension(name);
                 }
                 DataTable dataTable = ToDataTable(table, name);
                 dataTable.WriteXml(path, withSchema ? XmlWriteMode.WriteSchema : XmlWriteMode.IgnoreSchema);

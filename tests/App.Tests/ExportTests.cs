@@ -153,8 +153,22 @@ namespace App.Tests
         [Fact]
         public void TableSavesAsXml()
         {
+            // The export dialog writes XML under the name typed, then takes the next export.
             string path = PathOf("people.xml");
-            Assert.True(DocumentWriter.WriteXml(SmallTable(3), "people", path));
+            App.Index.ExportDialog dialog = new App.Index.ExportDialog();
+            dialog.SetSourceTable(SmallTable(3));
+            dialog.Show();
+            System.Reflection.BindingFlags own = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            ((DevExpress.XtraEditors.RadioGroup)typeof(App.Index.ExportDialog).GetField("exportTypeRadio", own).GetValue(dialog)).SelectedIndex = 6;
+            DevExpress.XtraEditors.SimpleButton export = (DevExpress.XtraEditors.SimpleButton)typeof(App.Index.ExportDialog).GetField("simpleButton1", own).GetValue(dialog);
+            foreach (string name in new[] { PathOf("first.xml"), path })
+            {
+                ((Control)typeof(App.Index.ExportDialog).GetField("textEdit1", own).GetValue(dialog)).Text = name;
+                export.PerformClick();
+                Assert.True(export.Enabled);
+            }
+            dialog.Close();
+            Assert.True(File.Exists(PathOf("first.xml")));
             DataTable read = DocumentWriter.Read(path);
             Assert.Equal(3, read.Rows.Count);
             Assert.Equal(typeof(int), read.Columns["Id"].DataType);

@@ -275,8 +275,12 @@ namespace App.Index
 
             if (RoyalExportType == DataSourceType.XML) {
                 // Plain XML bypasses the exporter and the worker, so no progress, cancel or
-                // open-file applies.
-                return DocumentWriter.WriteXml(ReportTable, GetFileName(), "");
+                // open-file applies; the dialog is ready again at once.
+                B = DocumentWriter.WriteXml(ReportTable, GetFileName(), "");
+                simpleButton1.Enabled = true;
+                exportTypeRadio.Enabled = true;
+                simpleButton2.Enabled = false;
+                return B;
             }
 
             IMapperDataSource iExport = DataSource.PrepareExport(null, RoyalExportType, ref filename, base.LookAndFeel, true);
