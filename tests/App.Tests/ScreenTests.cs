@@ -161,6 +161,46 @@ namespace App.Tests
         }
 
         [Fact]
+        public void LabelButtonOfAFieldEditsItsLabelOnOkAndNotOnCancel()
+        {
+            ProjectDocument doc = Project("Name,City\nAnn,Oslo\n");
+            GridTabPanel panel = new GridTabPanel();
+            Form host = new Form();
+            host.Controls.Add(panel);
+            panel.Source = doc;
+            host.Show();
+            Application.DoEvents();
+            ColumnGridView fields = Field<ColumnGridView>(panel, "gvData");
+            fields.FocusedRowHandle = 1;
+            DevExpress.XtraGrid.Columns.GridColumn labels = fields.Columns[(int)FieldMapper.Column.Column17];
+            DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit button = (DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)labels.ColumnEdit;
+            FieldMapper.RuleRecord city = doc.SourceAt(0).Output.Mapper.GetDataRecordField(1);
+
+            // The editor adds a pair, then closes with Cancel (nothing changes) or OK.
+            foreach (bool ok in new[] { false, true })
+            {
+                Field<GridControl>(panel, "gridControlData").Focus();
+                Timer timer = new Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    GridForm editor = Application.OpenForms.OfType<GridForm>().FirstOrDefault();
+                    if (editor == null) return;
+                    timer.Stop();
+                    Click(editor, "btnAdd");
+                    (ok ? editor.AcceptButton : editor.CancelButton).PerformClick();
+                };
+                timer.Start();
+                typeof(DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit).GetMethod("RaiseButtonPressed", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { button, new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(button.Buttons[0]) });
+                PairTable label = new PairTable();
+                label.Deserialize(city.LabelInfo);
+                Assert.Equal(ok ? 1 : 0, label.RecordCount);
+            }
+            Assert.Equal(city.LabelInfo, fields.GetRowCellValue(1, labels));
+            host.Close();
+        }
+
+        [Fact]
         public void MappingPanelShowsTheRowsOfTheFocusedValueAndTakesCorrections()
         {
             ProjectDocument doc = Project("Name,City\nAnn,Oslo\nBob,Osl\nCid,Oslo\n");

@@ -57,6 +57,7 @@ namespace App.Grid
         private DevExpress.XtraGrid.GridControl gridControlRelData;
         private ColumnGridView gvRelData;
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit repositoryItemCheckEdit3;
+        private DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit labelEdit;
         private XtraTabPage tabPageDataMatch;
         private FieldFormatEditor usrFreeText;
         private BarCheckItem btnPanelToggle;
@@ -170,6 +171,9 @@ namespace App.Grid
                 gridControlOutputData.DataSource = new global::App.Index.GridDataSource(Source.SourceAt(index).Output.Mapper);
                 AdjustColumnViews();
                 ChangeColumnTooltips();
+                gvFmt.Columns[(int)FieldMapper.Column.Column17].ColumnEdit = labelEdit;
+                gvRelData.Columns[(int)FieldMapper.Column.Column17].ColumnEdit = labelEdit;
+                gvData.Columns[(int)FieldMapper.Column.Column17].ColumnEdit = labelEdit;
 
                 GridHelper.ScaleColumns(gvRelData);
                 GridHelper.ScaleColumns(gvData);
@@ -263,6 +267,7 @@ namespace App.Grid
            this.gridControlRelData = new DevExpress.XtraGrid.GridControl();
            this.gvRelData = new ColumnGridView();
            this.repositoryItemCheckEdit3 = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
+           this.labelEdit = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
            this.groupControl2 = new DevExpress.XtraEditors.GroupControl();
            this.gridControlFmt = new DevExpress.XtraGrid.GridControl();
            this.gvFmt = new ColumnGridView();
@@ -546,6 +551,13 @@ namespace App.Grid
            // 
            this.repositoryItemCheckEdit3.AutoHeight = false;
            this.repositoryItemCheckEdit3.Name = "repositoryItemCheckEdit3";
+           // 
+           // labelEdit
+           // 
+           this.labelEdit.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            new DevExpress.XtraEditors.Controls.EditorButton()});
+           this.labelEdit.Name = "labelEdit";
+           this.labelEdit.ButtonPressed += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.labelEdit_ButtonPressed);
            // 
            // groupControl2
            // 
