@@ -315,9 +315,9 @@ namespace Analysis
                     {
                         // Row position decides meaning: row 0 feeds DataFolderOverride, row 1
                         // RootFolderOverride, row 3 TempFolderOverride, and row 2 and any later
-                        // rows are skipped here. The cast throws on a DBNull cell, which lands in
-                        // the catch and leaves later rows unapplied.
-                        string str = (string) settingsTable.Rows[i][0];
+                        // rows are skipped here. An empty (DBNull) row, as SaveSetting pads with,
+                        // gives no override.
+                        string str = settingsTable.Rows[i][0] as string;
                         if (i == 0)
                         {
                             DataFolderOverride = str;

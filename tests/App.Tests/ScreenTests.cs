@@ -314,7 +314,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void WorkFolderGridShowsTheFoldersAndIgnoresAnEmptyEdit()
+        public void WorkFolderGridShowsTheFoldersIgnoresAnEmptyEditAndKeepsTempAfterARestart()
         {
             PathSettingsSource folders = new PathSettingsSource();
             DataGridPanel panel = new DataGridPanel();
@@ -330,6 +330,15 @@ namespace App.Tests
             folders.SetData(null, 0, 1);
             Assert.Equal(before, Analysis.StoragePaths.GetTempFolder());
             host.Close();
+
+            // Temp set alone is kept after a restart, which reads the settings table anew from its file.
+            string temp = TempFolder();
+            new PathSettingsSource().SetData(temp, 0, 1);
+            typeof(Analysis.StoragePaths).GetField("settingsTable", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            Analysis.StoragePaths.TempFolderOverride = "";
+            Analysis.StoragePaths.InitializeSettingsTable();
+            Assert.Equal(temp, Analysis.StoragePaths.GetTempFolder());
+            new PathSettingsSource().SetData(true, 0, 2);
         }
 
         [Fact]
