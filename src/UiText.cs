@@ -256,7 +256,8 @@ public static class UiText
     public static string aDa() { return "aDa"; }
     public static string adA() { return "adA"; }
     public static string ada() { return "ada"; }
-    public static string adB() { return "adB"; }
+    // distinct from adb(): the backup folder (StoragePaths.GetBackupFolder, ErrorReportForm) sits beside the profile folder adb(), and MONO_IOMAP=all resolves new files case-insensitively
+    public static string adB() { return "adB2"; }
     public static string adb() { return "adb"; }
     public static string adC() { return "adC"; }
     public static string adc() { return "adc"; }
@@ -592,7 +593,8 @@ public static class UiText
     public static string aRq() { return "aRq"; }
     public static string aRR() { return "aRR"; }
     public static string aRr() { return "aRr"; }
-    public static string aRS() { return "aRS"; }
+    // file pattern of the error logs named from aRR (ErrorReportForm.CreateArchive)
+    public static string aRS() { return aRR() + "*"; }
     public static string aRs() { return "aRs"; }
     public static string aRT() { return "aRT"; }
     // OOXML part name (DataSourceBase.LoadFields)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ColumnMapping;
 using Dialogs;
 using ICSharpCode.SharpZipLib.Zip;
@@ -59,6 +60,17 @@ namespace App.Tests
             Assert.True(ZipExtractor.ExtractFile(zipPath, "none.txt", target, null, out extracted));
             Assert.Equal("", extracted);
             Assert.Throws<FileNotFoundException>(() => ZipExtractor.ExtractFile(Path.Combine(folder, "missing.zip"), "x", target, null, out extracted));
+        }
+
+        [Fact]
+        public void ErrorReportZipsTheLogItWrites()
+        {
+            Analysis.StoragePaths.CreateAllDirectories();
+            ErrorReportForm.ReportException(new InvalidOperationException("reported"));
+            using (var zip = new ZipFile(ErrorReportForm.ArchivePath()))
+            {
+                Assert.Contains(zip.Cast<ZipEntry>(), entry => entry.Name.StartsWith(UiText.aRR()));
+            }
         }
 
         [Fact]
