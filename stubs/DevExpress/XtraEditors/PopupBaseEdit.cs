@@ -26,8 +26,9 @@ namespace DevExpress.XtraEditors
             if (popup == null) return;
             ToolStripDropDown closing = popup;
             popup = null;
+            // Closed, not disposed: Mono's message loop still sends the next key press to the
+            // drop-down, and a disposed one ends the program there.
             closing.Close();
-            closing.Dispose();
         }
 
         protected override void OnClickButton(EditorButton button)
