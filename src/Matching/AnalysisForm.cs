@@ -671,6 +671,25 @@ namespace Matching
             // radio items must match the enum order.
             model.A((SessionContext.ViewMode)this.rg_dpc_analysis_method.SelectedIndex);
             ((SessionContext)model).A(this.Report.Host);
+            // The third method starts with no key sets: the wait dialog gives way to the attribute
+            // picker, where the user picks them; a picker closed unconfirmed ends the run quietly.
+            if (this.rg_dpc_analysis_method.SelectedIndex == (int)SessionContext.ViewMode.Empty)
+            {
+                CloseLoadingForm();
+                bool picked = false;
+                using (PickerForm picker = new PickerForm())
+                {
+                    picker.SetDocument(new DocumentSource(this.Report));
+                    picker.SetList(model);
+                    picker.OnConfirm = delegate { picked = true; };
+                    picker.ShowDialog(this);
+                }
+                if (!picked)
+                {
+                    this.pageToolbar2.b();
+                    return;
+                }
+            }
             // When the check fails, nothing is populated and no callbacks run; the wait dialog is
             // closed before the message box so the box is not hidden behind it.
             if (model.B(this.Report.Host))
@@ -769,6 +788,7 @@ namespace Matching
         void cancel_even()
         {
             this.DialogResult = DialogResult.Cancel;
+            this.Close();
         }
 
         /// <summary>

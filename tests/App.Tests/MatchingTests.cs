@@ -368,6 +368,15 @@ namespace App.Tests
             }
         }
 
+        /// <summary>
+        /// Match > Rule exploration on the main window, and the window it opens.
+        /// </summary>
+        private static AnalysisForm ExploreRules(App.MainForm main)
+        {
+            typeof(App.MainForm).GetMethod("OnExploreClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+            return System.Windows.Forms.Application.OpenForms.OfType<AnalysisForm>().Single();
+        }
+
         [Fact]
         public void RuleExplorationListsTheFieldsOfTheSourceTickedAfterLoading()
         {
@@ -377,18 +386,91 @@ namespace App.Tests
             AddCsvSource(main.Project, file);
             // Ticked on the Sources page once loaded, then Match > Rule exploration.
             main.Project.SelectSource(main.Project.SourceAt(0));
-            typeof(App.MainForm).GetMethod("OnExploreClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
-            AnalysisForm form = System.Windows.Forms.Application.OpenForms.OfType<AnalysisForm>().Single();
+            AnalysisForm form = ExploreRules(main);
             try
             {
                 object settings = typeof(AnalysisForm).GetField("_ConditionColumnControl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
                 DevExpress.XtraGrid.GridControl grid = (DevExpress.XtraGrid.GridControl)settings.GetType().GetField("grid", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(settings);
                 // The rule grid: one row per field and the spare row for a new one.
                 Assert.Equal(3, ((DevExpress.XtraGrid.Views.Base.ColumnView)grid.MainView).RowCount);
+
+                // Its close button closes the window, and the main window hears of it.
+                bool closed = false;
+                form.closedCallback += delegate { closed = true; };
+                ScreenTests.Field<ViewerToolbar>(form, "pageToolbar1").boq();
+                Assert.True(closed);
             }
             finally
             {
-                form.Close();
+                form.Dispose();
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void RuleExplorationOnChosenAttributesRunsOnThosePickedOnly()
+        {
+            string file = Path.Combine(FoundationTests.NewFolder(), "people.csv");
+            File.WriteAllText(file, "name,city,country\r\nJohn Smith,London,UK\r\nJon Smith,London,UK\r\nPeter Pan,York,UK\r\n");
+            App.MainForm main = new App.MainForm();
+            DataSource source = AddCsvSource(main.Project, file);
+            main.Project.SelectSource(source);
+            // The Fields page gives city and country their types.
+            source.A("city", cymetix.Data.Format.FieldFormatMapper.SpecTypes.City, null, null, "City");
+            source.A("country", cymetix.Data.Format.FieldFormatMapper.SpecTypes.Country, null, null, "Country");
+            AnalysisForm form = ExploreRules(main);
+            ScreenTests.Field<DevExpress.XtraEditors.RadioGroup>(form, "rg_dpc_analysis_method").SelectedIndex = 2;
+            // Each window opened over it is answered: the attribute picker includes the given rows
+            // of its list (name, city, country) and confirms them, or is closed unconfirmed when
+            // none are given; anything else (a message) is closed.
+            List<System.Windows.Forms.Form> opened = new List<System.Windows.Forms.Form>();
+            int[] rows = new int[0];
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                foreach (System.Windows.Forms.Form modal in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal && !opened.Contains(f)).ToList())
+                {
+                    opened.Add(modal);
+                    if (!(modal is App.Data.PickerForm))
+                    {
+                        modal.Close();
+                        continue;
+                    }
+                    foreach (int row in rows)
+                    {
+                        ScreenTests.Field<DevExpress.XtraGrid.Views.Grid.GridView>(modal, "attributeView").FocusedRowHandle = row;
+                        ScreenTests.Click(modal, "includeButton");
+                    }
+                    ScreenTests.Click(modal, rows.Length > 0 ? "mapButton" : "closeButton");
+                }
+            };
+            // The match definitions of the project, as the key sets they hold.
+            Func<string[]> definitions = delegate
+            {
+                App.Editors.SpecGridModel sets = new App.Editors.SpecGridModel();
+                ((App.Editors.SessionContext)sets).A(main.Project.Host);
+                return Enumerable.Range(0, sets.Count()).Select(i => sets[i].Describe()).ToArray();
+            };
+            answer.Start();
+            try
+            {
+                ViewerToolbar toolbar = ScreenTests.Field<ViewerToolbar>(form, "pageToolbar1");
+                // A picker closed unconfirmed runs nothing and says nothing.
+                toolbar.bos();
+                Assert.IsType<App.Data.PickerForm>(Assert.Single(opened));
+                Assert.Empty(definitions());
+
+                opened.Clear();
+                rows = new[] { 1, 2 };
+                toolbar.bos();
+                Assert.IsType<App.Data.PickerForm>(Assert.Single(opened));
+                Assert.Equal(new[] { "City", "Country" }, definitions());
+            }
+            finally
+            {
+                answer.Stop();
+                form.Dispose();
                 main.Dispose();
             }
         }

@@ -21,12 +21,12 @@ namespace App.Tests
     /// </summary>
     public class ScreenTests
     {
-        private static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
-        private static void Click(object owner, string button)
+        internal static void Click(object owner, string button)
         {
             Field<IButtonControl>(owner, button).PerformClick();
         }
