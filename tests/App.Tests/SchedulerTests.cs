@@ -112,10 +112,14 @@ namespace App.Tests
             RecordController controller = NewController(folder);
             JobState reported = JobState.Undefined;
             controller.StateChanged += delegate(JobState state) { reported = state; };
+            // The job list loads the focused job's project into Store on the UI thread; a run loads its own.
+            job.Prepare(false);
+            ProjectDocument shown = job.Store;
             // Each monitor polls as it starts; the due job's run takes far longer than that poll.
             controller.AddRecord(waiting);
             controller.AddRecord(job);
             WaitForRun(job);
+            Assert.Same(shown, job.Store);
             // The status reaches the list from the job's own thread.
             WaitUntil(() => reported == JobState.Idle, "the list was not told");
             controller.RemoveRecord(job);

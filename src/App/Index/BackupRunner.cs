@@ -82,25 +82,25 @@ namespace App.Index
 				if (this.Settings.Target != null && System.IO.File.Exists(this.Settings.OutputPath))
 				{
 					bool reset = true;
-					this.Prepare(reset);
-					this.Store.ValidateFieldCounts();
-					this.Store.ReloadSources();
-					this.Store.BuildControls();
-					this.Store.SaveOptionsTo(App.Data.DeduplicationMode.SingleGrid.ToString());
-					this.Store.FindSelectedSource().b().OutputFieldsList.A(false);
-					this.Store.ExecuteReader(UiText.BQ(), true);
-					this.Store.MarkFieldsForRead();
+					ProjectDocument store = this.Load(reset);
+					store.ValidateFieldCounts();
+					store.ReloadSources();
+					store.BuildControls();
+					store.SaveOptionsTo(App.Data.DeduplicationMode.SingleGrid.ToString());
+					store.FindSelectedSource().b().OutputFieldsList.A(false);
+					store.ExecuteReader(UiText.BQ(), true);
+					store.MarkFieldsForRead();
 					if (this.Settings.Incremental)
 					{
-						this.ExportOriginals();
+						this.ExportOriginals(store);
 					}
 					if (this.Settings.Differential)
 					{
-						this.ExportMatchResults();
+						this.ExportMatchResults(store);
 					}
 					if (this.Settings.Full)
 					{
-						this.ExportMatchedData();
+						this.ExportMatchedData(store);
 					}
 					succeeded = true;
 				}
@@ -113,19 +113,29 @@ namespace App.Index
 
 		public void Prepare(bool reset)
 		{
-			this.Store = new ProjectDocument();
-			this.Store.LoadFile(this.Settings.OutputPath, reset);
-			if (this.PageTable != null)
-			{
-				this.Store.Catalog().A(this.PageTable);
-			}
+			this.Store = this.Load(reset);
 		}
 
-		private void ExportOriginals()
+		/// <summary>
+		/// A document of its own from the project file. A run works on one of these, not on Store,
+		/// which the job list loads and replaces on the UI thread while the run goes on.
+		/// </summary>
+		private ProjectDocument Load(bool reset)
 		{
-			for (int i = 0; i < this.Store.SourceCount; i++)
+			ProjectDocument store = new ProjectDocument();
+			store.LoadFile(this.Settings.OutputPath, reset);
+			if (this.PageTable != null)
 			{
-				DataSource xThis = this.Store.SourceAt(i);
+				store.Catalog().A(this.PageTable);
+			}
+			return store;
+		}
+
+		private void ExportOriginals(ProjectDocument store)
+		{
+			for (int i = 0; i < store.SourceCount; i++)
+			{
+				DataSource xThis = store.SourceAt(i);
 				ExportTarget sourceTarget = xThis.c().A();
 				string sOutFileNameOriginal = this.Settings.Target.DataType;
 				ExportTarget eExportOptions = this.Settings.Target;
@@ -135,11 +145,11 @@ namespace App.Index
 			}
 		}
 
-		private void ExportMatchResults()
+		private void ExportMatchResults(ProjectDocument store)
 		{
-			for (int i = 0; i < this.Store.SourceCount; i++)
+			for (int i = 0; i < store.SourceCount; i++)
 			{
-				DataSource xThis = this.Store.SourceAt(i);
+				DataSource xThis = store.SourceAt(i);
 				ExportTarget sourceTarget = xThis.c().A();
 				string sOutFileNameOriginal = this.Settings.Target.DataType;
 				ExportTarget eExportOptions = this.Settings.Target;
@@ -149,9 +159,9 @@ namespace App.Index
 			}
 		}
 
-		private void ExportMatchedData()
+		private void ExportMatchedData(ProjectDocument store)
 		{
-			DuplicateFinder finder = new DuplicateFinder(this.Store, this.Store.Layout, this.Store.TotalRecordCount, this.Store.HorizontalScale, this.Store.VerticalScale, this.Store.Navigator());
+			DuplicateFinder finder = new DuplicateFinder(store, store.Layout, store.TotalRecordCount, store.HorizontalScale, store.VerticalScale, store.Navigator());
 			finder.ReadPages();
 			finder.Recalculate();
 			finder.FindDuplicates();
@@ -161,21 +171,21 @@ namespace App.Index
 			RecordSource xTmp = finder.CopyPages();
 			this.Settings.Target.DataType = UiText.hm();
 			ExportDialog.RunExport(xTmp, this.Settings.Target);
-			if (this.Store.ShowDetails)
+			if (store.ShowDetails)
 			{
-				finder.ApplyOptions(false, this.Store.ShowSummary, this.Store.AllowExport, false, false);
+				finder.ApplyOptions(false, store.ShowSummary, store.AllowExport, false, false);
 			}
-			if (this.Store.ReadOnly)
+			if (store.ReadOnly)
 			{
-				finder.ApplyOptions(true, this.Store.ShowSummary, this.Store.AllowExport, false, false);
+				finder.ApplyOptions(true, store.ShowSummary, store.AllowExport, false, false);
 			}
-			if (this.Store.ShowIndicator)
+			if (store.ShowIndicator)
 			{
 				finder.UpdateSelectionFlags();
 			}
-			if (this.Store.WordWrap)
+			if (store.WordWrap)
 			{
-				finder.ApplyOptions(true, this.Store.ShowSummary, this.Store.AllowExport, true, false);
+				finder.ApplyOptions(true, store.ShowSummary, store.AllowExport, true, false);
 			}
 			this.Settings.Target.DataType = sOutFileNameOriginal;
 		}
