@@ -14,7 +14,7 @@ namespace Matching
 	/// <summary>
 	/// The cleaner a project source creates once its rows are loaded: it serves the rows the
 	/// ReaderDataSource cached, each text value passed through the cleaning rule of its field
-	/// (trim, case, digits only, default for empty values), as the table its grid shows and its
+	/// (trim, case, digits dropped, default for empty values), as the table its grid shows and its
 	/// formatter reads.
 	/// </summary>
 	public class DataCleaner : IDataCleaner
@@ -275,15 +275,15 @@ namespace Matching
 				}
 				if (rule.GetDigits())
 				{
-					StringBuilder digits = new StringBuilder();
+					StringBuilder kept = new StringBuilder();
 					foreach (char c in text)
 					{
-						if (char.IsDigit(c))
+						if (!char.IsDigit(c))
 						{
-							digits.Append(c);
+							kept.Append(c);
 						}
 					}
-					text = digits.ToString();
+					text = kept.ToString();
 				}
 				if (rule.GetUppercase())
 				{

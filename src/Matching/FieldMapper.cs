@@ -16,7 +16,7 @@ namespace Matching
 		/// <summary>
 		/// The grid columns, in grid order; also the column names of the saved table.
 		/// Column0 name, Column1 hidden, Column2 upper case, Column3 lower case, Column4
-		/// capitalized, Column5 digits only, Column6 trimmed, Column7 use default, Column8 default
+		/// capitalized, Column5 digits dropped, Column6 trimmed, Column7 use default, Column8 default
 		/// value, Column9 prefix, Column10 suffix, Column11 contains, Column12 inherit settings,
 		/// Column13 starts with, Column14 ends with, Column15 truncated, Column16 caption,
 		/// Column17 label, Column18 active.

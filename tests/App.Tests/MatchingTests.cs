@@ -246,6 +246,20 @@ namespace App.Tests
             return source;
         }
 
+        /// <summary>
+        /// Searches the project's included sources, as Match > Find duplicates does.
+        /// </summary>
+        private static DuplicateFinder Search(ProjectDocument project)
+        {
+            project.ExecuteReader(string.Empty, true);
+            project.MarkFieldsForRead();
+            DuplicateFinder finder = new DuplicateFinder(project, project.Layout, project.TotalRecordCount, 0.8f, 0.6f, project.Navigator());
+            finder.ReadPages();
+            finder.Recalculate();
+            finder.FindDuplicates();
+            return finder;
+        }
+
         [Fact]
         public void AProjectOfTwoCsvSourcesIsSearchedMergedAndCountedPerSource()
         {
@@ -272,12 +286,7 @@ namespace App.Tests
             // The phone is carried into the results to be merged.
             fields.A("phone").SetPending(true);
 
-            project.ExecuteReader(string.Empty, true);
-            project.MarkFieldsForRead();
-            DuplicateFinder finder = new DuplicateFinder(project, project.Layout, project.TotalRecordCount, 0.8f, 0.6f, project.Navigator());
-            finder.ReadPages();
-            finder.Recalculate();
-            finder.FindDuplicates();
+            DuplicateFinder finder = Search(project);
 
             Assert.Equal(new[] { new List<int> { 0, 3 }, new List<int> { 1, 4 } }, Groups(finder));
             Assert.Equal(2, finder.Summary.Rows.Count);
@@ -307,6 +316,28 @@ namespace App.Tests
             {
                 Assert.All(group, row => Assert.NotEqual(string.Empty, row["phone"].ToString()));
             }
+        }
+
+        [Fact]
+        public void ALastNameFieldMatchesOnTheNameWithoutItsDigits()
+        {
+            string file = Path.Combine(FoundationTests.NewFolder(), "people.csv");
+            File.WriteAllText(file, "Id,FirstName,LastName\r\n1,John,Smith2\r\n2,Jon,Smith\r\n3,Mary,Johnson\r\n4,Peter,Brown\r\n");
+            ProjectDocument project = new ProjectDocument();
+            DataSource source = AddCsvSource(project, file);
+            project.SelectSource(source);
+            // The Fields page gives LastName the type "Last Name", whose profile drops digits.
+            source.A("LastName", cymetix.Data.Format.FieldFormatMapper.SpecTypes.LastName, null, null, "Last Name");
+            project.Host.Refresh();
+            project.Fields.A("LastName").SetCurrentChecked(true);
+            project.Fields.A("LastName").SetCurrentFlag(true);
+            project.Fields.A("Id").SetPending(true);
+
+            DuplicateFinder finder = Search(project);
+
+            Assert.Equal(new[] { new List<int> { 0, 1 } }, Groups(finder));
+            // A field without the option keeps its digits.
+            Assert.Equal(new[] { "Smith|1", "Smith|2" }, finder.Duplicates.Rows.Cast<DataRow>().Select(r => r["LastName"] + "|" + r["Id"]).OrderBy(v => v));
         }
 
         [Fact]
