@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using ColumnMapping;
 using cymetix.Aids;
 using cymetix.Data.Format;
 using Dialogs;
@@ -22,14 +21,7 @@ namespace App.Tests
             string path = Path.Combine(folder, name);
             File.WriteAllText(path, text);
             Analysis.DataCache.DefaultFolder = folder;
-            CsvDataSource csv = new CsvDataSource(path, true, ',', '"', '"', '#', "utf-8");
-            ExportTarget target = csv.GetCurrentField();
-            csv.SetFieldSelected(target, true);
-            DataSource ds = new DataSource(doc);
-            ds.A(csv);
-            ds.j();
-            doc.AddLoadedSource(ds);
-            return ds;
+            return ProjectDocumentTests.AddCsv(doc, path);
         }
 
         internal static DataFormatter NewFormatter(string csvText)

@@ -18,7 +18,7 @@ namespace App.Tests
         /// <summary>
         /// Adds a CSV file as a source the way the CSV dialog does: pick, read the header, load.
         /// </summary>
-        private static DataSource AddCsv(ProjectDocument doc, string path)
+        internal static DataSource AddCsv(ProjectDocument doc, string path)
         {
             CsvDataSource csv = new CsvDataSource(path, true, ',', '"', '"', '#', "utf-8");
             ExportTarget target = csv.GetCurrentField();
