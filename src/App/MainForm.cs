@@ -87,14 +87,19 @@ namespace App
             {
                 fieldsPanel = new GridTabPanel();
                 fieldsPanel.Dock = DockStyle.Fill;
+                fieldsPanel.Visible = false;
                 fieldsPage.Controls.Add(fieldsPanel);
                 fieldsPanel.Source = document;
                 document.ValidateFieldCounts();
                 FormatControl format = new FormatControl();
                 format.Dock = DockStyle.Fill;
+                format.Visible = false;
                 formatPage.Controls.Add(format);
                 format.Project = document;
                 fieldsPanel.FieldControl = format.MergedFieldControl;
+                // Shown once they have the project, as when their page is picked, so a shown page loads their grids.
+                fieldsPanel.Visible = true;
+                format.Visible = true;
             }
             matchPage.SetProject(document);
             statistics = null;

@@ -161,6 +161,25 @@ namespace App.Tests
         }
 
         [Fact]
+        public void AReloadWhileTheFieldsOrFormatPageIsShownFillsItsGrids()
+        {
+            ProjectDocument doc = Project("Name,City\nAnn,Oslo\n");
+            App.MainForm main = new App.MainForm();
+            main.Show();
+            foreach (string page in new[] { "fieldsPage", "formatPage" })
+            {
+                Field<DevExpress.XtraTab.XtraTabControl>(main, "pages").SelectedTabPage = Field<DevExpress.XtraTab.XtraTabPage>(main, page);
+                Application.DoEvents();
+                main.SetProject(doc);
+                Application.DoEvents();
+            }
+            Assert.Equal(2, Field<ColumnGridView>(Field<GridTabPanel>(main, "fieldsPanel"), "gvData").RowCount);
+            cymetix.Data.Format.FormatControl format = (cymetix.Data.Format.FormatControl)Field<Control>(main, "formatPage").Controls[0];
+            Assert.Equal("Export people0", Field<DevExpress.XtraBars.BarButtonItem>(format, "exportBarButtonItem").Caption);
+            main.Close();
+        }
+
+        [Fact]
         public void LabelButtonOfAFieldEditsItsLabelOnOkAndNotOnCancel()
         {
             ProjectDocument doc = Project("Name,City\nAnn,Oslo\n");
