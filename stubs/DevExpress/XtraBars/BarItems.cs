@@ -212,6 +212,9 @@ namespace DevExpress.XtraBars
         protected override ToolStripItem CreateToolStripItem(bool inMenu)
         {
             ToolStripTextBox view = new ToolStripTextBox();
+            // Under Mono the host's finalizer disposes its text box on the finalizer thread, where
+            // the box's layout fails at the program's end; the box goes with its bar when disposed.
+            GC.SuppressFinalize(view);
             view.TextChanged += delegate
             {
                 if (!updating)
