@@ -33,7 +33,10 @@ namespace Analysis
 		/// Same as the site label: the displayed text is passed straight to Process.Start.
 		/// </summary>
 		private void sourceLabel_Click(object sender, EventArgs e) {
-			Process.Start(this.sourceLabel.Text);
+			try {
+				Process.Start(this.sourceLabel.Text);
+			} catch (Win32Exception) {
+			}
 		}
 
 		protected override void Dispose(bool disposing)
