@@ -1902,7 +1902,7 @@ namespace Analysis {
             // This has to come after a(), because that is the only place in this file that sets
             // directionNode. The direction segment is handed to houseSuffixNode and then removed
             // from the queue through RemoveSegment.
-            if (houseSuffixNode == null && primaryHead == null && directionNode != null) {
+            if (houseSuffixNode == null && string.IsNullOrEmpty(primaryHead) && directionNode != null) {
                 houseSuffixNode = directionNode;
                 TokenQueue.RemoveSegment(ref directionNode);
             }
