@@ -268,7 +268,9 @@ namespace Analysis
                 GridHelper.MakeEditable(view, 8);
             }
             GridHelper.DisableEditing(view);
+            view.CustomDrawColumnHeader -= GridHelper.DrawColumnHeader;
             view.CustomDrawColumnHeader += GridHelper.DrawColumnHeader;
+            view.CustomDrawColumnHeader -= OnCustomDrawColumnHeader;
             view.CustomDrawColumnHeader += OnCustomDrawColumnHeader;
             // Each mapping gives a column index, a source slot for the header colours, and the
             // kind of score bar. Index 0 never gets the fuzzy or phonetic bar.
@@ -424,38 +426,13 @@ namespace Analysis
                     // thread.
                     Application.DoEvents();
                     ShowResults();
-                    Application.DoEvents();
-                    if (ReportRequested != null)
-                    {
-                        ReportRequested(new StatisticsDataSource(GetProject(), GetSession()));
-                    }
-                    Application.DoEvents();
-                    mainTabs.SelectedTabPage = resultsPage;
-                    BindMergeGrid();
-                    Application.DoEvents();
-                    BindGroupsGrid();
-                    Application.DoEvents();
-                    // The group, duplicate and statistics grids are bound only when there is at
-                    // least one group row. With no duplicates they stay empty.
-                    if (GetSession().Summary.RecordCount > 0)
-                    {
-                        ShowSelectedGroup();
-                        Application.DoEvents();
-                        BindDuplicatesGrid();
-                        Application.DoEvents();
-                        BindStatisticsGrid();
-                        Application.DoEvents();
-                        provider.Attach(GetSession());
-                        Application.DoEvents();
-                        FormatResultGrid(groupRowsGrid);
-                        Application.DoEvents();
-                    }
                     // Merge progress can come from another thread. OnMergeProgress marshals back
                     // to the UI thread.
                     project.Navigator().ProgressChanged += OnMergeProgress;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    XtraMessageBox.Show(ex.Message);
                 }
                 finally
                 {
@@ -1411,7 +1388,7 @@ namespace Analysis
 
         private void OnDuplicatesPageVisibleChanged(object sender, EventArgs e)
         {
-            if ((sender as XtraTabPage).PageVisible)
+            if ((sender as XtraTabPage).PageVisible && duplicatesView != null)
             {
                 duplicatesView.RefreshData();
             }
@@ -2312,6 +2289,7 @@ namespace Analysis
             rulesCancelButton.Size = new Size(78, 23);
             rulesCancelButton.TabIndex = 6;
             rulesCancelButton.Text = UiText.CancelText();
+            rulesCancelButton.CheckedChanged += OnMergeCancelChanged;
             // 
             // rulesElapsedLabel
             // 
