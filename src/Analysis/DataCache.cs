@@ -252,9 +252,9 @@ namespace Analysis
 			}
 			else
 			{
-				if (this.indexStream.Position != (long)num2)
+				if (this.indexStream.Position != (long)this.slotCount * this.slotSize)
 				{
-					this.indexStream.Position = (long)num2;
+					this.indexStream.Position = (long)this.slotCount * this.slotSize;
 				}
 				while (num > this.slotCount)
 				{
@@ -457,10 +457,12 @@ namespace Analysis
 			{
 				App.Core.t tCurr = this.columns[i];
 				Dictionary<Type, int> map = tCurr.a();
+				bool first = true;
 				foreach (KeyValuePair<Type, int> keyValuePair in map)
 				{
 					Type key = keyValuePair.Key;
-					dThis.SetData(tCurr.dgn, num, 0);
+					dThis.SetData(first ? tCurr.dgn : UiText.BQ(), num, 0);
+					first = false;
 					dThis.SetData(key, num, 1);
 					num++;
 				}
@@ -486,7 +488,7 @@ namespace Analysis
 			App.Core.t currentColumn = null;
 			for (int i = 0; i < dThis.RecordCount; i++)
 			{
-				string text = (string)dThis.GetData(i, 0);
+				string text = Convert.ToString(dThis.GetData(i, 0));
 				if (text != emptyName)
 				{
 					currentColumn = this.AddColumn(text);
@@ -494,7 +496,8 @@ namespace Analysis
 				Type fieldType = (Type)dThis.ReadData(i, 1, false);
 				currentColumn.A(fieldType);
 			}
-			this.recordCount = (int)this.indexStream.Length / (this.slotSize * this.ColumnCount);
+			dThis.Dispose();
+			this.recordCount = this.ColumnCount == 0 ? 0 : (int)this.indexStream.Length / (this.slotSize * this.ColumnCount);
 			this.slotCount = (int)this.indexStream.Length / this.slotSize;
 		}
 
