@@ -87,10 +87,14 @@ namespace Analysis
         {
             get
             {
-                // This overwrites elapsed with the time since the last start, so time gathered
-                // before a pause is lost, and while paused it keeps growing.
-                this.elapsed = System.DateTime.Now.Subtract(this.startTime);
-                return this.elapsed.TotalSeconds;
+                // The total is the time gathered before the last pause plus, while running, the
+                // current stretch.
+                System.TimeSpan total = this.elapsed;
+                if (!this.paused)
+                {
+                    total += System.DateTime.Now.Subtract(this.startTime);
+                }
+                return total.TotalSeconds;
             }
         }
 
