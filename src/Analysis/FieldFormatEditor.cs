@@ -392,7 +392,7 @@ namespace Analysis
 			this.FormatGridView.OptionsView.ShowGroupPanel = false;
 			this.FormatGridView.CustomDrawCell += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.FormatGridView_CustomDrawCell);
 			this.FormatGridView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.FormatGridView_FocusedRowChanged);
-			this.FormatGridView.CellValueChanging += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(this.FormatGridView_CellValueChanged);
+			this.FormatGridView.CellValueChanged += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(this.FormatGridView_CellValueChanged);
 			// 
 			// repositoryItemCheckEdit1
 			// 
