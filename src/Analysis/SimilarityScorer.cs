@@ -75,7 +75,11 @@ namespace Analysis
         /// </summary>
         public int GetMatchCount(int index, FieldValues.a matchType)
         {
-            // Reads only the per-type table, which is null in single-column mode.
+            // Single-column mode keeps one counter per record; otherwise the per-type table is read.
+            if (isSingleColumn)
+            {
+                return this.singleCounts[index];
+            }
             return this.counts[index, (int)matchType];
         }
         /// <summary>
