@@ -319,7 +319,8 @@ namespace Analysis
             matchRateChart.Series.Add(series);
             // The palette must be registered before PaletteName points to it; naming an
             // unregistered palette would not find it.
-            matchRateChart.PaletteRepository.RegisterPalette(palette);
+            if (Array.IndexOf(matchRateChart.PaletteRepository.PaletteNames, palette.Name) < 0)
+                matchRateChart.PaletteRepository.RegisterPalette(palette);
             matchRateChart.PaletteName = palette.Name;
         }
 
@@ -360,7 +361,8 @@ namespace Analysis
                     ((System.Collections.CollectionBase)(palette)).RemoveAt(0);
                 }
             }
-            distributionChart.PaletteRepository.RegisterPalette(palette);
+            if (Array.IndexOf(distributionChart.PaletteRepository.PaletteNames, palette.Name) < 0)
+                distributionChart.PaletteRepository.RegisterPalette(palette);
             distributionChart.PaletteName = palette.Name;
         }
 

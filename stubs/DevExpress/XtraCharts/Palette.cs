@@ -30,6 +30,11 @@ namespace DevExpress.XtraCharts
         {
             palettes[palette.Name] = palette;
         }
+
+        public string[] PaletteNames
+        {
+            get { return new List<string>(palettes.Keys).ToArray(); }
+        }
     }
 
     public class Legend
