@@ -126,7 +126,7 @@ namespace Analysis
 							Directory.CreateDirectory(text);
 						}
 						string destFileName = Path.Combine(text, TableCatalog.DataFileName);
-						File.Copy(sourceFileName, destFileName);
+						File.Copy(sourceFileName, destFileName, true);
 					}
 					num++;
 				}
