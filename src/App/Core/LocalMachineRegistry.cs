@@ -53,16 +53,13 @@ namespace App.Core
 		{
 			RegistryKey key = null;
 
-			// Failures are swallowed, so the caller cannot tell whether the value was written.
+			// Failures are passed on to the caller, so it can tell whether the value was written.
 			try
 			{
 				// CreateSubKey opens the key or creates it. Writing under HKEY_LOCAL_MACHINE
 				// usually needs elevated rights.
 				key = Registry.LocalMachine.CreateSubKey(keyChain);
 				key.SetValue(subKeyName, setValue);
-			}
-			catch(Exception)
-			{
 			}
 			finally
 			{
