@@ -125,7 +125,10 @@ namespace App.Core
         private void Клик ()
         {
             // ColumnChanged is invoked with the column of the last edit.
-            ColumnChanged (this.lastColumn);
+            if (ColumnChanged != null)
+            {
+                ColumnChanged (this.lastColumn);
+            }
             Выделяем (detailView);
         }
 
