@@ -24,9 +24,9 @@ namespace App.Core
             this.Table = source;
             this.ColumnCount = source.GetFields().Count;
             this.Weights = new float[this.ColumnCount];
-            // One flag is added per row span of the table; MarkChecked indexes this list with the
-            // current row span, so it must stay in range.
-            for (int index = 0; index < this.Table.GetRowSpanOrDefault(); index++)
+            // One flag is added for each row span from zero up to and including the table's span;
+            // MarkChecked indexes this list with the current row span, so it must stay in range.
+            for (int index = 0; index <= this.Table.GetRowSpanOrDefault(); index++)
             {
                 this.Flags.Add(false);
             }
