@@ -233,15 +233,15 @@ namespace App.Core
         }
 
         /// <summary>
-        /// Only the result of the last field's validation is returned; with no fields the result is
-        /// true.
+        /// The result is true only when every field's validation passes; with no fields the result
+        /// is true.
         /// </summary>
         public bool CommitAndValidate()
         {
             bool i = true;
             for (int m = 0; m < this.GetFields().Count; m++)
             {
-                i = this.GetFields()[m].I();
+                i &= this.GetFields()[m].I();
             }
             if (this.GetStats().a() > 0)
             {
