@@ -292,8 +292,8 @@ namespace App.Editors
 				DataRow dataRow = dataTable.NewRow();
 				dataRow[UiText.KeyColumn()] = (int)item.Key;
 				dataRow[UiText.FuzzyColumn()] = item.Value.IsFuzzy;
-				// The level is saved already scaled, but LoadFromDataTable passes it to AddSpec,
-				// which multiplies by 100 again.
+				// The level is saved already scaled, so LoadFromDataTable divides it by 100 before
+				// passing it to AddSpec, which multiplies by 100 again.
 				dataRow[UiText.FuzzyLevelColumn()] = item.Value.FuzzyLevel;
 				dataTable.Rows.Add(dataRow);
 			}
@@ -305,7 +305,7 @@ namespace App.Editors
 			for (int i = 0; i < table.Rows.Count; i++)
 			{
 				DataRow dataRow = table.Rows[i];
-				this.AddSpec((FieldFormatMapper.SpecTypes)dataRow[UiText.KeyColumn()], (bool)dataRow[UiText.FuzzyColumn()], (float)dataRow[UiText.FuzzyLevelColumn()]);
+				this.AddSpec((FieldFormatMapper.SpecTypes)dataRow[UiText.KeyColumn()], (bool)dataRow[UiText.FuzzyColumn()], (float)dataRow[UiText.FuzzyLevelColumn()] / 100f);
 			}
 		}
 	}
