@@ -49,9 +49,9 @@ namespace App.Editors
                         primary = finder.Pages.Rows[((int)row[4])].GetDataRow();
                         if (primary == null)
                         {
-                            // Returns, not continues: one missing partner stops pair building for
-                            // all remaining rows and groups, leaving pairs partly filled.
-                            return;
+                            // A row without a partner is skipped; the remaining rows and groups
+                            // are still paired.
+                            continue;
                         }
                         bool rowSeen;
                         rowSeen = false;
