@@ -166,8 +166,8 @@ namespace App.Editors
         }
 
         /// <summary>
-        /// One node per run of equal item Index. Every node ends at `to`, while its key covers only
-        /// its own run.
+        /// One node per run of equal item Index. Each node ends at the last position of its own
+        /// run, and its key covers only that run.
         /// </summary>
         private void AddGap(int from, int to, List<IndexNode> gaps, IndexNode neighbour)
         {
@@ -177,7 +177,7 @@ namespace App.Editors
                 int start = from;
                 string key = CollectKey(ref from, to, out done);
                 RecordGroup record = new RecordGroup(groupIndex);
-                gaps.Add(new IndexNode(record, key, start, to));
+                gaps.Add(new IndexNode(record, key, start, done ? to : from - 1));
             } while (!done);
         }
 
