@@ -70,19 +70,19 @@ namespace App.Editors
             if (!captures.Contains(g))
             {
                 captures.Add(g);
-                // Grows ByStart to at least StartIndex+1 lists, then adds to the last one: from 0
+                // Grows ByStart to at least StartIndex+1 lists, then adds to the one at StartIndex: from 0
                 // lists with StartIndex 3, it adds four and g lands in ByStart[3].
                 for (int gc = ByStart.Count; gc < g.StartIndex + 1; gc++)
                 {
                     ByStart.Add(new List<MatchCapture>());
                 }
-                ByStart[ByStart.Count - 1].Add(g);
+                ByStart[g.StartIndex].Add(g);
 
                 for (int gc = ByEnd.Count; gc < g.EndIndex + 1; gc++)
                 {
                     ByEnd.Add(new List<MatchCapture>());
                 }
-                ByEnd[ByEnd.Count - 1].Add(g);
+                ByEnd[g.EndIndex].Add(g);
             }
         }
         public void Clear()
