@@ -55,7 +55,7 @@ namespace App.Grid
             DataTable dt = QueryDB( Query, true);
             foreach(DataRow dr in dt.Rows)
             {
-                defaultCollations.Add((string)dr["COLLATIONLABELS"]);
+                defaultCollations.Add((string)dr[0]);
             }
         }
         /// <summary>
