@@ -132,6 +132,7 @@ namespace App.Tests
             Assert.Equal(new[] { "Name,City", "Ann,Oslo", "Bob,Rome", "Ann,Oslo" }, File.ReadAllLines(part("export" + UiText.DV() + "people" + UiText.hk())));
             Assert.Equal(4, File.ReadAllLines(part("export" + UiText.DV() + "people" + UiText.hL())).Length);
             Assert.True(File.Exists(part("export" + UiText.hM())));
+            Assert.True(File.Exists(part("export" + UiText.hm())));
             Assert.False(File.Exists(Path.Combine(folder, "export.csv")));
             // Run for this turn: the next one is a minute after the start.
             Assert.False(job.HasPendingAppointments);

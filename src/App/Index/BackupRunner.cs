@@ -169,7 +169,7 @@ namespace App.Index
 			this.Settings.Target.DataType = sOutFileNameOriginal + UiText.hM();
 			ExportDialog.RunExport(finder.Duplicates, this.Settings.Target);
 			RecordSource xTmp = finder.CopyPages();
-			this.Settings.Target.DataType = UiText.hm();
+			this.Settings.Target.DataType = sOutFileNameOriginal + UiText.hm();
 			ExportDialog.RunExport(xTmp, this.Settings.Target);
 			if (store.ShowDetails)
 			{
