@@ -369,13 +369,14 @@ namespace App.Index
                   // The sub-fields sit directly after their parent field. The walk stops at the
                   // end of the list or at the first field that is not a SubFormattedField.
                   int offset = 1;
+                  int start = primaryTable.Formatter.OutputFieldsList.GetIndexFromName(field.Name);
                   while (true)
                   {
-                    if (primaryTable.Formatter.OutputFieldsList.RecordCount <= i + offset)
+                    if (primaryTable.Formatter.OutputFieldsList.RecordCount <= start + offset)
                     {
                       break;
                     }
-                    int subIndex = i + offset;
+                    int subIndex = start + offset;
                     offset++;
                     if (!(primaryTable.Formatter.OutputFieldsList.GetField(subIndex) is SubFormattedField))
                     {
