@@ -24,10 +24,15 @@ namespace App.Index
             for (int c = 0; c < this.statements.Length; c++)
             {
                 string text2 = this.statements[c];
-                // A delimiter line closes the current statement; the last line also closes it but
-                // is itself dropped, not appended.
-                if (text2.TrimEnd(new char[0]).ToLower() == R.MySqlDelimiter || c == (this.statements.Length - 1))
+                bool isDelimiter = text2.TrimEnd(new char[0]).ToLower() == R.MySqlDelimiter;
+                // A delimiter line closes the current statement; the last line also closes it and,
+                // unless it is a delimiter, is appended first.
+                if (isDelimiter || c == (this.statements.Length - 1))
                 {
+                    if (!isDelimiter)
+                    {
+                        stb.AppendLine(text2);
+                    }
                     string item = stb.ToString();
                     // Blank chunks, such as those between two delimiters, are left out of the
                     // statement list.
