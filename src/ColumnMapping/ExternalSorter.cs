@@ -165,7 +165,7 @@ namespace ColumnMapping
 		private long MakeKey(long high, long low)
 		{
 			high <<= 32;
-			return high | low;
+			return high | (low & 4294967295L);
 		}
 
 		private void SplitKey(long key, out int high, out int low)

@@ -31,8 +31,12 @@ namespace App.Tests
             sorter.Add(2, 5, 20);
             sorter.Add(2, 5, 30);
             sorter.Add(1, 1, 11);
+            // A negative subgroup, as a string's hash often is, stays in its own group.
+            sorter.Add(1, -7, 40);
+            sorter.Add(2, -7, 50);
             Assert.Equal(new[] { 20, 30 }, sorter.Find(2, 5).ToArray());
             Assert.Equal(new[] { 10, 11 }, sorter.Find(1, 1).ToArray());
+            Assert.Equal(new[] { 40 }, sorter.Find(1, -7).ToArray());
             Assert.Empty(sorter.Find(9, 9));
             Assert.True(sorter.IsSorted());
         }
