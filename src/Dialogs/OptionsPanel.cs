@@ -161,6 +161,7 @@ namespace Dialogs {
 			this.patternValueText.Name = "textEdit1";
 			this.patternValueText.TabIndex = 13;
 			this.patternValueText.Text = "textEdit4";
+			this.patternValueText.TextChanged += new System.EventHandler(this.OnOptionChanged);
 			// 
 			// rb模式等于
 			// 
