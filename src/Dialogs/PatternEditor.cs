@@ -305,7 +305,7 @@ namespace Dialogs
                     case 0 :
                         // The spin is limited to whole numbers from 1 to 999, so its value is
                         // appended without decimals.
-                        regla = "@D(1" + startSpin.Value.ToString();
+                        regla = "@D(1" + startSpin.Value.ToString() + ")";
                         break;
                     case 1 :
                         // The prefix text is inserted as typed, so the default "PP" gives
@@ -346,7 +346,7 @@ namespace Dialogs
             // The next line writes it again and covers the case where the radio was already
             // checked, since no event is raised then.
             startRadio.Checked = true;
-           ResultBox.Text = "@D(1" + startSpin.Value.ToString();
+           ResultBox.Text = "@D(1" + startSpin.Value.ToString() + ")";
         }
 
         /// <summary>
