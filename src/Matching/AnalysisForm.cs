@@ -359,7 +359,7 @@ namespace Matching
             // 
             // rg_dpc_analysis_method
             // 
-            this.rg_dpc_analysis_method.EditValue = true;
+            this.rg_dpc_analysis_method.EditValue = 0;
             this.rg_dpc_analysis_method.Location = new System.Drawing.Point(151, 23);
             this.rg_dpc_analysis_method.Name = UiText.u();
             this.rg_dpc_analysis_method.Properties.Appearance.BackColor = System.Drawing.Color.Transparent;
@@ -368,9 +368,9 @@ namespace Matching
             this.rg_dpc_analysis_method.Properties.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Near;
             this.rg_dpc_analysis_method.Properties.Columns = 4;
             this.rg_dpc_analysis_method.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(true, "匹配"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(true, "重复"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(true, "空值")});
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(0, "匹配"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(1, "重复"),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(2, "空值")});
             this.rg_dpc_analysis_method.Size = new System.Drawing.Size(764, 36);
             this.rg_dpc_analysis_method.TabIndex = 0;
             this.rg_dpc_analysis_method.SelectedIndexChanged += new System.EventHandler(this.rg_dpc_analysis_method_SelectedIndexChanged);
