@@ -161,7 +161,7 @@ namespace Matching
 
             this._databaseType = SourceFactory.ParseSourceType(databaseAdapter.SourceName);
             this._matchAdapter = databaseAdapter.GetCurrentField();
-            this._dbProvider = this._matchAdapter.DataType;
+            this._dbProvider = App.Index.ExportDialog.SanitizeFileName(this._matchAdapter.DataType);
             // Direct insert needs a DbProvider source. _tableAdapter is null for any other source,
             // and its calls are only reached when this flag is true.
             this._isInsertData = isInsertData && databaseAdapter is DbProvider;
