@@ -291,7 +291,7 @@ namespace Matching
         
         private void btnRemoveColDef_Click(object  sender, System.EventArgs e)
         {
-			if(DevExpress.XtraEditors.XtraMessageBox.Show(UiText.DW()) == DialogResult.OK && gridview_ColDT.FocusedRowHandle != int.MinValue)
+			if(DevExpress.XtraEditors.XtraMessageBox.Show(UiText.DW(), string.Empty, MessageBoxButtons.OKCancel) == DialogResult.OK && gridview_ColDT.FocusedRowHandle != int.MinValue)
 			{
 				BorraColumna(gridview_ColDT.FocusedRowHandle);
 				CargaLimitada();
@@ -395,8 +395,11 @@ namespace Matching
 		{
 			if( this.radiogroupYesAUnoYNoASkip_textBox1.Focused )
 			{
-				this.Delimitador = this.radiogroupYesAUnoYNoASkip_textBox1.Text;
-				CargaLimitada();
+				this.BeginInvoke(new MethodInvoker(delegate
+				{
+					this.Delimitador = this.radiogroupYesAUnoYNoASkip_textBox1.Text;
+					CargaLimitada();
+				}));
 			}
 		}
 		
@@ -634,17 +637,17 @@ namespace Matching
             // radiogroupYesAUnoYNoASkip
             // 
             this.radiogroupYesAUnoYNoASkip.Dock = System.Windows.Forms.DockStyle.Left;
-            this.radiogroupYesAUnoYNoASkip.EditValue = true;
+            this.radiogroupYesAUnoYNoASkip.EditValue = 0;
             this.radiogroupYesAUnoYNoASkip.Location = new System.Drawing.Point(2, 20);
             this.radiogroupYesAUnoYNoASkip.Name = UiText.cx();
             this.radiogroupYesAUnoYNoASkip.Properties.Columns = 3;
             this.radiogroupYesAUnoYNoASkip.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(true, UiText.g()),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(false, UiText.cY()),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(false, UiText.cy()),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(false, UiText.cZ()),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(false, UiText.cz()),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(false, UiText.DA())});
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(0, UiText.g()),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(1, UiText.cY()),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(2, UiText.cy()),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(3, UiText.cZ()),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(4, UiText.cz()),
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(5, UiText.DA())});
             this.radiogroupYesAUnoYNoASkip.Size = new System.Drawing.Size(229, 41);
             this.radiogroupYesAUnoYNoASkip.TabIndex = 7;
             this.radiogroupYesAUnoYNoASkip.SelectedIndexChanged += new System.EventHandler(this.rdgDelimiterType_SelectedIndexChanged);
