@@ -279,7 +279,7 @@ namespace cymetix.Data.Format
                 {
                     // The target field already exists, so the result is Removed only when the old
                     // field disappears. stringFormattedField is still set to the target below.
-                    if (sfieldB.StringValues.RecordCount <= 1)
+                    if (sfieldB.StringValues.RecordCount <= 1 && sfieldB != sfieldA)
                     {
                         this.Remove(sfieldB);
                         stringFormattedField = null;
@@ -326,7 +326,7 @@ namespace cymetix.Data.Format
                 FormattedField field = this[j];
                 if (field is StringFormattedField)
                 {
-                    for (int k = 0; k < field.Count; k++)
+                    for (int k = field.Count - 1; k >= 0; k--)
                     {
                         SubFormattedField subField = field[k] as SubFormattedField;
                         if (subField != null)
@@ -699,7 +699,7 @@ namespace cymetix.Data.Format
                     // reached is used. The loop checks the private field rather than
                     // UseParentMapper, so the project-table name rule does not keep the walk
                     // going.
-                    while (mapper.parentList.ParentFieldFormatMappersList.Count > 0)
+                    while (mapper.parentList != null && mapper.parentList.ParentFieldFormatMappersList != null && mapper.parentList.ParentFieldFormatMappersList.Count > 0)
                     {
                         mapper = mapper.parentList.ParentFieldFormatMappersList[0];
                         if (!mapper.useParentMapper)
