@@ -242,16 +242,15 @@ namespace cymetix.Data.Format
                 CommonField subfield = null;
                 if (this.subFormattedFieldList.Count > 0)
                 {
-                    // The name index is built once on first lookup; sub-fields added or removed
-                    // later are not reflected while it is non-empty, and two sub-fields with the
-                    // same name make Add throw.
+                    // The name index is built on first lookup and rebuilt after removal or Clear;
+                    // sub-fields added later are not reflected while it is non-empty, and two
+                    // sub-fields with the same name make Add throw.
                     if (this.subformattedFieldNamesDictionary.Count == 0)
                     {
                         int index;
                         for(index = 0; index < this.subFormattedFieldList.Count; index++)
                         {
-                            subfield = this.subFormattedFieldList[index];
-                            this.subformattedFieldNamesDictionary.Add(subfield.Name, index);
+                            this.subformattedFieldNamesDictionary.Add(this.subFormattedFieldList[index].Name, index);
                         }
                     }
                     int subfieldIndex;
@@ -288,15 +287,17 @@ namespace cymetix.Data.Format
             }
         }
         /// <summary>
-        /// Empties the sub-field list but leaves the name index built by the string indexer.
+        /// Empties the sub-field list and the name index built by the string indexer.
         /// </summary>
         public void Clear()
         {
             this.subFormattedFieldList.Clear();
+            this.subformattedFieldNamesDictionary.Clear();
         }
         public void RemoveSubField(SubFormattedField subFormattedField)
         {
             this.subFormattedFieldList.Remove(subFormattedField);
+            this.subformattedFieldNamesDictionary.Clear();
         }
     }
 }
