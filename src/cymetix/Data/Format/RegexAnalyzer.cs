@@ -100,8 +100,7 @@ namespace cymetix.Data.Format
 
                 CommonField subField = regExField[i];
                 object values = getExtractedValue(subField.Name);
-                // A part that is present but blank leaves allSubFieldsNotEmpty true; only a null
-                // extraction clears it.
+                // A part that is blank or a null extraction clears allSubFieldsNotEmpty.
                 if (values != null)
                 {
                     string subValue = values.ToString().Trim();
@@ -111,6 +110,10 @@ namespace cymetix.Data.Format
                         analyzedValue.Count++;
                         atLeastOneNotEmpty = true;
                         allSubFieldsEmpty = false;
+                    }
+                    else
+                    {
+                        allSubFieldsNotEmpty = false;
                     }
                 }
                 else
