@@ -193,17 +193,30 @@ namespace cymetix.Data.Format
 
 		public void SetData(object obj, int rowIndex, int colIndex)
 		{
-            // Renaming a word drops its rows; the new key is added with a null row list.
+            // Renaming a word moves its rows to the new key; renaming onto a word already present merges into it.
             string newString = ((string)obj).ToLower();
             string oldString = stringList[rowIndex];
 
+            if (newString == oldString)
+            {
+                return;
+            }
+
             if (stringDict.ContainsKey(oldString))
             {
+                List<WordsRow> rows = stringDict[oldString];
                 stringDict.Remove(oldString);
 
                 if (!stringDict.ContainsKey(newString))
                 {
-                    stringDict.Add(newString, null);
+                    stringDict.Add(newString, rows);
+                }
+                else
+                {
+                    stringDict[newString].AddRange(rows);
+                    stringList.RemoveAt(rowIndex);
+                    Saved = false;
+                    return;
                 }
             }
 
