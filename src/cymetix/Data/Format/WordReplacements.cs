@@ -586,6 +586,7 @@ namespace cymetix.Data.Format
             try
             {
                 replacementsDictionary.Clear();
+                ReplacementInfoDictionary.Clear();
                 WordsVisualizator.Load(fileName);
                 // The dictionary is rebuilt from the rows only when it is still empty after
                 // WordsVisualizator.Load; the first row per word wins.
