@@ -897,7 +897,7 @@ namespace cymetix.Data.Format
         {
             if (OnFormatChanged != null)
             {
-                OnFormatChanged(removeUnexistingSubFields, true, false);
+                OnFormatChanged(removeUnexistingSubFields, dataGridViewRefreshOnly, forced);
             }
         }
 
