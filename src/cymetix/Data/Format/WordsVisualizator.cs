@@ -934,9 +934,12 @@ namespace cymetix.Data.Format
             get { return Fields.RecordCount; }
         }
 
+        /// <summary>
+        /// The reader's columns are the two fields: the word, then its originating signature.
+        /// </summary>
         public object Value(int columnIndex)
         {
-            return GetData(currentReaderIndex, 0);
+            return GetData(currentReaderIndex, columnIndex == 0 ? (int)EditNames.Word : (int)EditNames.OriginalHashValue);
         }
 
         public int DataSourceId
