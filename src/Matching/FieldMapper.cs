@@ -190,7 +190,7 @@ namespace Matching
 				Write(rules[row], (Column)column, value);
 				if (project != null)
 				{
-					project.IsDirty = false;
+					project.IsSaved = false;
 				}
 			}
 		}

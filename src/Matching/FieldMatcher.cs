@@ -895,7 +895,7 @@ namespace Matching
             return retval;
         }
         /// <summary>
-        /// Writing any flag column sets IsDirty to false. Writing an extra-source cell maps the
+        /// Writing any flag column sets IsSaved to false. Writing an extra-source cell maps the
         /// named extra field to this primary field, or clears the old mapping when the name is
         /// unknown. Writing into the spare row creates an empty extra field named after the value
         /// and then calls itself again for the same cell.
@@ -918,35 +918,35 @@ namespace Matching
                                 break;
                             case ColumnOption.Selected:
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetCurrentChecked((bool)value);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.ToTransfer:
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetPending((bool)value);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.Fuzzy:
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetCurrentValue((bool)value);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.ExactMatch:
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetCurrentFlag((bool)value);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.CrossColumn:
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetCurrentMarked((bool)value);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.Acronym:
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetCurrentLocked((bool)value);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.MasterOnThis:
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetMarked((bool)value);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.Order:
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetConfirmed((bool)value);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.HierarchyIndex:
                                 // An unparseable string leaves the number at 0.
@@ -956,7 +956,7 @@ namespace Matching
                                 else if (value is int)
                                     num = (int)value;
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetGroupId(num);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.Algo:                                
                                 // Any value that does not convert falls back to MatchAlgo.None
@@ -973,7 +973,7 @@ namespace Matching
                                 {
                                 }
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetAlgo(algo);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             case ColumnOption.FuzzyLevel:
                                 int level = 0;
@@ -982,7 +982,7 @@ namespace Matching
                                 else if (value is int)
                                     level = (int)value;
                                 PrimarySource.MergeFormat.OutputFieldsList[rowIndex].SetCheckpoint(level);
-                                Source.IsDirty = false;
+                                Source.IsSaved = false;
                                 break;
                             default:
                                 break;

@@ -54,13 +54,13 @@ namespace Matching
 		private bool readOnly;
 		private bool showIndicator;
 		private bool wordWrap;
-		private bool isDirty;
+		private bool isSaved;
 		private string documentName;
 		private string documentPath;
 		private DataResources resources;
 		public readonly MappingCollection Pages;
 		private IndexMode layout;
-		public DirtyChangedHandler DirtyChanged;
+		public SavedChangedHandler SavedChanged;
 		public NameChangedHandler NameChanged;
 		public ProgressHandler LoadProgress;
 		public LoadStartedHandler LoadStarted;
@@ -277,7 +277,7 @@ namespace Matching
 				if (horizontalScale != value)
 				{
 					horizontalScale = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -293,7 +293,7 @@ namespace Matching
 				if (verticalScale != value)
 				{
 					verticalScale = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -309,7 +309,7 @@ namespace Matching
 				if (autoRefresh != value)
 				{
 					autoRefresh = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -325,7 +325,7 @@ namespace Matching
 				if (showFooter != value)
 				{
 					showFooter = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -341,7 +341,7 @@ namespace Matching
 				if (showGroups != value)
 				{
 					showGroups = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -357,7 +357,7 @@ namespace Matching
 				if (allowEditing != value)
 				{
 					allowEditing = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -373,7 +373,7 @@ namespace Matching
 				if (allowSorting != value)
 				{
 					allowSorting = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -389,7 +389,7 @@ namespace Matching
 				if (allowFiltering != value)
 				{
 					allowFiltering = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -405,7 +405,7 @@ namespace Matching
 				if (showDetails != value)
 				{
 					showDetails = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -421,7 +421,7 @@ namespace Matching
 				if (showSummary != value)
 				{
 					showSummary = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -439,7 +439,7 @@ namespace Matching
 				if (allowExport != value)
 				{
 					allowExport = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -455,7 +455,7 @@ namespace Matching
 				if (readOnly != value)
 				{
 					readOnly = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -471,7 +471,7 @@ namespace Matching
 				if (showIndicator != value)
 				{
 					showIndicator = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
@@ -487,23 +487,23 @@ namespace Matching
 				if (wordWrap != value)
 				{
 					wordWrap = value;
-					IsDirty = false;
+					IsSaved = false;
 				}
 			}
 		}
 
-		public bool IsDirty
+		public bool IsSaved
 		{
 			get
 			{
-				return isDirty;
+				return isSaved;
 			}
 			set
 			{
-				isDirty = value;
-				if (DirtyChanged != null)
+				isSaved = value;
+				if (SavedChanged != null)
 				{
-					DirtyChanged(isDirty);
+					SavedChanged(isSaved);
 				}
 			}
 		}
@@ -831,7 +831,7 @@ namespace Matching
 			// current values together with its schema.
 			WriteOptions();
 			ProjectTable.WriteXml(filePath, XmlWriteMode.WriteSchema);
-			IsDirty = true;
+			IsSaved = true;
 		}
 
 		/// <summary>
@@ -1000,7 +1000,7 @@ namespace Matching
 				}
 
 				SetDocumentPath(filePath);
-				IsDirty = true;
+				IsSaved = true;
 				loadSucceeded = true;
 			}
 			catch (Exception ex)
@@ -1077,7 +1077,7 @@ namespace Matching
 		{
 			sources.Add(ds);
 			WriteSourcesToTable();
-			IsDirty = false;
+			IsSaved = false;
 		}
 
 		public void AddLoadedSource(DataSource ds)
@@ -1091,7 +1091,7 @@ namespace Matching
 			}
 			WriteSourcesToTable();
 			Host.Refresh();
-			IsDirty = false;
+			IsSaved = false;
 		}
 
 		public void RemoveSource(DataSource ds)
@@ -1103,7 +1103,7 @@ namespace Matching
 				WriteSourcesToTable();
 			}
 			Host.Refresh();
-			IsDirty = false;
+			IsSaved = false;
 		}
 
 		public void SyncRowIndexes()
@@ -1872,7 +1872,7 @@ namespace Matching
 			Derived = 4,
 		}
 
-		public delegate void DirtyChangedHandler(bool isDirty);
+		public delegate void SavedChangedHandler(bool isSaved);
 		public delegate void ProgressHandler(int progress);
 	}
 }

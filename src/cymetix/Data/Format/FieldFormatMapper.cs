@@ -975,7 +975,7 @@ namespace cymetix.Data.Format
                     return;
             }
 
-            Project.IsDirty = false;
+            Project.IsSaved = false;
         }
 
         public int RecordCount

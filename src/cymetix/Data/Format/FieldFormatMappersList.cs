@@ -169,14 +169,14 @@ namespace cymetix.Data.Format
 			formattedFieldsDictionary.Add(fieldFormatMapper.Name, fieldFormatMapper);
 			fieldFormatMapper.ParentList = this;
 			fieldFormatMapper.CreateWordReplacements();
-			Project.IsDirty = false;
+			Project.IsSaved = false;
 		}
 
 		public void Clear()
 		{
 			formattedFieldsList.Clear();
 			formattedFieldsDictionary.Clear();
-			Project.IsDirty = false;
+			Project.IsSaved = false;
 		}
 
 		/// <summary>
@@ -452,24 +452,24 @@ namespace cymetix.Data.Format
 			{
 				case EditNames.UseParentMapper:
 					this[rowIndex].UseParentMapper = containerBool;
-					Project.IsDirty = false;
+					Project.IsSaved = false;
 					break;
 
 				case EditNames.SpecType:
 					this[rowIndex].SpecType = FieldFormatMapper.String2SpecType((string)obj);
-					Project.IsDirty = false;
+					Project.IsSaved = false;
 					break;
 
 				case EditNames.Special:
 					this[rowIndex].Special = containerBool;
-					Project.IsDirty = false;
+					Project.IsSaved = false;
 					break;
 
 				case EditNames.RegEx:
 					// Throws InvalidCastException unless the grid passes a RegexSteps instance for
 					// this column.
 					this[rowIndex].RegexStepList = (RegexSteps)obj;
-					Project.IsDirty = false;
+					Project.IsSaved = false;
 					break;
 				
 				default:
