@@ -219,7 +219,7 @@ namespace App.Core
             }
         }
 
-        public void CommitChildren()
+        public void FirstPage()
         {
             for (int i = 0; i < this.GetFields().Count; i++)
             {
@@ -233,10 +233,10 @@ namespace App.Core
         }
 
         /// <summary>
-        /// The result is true only when every field's validation passes; with no fields the result
-        /// is true.
+        /// Moves every field to its next page. The result is true only when every field had one;
+        /// with no fields the result is true.
         /// </summary>
-        public bool CommitAndValidate()
+        public bool NextPage()
         {
             bool i = true;
             for (int m = 0; m < this.GetFields().Count; m++)

@@ -323,9 +323,9 @@ namespace App.Grid
 		private void AddScoreColumns()
 		{
 			this.lastFieldColumn = this.Duplicates.Columns.Count;
-			// CommitChildren followed by CommitAndValidate inside the loop steps through the pages
+			// FirstPage followed by NextPage inside the loop steps through the pages
 			// one at a time. The same pattern appears wherever the code loops over PageCount.
-			this.Pages.CommitChildren();
+			this.Pages.FirstPage();
 			for (int i = 0; i < this.Pages.GetRowSpanOrDefault(); i++)
 			{
 				// Columns for the page match and the page score exist only when there are several
@@ -349,9 +349,9 @@ namespace App.Grid
 						this.Mappings().Add(new SnapshotReader(field, this.Duplicates.Columns.Count - 1, i, SnapshotReader.SnapshotMode.Full));
 					}
 				}
-				this.Pages.CommitAndValidate();
+				this.Pages.NextPage();
 			}
-			this.Pages.CommitChildren();
+			this.Pages.FirstPage();
 		}
 
 		private void BuildSummaryColumns(IDataSource source)
@@ -451,11 +451,11 @@ namespace App.Grid
 					this.AbortProcessing();
 					return;
 				}
-				this.Pages.CommitChildren();
+				this.Pages.FirstPage();
 				for (int j = 0; j < this.PageCount(); j++)
 				{
 					this.IndexRecord(ref progress, counts, countOnly, count, i);
-					this.Pages.CommitAndValidate();
+					this.Pages.NextPage();
 				}
 			}
 		}
@@ -612,7 +612,7 @@ namespace App.Grid
 
 		private void ResetIndexes()
 		{
-			this.Pages.CommitChildren();
+			this.Pages.FirstPage();
 			for (int i = 0; i < this.PageCount(); i++)
 			{
 				for (int j = 0; j < this.Pages.Rows.Count; j++)
@@ -626,7 +626,7 @@ namespace App.Grid
 						}
 					}
 				}
-				this.Pages.CommitAndValidate();
+				this.Pages.NextPage();
 			}
 		}
 
@@ -673,7 +673,7 @@ namespace App.Grid
 					this.AbortProcessing();
 					return;
 				}
-				this.Pages.CommitChildren();
+				this.Pages.FirstPage();
 				RecordRow row = this.Pages.Rows[i];
 				for (int j = 0; j < this.PageCount(); j++)
 				{
@@ -687,7 +687,7 @@ namespace App.Grid
 							this.MatchRecord(row, i);
 						}
 					}
-					this.Pages.CommitAndValidate();
+					this.Pages.NextPage();
 				}
 			}
 			if (this.MatchProgress != null)
@@ -1187,7 +1187,7 @@ namespace App.Grid
 			// The linked-field list is filled once per page. Only fields flagged c() take part in
 			// cross-field matching.
 			this.Pages.GetStats().A(records);
-			this.Pages.CommitChildren();
+			this.Pages.FirstPage();
 			for (int l = 0; l < this.PageCount(); l++)
 			{
 				for (int m = 0; m < records.GetFields().Count; m++)
@@ -1198,7 +1198,7 @@ namespace App.Grid
 						records.GetSummaryValue().A(linked);
 					}
 				}
-				this.Pages.CommitAndValidate();
+				this.Pages.NextPage();
 			}
 		}
 
@@ -1647,7 +1647,7 @@ namespace App.Grid
 			double best = 0.0;
 			RecordRow first = this.Pages.Rows[firstIndex];
 			RecordRow second = this.Pages.Rows[secondIndex];
-			this.Pages.CommitChildren();
+			this.Pages.FirstPage();
 			for (int i = 0; i < this.PageCount(); i++)
 			{
 				Analysis.MatchResult result = SimilarityScorer.Match(first, second, this);
@@ -1660,7 +1660,7 @@ namespace App.Grid
 				// the last page, and the result is returned as a percentage.
 				if (i < this.PageCount() - 1)
 				{
-					this.Pages.CommitAndValidate();
+					this.Pages.NextPage();
 				}
 			}
 			return best * 100.0;
