@@ -38,9 +38,9 @@ namespace Matching
 		private DevExpress.XtraEditors.LabelControl labelFile;
 		private DevExpress.XtraEditors.LabelControl labelLength;
 		private DevExpress.XtraEditors.TextEdit m_txtCharSeleccionado;
-		private DevExpress.XtraEditors.GroupControl m_groupYesAUnoYNoASkip;
-		private DevExpress.XtraEditors.RadioGroup radiogroupYesAUnoYNoASkip;
-        private DevExpress.XtraEditors.TextEdit radiogroupYesAUnoYNoASkip_textBox1;
+		private DevExpress.XtraEditors.GroupControl m_groupDelimiter;
+		private DevExpress.XtraEditors.RadioGroup delimiterRadio;
+        private DevExpress.XtraEditors.TextEdit customDelimiterText;
         private DevExpress.XtraEditors.CheckEdit chkApliaQTamCol;
 		
 		// Bottom: Ventana de detalle
@@ -127,7 +127,7 @@ namespace Matching
 			get
 			{
 	            string s = UiText.BQ();
-	            switch((SeparatorKind)radiogroupYesAUnoYNoASkip.SelectedIndex)
+	            switch((SeparatorKind)delimiterRadio.SelectedIndex)
 	            {
 	                case SeparatorKind.Default:
 	                    s = UiText.BQ();
@@ -154,7 +154,7 @@ namespace Matching
 	                     
 	                // Custom
 	                case SeparatorKind.Custom:
-	                    s = radiogroupYesAUnoYNoASkip_textBox1.Text;
+	                    s = customDelimiterText.Text;
 	                    break;
 	            }
 
@@ -198,11 +198,11 @@ namespace Matching
 	                
 	                // Custom
 		            set_RadioItem((int)SeparatorKind.Custom);
-		            radiogroupYesAUnoYNoASkip_textBox1.Visible = true;
+		            customDelimiterText.Visible = true;
 
-		            if (radiogroupYesAUnoYNoASkip_textBox1.Text != value) 
+		            if (customDelimiterText.Text != value) 
 		            {
-	                    radiogroupYesAUnoYNoASkip_textBox1.Text = value;
+	                    customDelimiterText.Text = value;
 		            }
 	            }
 			}
@@ -219,9 +219,9 @@ namespace Matching
 		
 		private void set_RadioItem (int id_out) 
 		{
-            if (radiogroupYesAUnoYNoASkip.SelectedIndex != id_out)
+            if (delimiterRadio.SelectedIndex != id_out)
             {
-                radiogroupYesAUnoYNoASkip.SelectedIndex = id_out;
+                delimiterRadio.SelectedIndex = id_out;
             }
 		}	     
 		
@@ -322,20 +322,20 @@ namespace Matching
 		
 		private void rdgDelimiterType_SelectedIndexChanged(object  sender, System.EventArgs e)
 		{
-            if (radiogroupYesAUnoYNoASkip.ContainsFocus)
+            if (delimiterRadio.ContainsFocus)
             {
-                switch((SeparatorKind)radiogroupYesAUnoYNoASkip.SelectedIndex)
+                switch((SeparatorKind)delimiterRadio.SelectedIndex)
                 {
                     case SeparatorKind.Default:
                     case SeparatorKind.Comma:
                     case SeparatorKind.Tab:
                     case SeparatorKind.Semicolon:
                     case SeparatorKind.Space:
-                       radiogroupYesAUnoYNoASkip_textBox1.Visible = false;
+                       customDelimiterText.Visible = false;
 				         break;
 
 					case SeparatorKind.Custom:					
-						radiogroupYesAUnoYNoASkip_textBox1.Visible = true;
+						customDelimiterText.Visible = true;
 						break;
                 }
 
@@ -393,11 +393,11 @@ namespace Matching
 
 		private void txtSeparador_EditValueChanging(object  sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
 		{
-			if( this.radiogroupYesAUnoYNoASkip_textBox1.Focused )
+			if( this.customDelimiterText.Focused )
 			{
 				this.BeginInvoke(new MethodInvoker(delegate
 				{
-					this.Delimitador = this.radiogroupYesAUnoYNoASkip_textBox1.Text;
+					this.Delimitador = this.customDelimiterText.Text;
 					CargaLimitada();
 				}));
 			}
@@ -449,9 +449,9 @@ namespace Matching
             this.btnAddColDef = new DevExpress.XtraEditors.SimpleButton();
             this.pctrlTOP_BOTONES = new DevExpress.XtraEditors.PanelControl();
             this.chkApliaQTamCol = new DevExpress.XtraEditors.CheckEdit();
-            this.m_groupYesAUnoYNoASkip = new DevExpress.XtraEditors.GroupControl();
-            this.radiogroupYesAUnoYNoASkip = new DevExpress.XtraEditors.RadioGroup();
-            this.radiogroupYesAUnoYNoASkip_textBox1 = new DevExpress.XtraEditors.TextEdit();
+            this.m_groupDelimiter = new DevExpress.XtraEditors.GroupControl();
+            this.delimiterRadio = new DevExpress.XtraEditors.RadioGroup();
+            this.customDelimiterText = new DevExpress.XtraEditors.TextEdit();
             this.m_txtCharSeleccionado = new DevExpress.XtraEditors.TextEdit();
             this.btnExaminar = new DevExpress.XtraEditors.SimpleButton();
             this.labelLength = new DevExpress.XtraEditors.LabelControl();
@@ -489,10 +489,10 @@ namespace Matching
             ((System.ComponentModel.ISupportInitialize)(this.pctrlTOP_BOTONES)).BeginInit();
             this.pctrlTOP_BOTONES.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.chkApliaQTamCol.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.m_groupYesAUnoYNoASkip)).BeginInit();
-            this.m_groupYesAUnoYNoASkip.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.radiogroupYesAUnoYNoASkip.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.radiogroupYesAUnoYNoASkip_textBox1.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.m_groupDelimiter)).BeginInit();
+            this.m_groupDelimiter.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.delimiterRadio.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.customDelimiterText.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.m_txtCharSeleccionado.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtFileToImport.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pctrlInferior_Data)).BeginInit();
@@ -602,7 +602,7 @@ namespace Matching
             // pctrlTOP_BOTONES
             // 
             this.pctrlTOP_BOTONES.Controls.Add(this.chkApliaQTamCol);
-            this.pctrlTOP_BOTONES.Controls.Add(this.m_groupYesAUnoYNoASkip);
+            this.pctrlTOP_BOTONES.Controls.Add(this.m_groupDelimiter);
             this.pctrlTOP_BOTONES.Controls.Add(this.m_txtCharSeleccionado);
             this.pctrlTOP_BOTONES.Controls.Add(this.btnExaminar);
             this.pctrlTOP_BOTONES.Controls.Add(this.labelLength);
@@ -623,44 +623,44 @@ namespace Matching
             this.chkApliaQTamCol.TabIndex = 8;
             this.chkApliaQTamCol.CheckedChanged += new System.EventHandler(this.Form_SomethingChange);
             // 
-            // m_groupYesAUnoYNoASkip
+            // m_groupDelimiter
             // 
-            this.m_groupYesAUnoYNoASkip.Controls.Add(this.radiogroupYesAUnoYNoASkip);
-            this.m_groupYesAUnoYNoASkip.Controls.Add(this.radiogroupYesAUnoYNoASkip_textBox1);
-            this.m_groupYesAUnoYNoASkip.Dock = System.Windows.Forms.DockStyle.Left;
-            this.m_groupYesAUnoYNoASkip.Location = new System.Drawing.Point(2, 2);
-            this.m_groupYesAUnoYNoASkip.Name = UiText.cw();
-            this.m_groupYesAUnoYNoASkip.Size = new System.Drawing.Size(269, 63);
-            this.m_groupYesAUnoYNoASkip.TabIndex = 7;
-            this.m_groupYesAUnoYNoASkip.Text = UiText.cX();
+            this.m_groupDelimiter.Controls.Add(this.delimiterRadio);
+            this.m_groupDelimiter.Controls.Add(this.customDelimiterText);
+            this.m_groupDelimiter.Dock = System.Windows.Forms.DockStyle.Left;
+            this.m_groupDelimiter.Location = new System.Drawing.Point(2, 2);
+            this.m_groupDelimiter.Name = UiText.cw();
+            this.m_groupDelimiter.Size = new System.Drawing.Size(269, 63);
+            this.m_groupDelimiter.TabIndex = 7;
+            this.m_groupDelimiter.Text = UiText.cX();
             // 
-            // radiogroupYesAUnoYNoASkip
+            // delimiterRadio
             // 
-            this.radiogroupYesAUnoYNoASkip.Dock = System.Windows.Forms.DockStyle.Left;
-            this.radiogroupYesAUnoYNoASkip.EditValue = 0;
-            this.radiogroupYesAUnoYNoASkip.Location = new System.Drawing.Point(2, 20);
-            this.radiogroupYesAUnoYNoASkip.Name = UiText.cx();
-            this.radiogroupYesAUnoYNoASkip.Properties.Columns = 3;
-            this.radiogroupYesAUnoYNoASkip.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
+            this.delimiterRadio.Dock = System.Windows.Forms.DockStyle.Left;
+            this.delimiterRadio.EditValue = 0;
+            this.delimiterRadio.Location = new System.Drawing.Point(2, 20);
+            this.delimiterRadio.Name = UiText.cx();
+            this.delimiterRadio.Properties.Columns = 3;
+            this.delimiterRadio.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
             new DevExpress.XtraEditors.Controls.RadioGroupItem(0, UiText.g()),
             new DevExpress.XtraEditors.Controls.RadioGroupItem(1, UiText.cY()),
             new DevExpress.XtraEditors.Controls.RadioGroupItem(2, UiText.cy()),
             new DevExpress.XtraEditors.Controls.RadioGroupItem(3, UiText.cZ()),
             new DevExpress.XtraEditors.Controls.RadioGroupItem(4, UiText.cz()),
             new DevExpress.XtraEditors.Controls.RadioGroupItem(5, UiText.DA())});
-            this.radiogroupYesAUnoYNoASkip.Size = new System.Drawing.Size(229, 41);
-            this.radiogroupYesAUnoYNoASkip.TabIndex = 7;
-            this.radiogroupYesAUnoYNoASkip.SelectedIndexChanged += new System.EventHandler(this.rdgDelimiterType_SelectedIndexChanged);
+            this.delimiterRadio.Size = new System.Drawing.Size(229, 41);
+            this.delimiterRadio.TabIndex = 7;
+            this.delimiterRadio.SelectedIndexChanged += new System.EventHandler(this.rdgDelimiterType_SelectedIndexChanged);
             // 
-            // radiogroupYesAUnoYNoASkip_textBox1
+            // customDelimiterText
             // 
-            this.radiogroupYesAUnoYNoASkip_textBox1.Location = new System.Drawing.Point(239, 37);
-            this.radiogroupYesAUnoYNoASkip_textBox1.Name = UiText.cN();
-            this.radiogroupYesAUnoYNoASkip_textBox1.Properties.MaxLength = 1;
-            this.radiogroupYesAUnoYNoASkip_textBox1.Size = new System.Drawing.Size(22, 20);
-            this.radiogroupYesAUnoYNoASkip_textBox1.TabIndex = 4;
-            this.radiogroupYesAUnoYNoASkip_textBox1.Visible = false;
-            this.radiogroupYesAUnoYNoASkip_textBox1.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.txtSeparador_EditValueChanging);
+            this.customDelimiterText.Location = new System.Drawing.Point(239, 37);
+            this.customDelimiterText.Name = UiText.cN();
+            this.customDelimiterText.Properties.MaxLength = 1;
+            this.customDelimiterText.Size = new System.Drawing.Size(22, 20);
+            this.customDelimiterText.TabIndex = 4;
+            this.customDelimiterText.Visible = false;
+            this.customDelimiterText.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.txtSeparador_EditValueChanging);
             // 
             // m_txtCharSeleccionado
             // 
@@ -928,10 +928,10 @@ namespace Matching
             this.pctrlTOP_BOTONES.ResumeLayout(false);
             this.pctrlTOP_BOTONES.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.chkApliaQTamCol.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.m_groupYesAUnoYNoASkip)).EndInit();
-            this.m_groupYesAUnoYNoASkip.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.radiogroupYesAUnoYNoASkip.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.radiogroupYesAUnoYNoASkip_textBox1.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.m_groupDelimiter)).EndInit();
+            this.m_groupDelimiter.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.delimiterRadio.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.customDelimiterText.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.m_txtCharSeleccionado.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtFileToImport.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pctrlInferior_Data)).EndInit();
