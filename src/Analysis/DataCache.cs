@@ -209,18 +209,17 @@ namespace Analysis
 			position = 0L;
 			length = 0;
 			kind = DataCache.ValueKind.Empty;
-			int num;
-			int num2 = this.SlotOffset(row, column, out num);
-			if (num < this.slotCount)
+			int slot;
+			int offset = this.SlotOffset(row, column, out slot);
+			if (slot < this.slotCount)
 			{
-				if (this.indexStream.Position != (long)num2)
+				if (this.indexStream.Position != offset)
 				{
-					this.indexStream.Position = (long)num2;
+					this.indexStream.Position = offset;
 				}
 				this.seekIndexEnd = true;
-				int num3 = this.slotSize;
-				byte[] array = new byte[num3];
-				this.indexStream.Read(array, 0, num3);
+				byte[] array = new byte[this.slotSize];
+				this.indexStream.Read(array, 0, array.Length);
 				position = BitConverter.ToInt64(array, 0);
 				length = BitConverter.ToInt32(array, 8);
 				kind = (DataCache.ValueKind)array[12];
@@ -243,12 +242,11 @@ namespace Analysis
 
 		private bool WriteSlotAt(long position, int length, DataCache.ValueKind kind, int row, int column)
 		{
-			bool flag = true;
-			int num;
-			int num2 = this.SlotOffset(row, column, out num);
-			if (num < this.slotCount)
+			int slot;
+			int offset = this.SlotOffset(row, column, out slot);
+			if (slot < this.slotCount)
 			{
-				this.indexStream.Position = (long)num2;
+				this.indexStream.Position = offset;
 			}
 			else
 			{
@@ -256,7 +254,7 @@ namespace Analysis
 				{
 					this.indexStream.Position = (long)this.slotCount * this.slotSize;
 				}
-				while (num > this.slotCount)
+				while (slot > this.slotCount)
 				{
 					this.AppendEmptySlot();
 					this.slotCount++;
@@ -264,7 +262,7 @@ namespace Analysis
 				this.slotCount++;
 			}
 			this.WriteSlot(position, length, kind);
-			return flag;
+			return true;
 		}
 
 		private DataCache.ValueKind GetValueKind(object value, out Type type)
@@ -447,27 +445,27 @@ namespace Analysis
 		public void Compact()
 		{
 			this.IsDirty = false;
-			DataCache dThis = new DataCache(this.folder, this.HeaderName);
-			dThis.IsDirty = false;
-			dThis.AddColumn(UiText.EV());
-			dThis.AddColumn(UiText.abE());
-			dThis.Truncate();
-			int num = 0;
+			DataCache header = new DataCache(this.folder, this.HeaderName);
+			header.IsDirty = false;
+			header.AddColumn(UiText.EV());
+			header.AddColumn(UiText.abE());
+			header.Truncate();
+			int row = 0;
 			for (int i = 0; i < this.columns.Count; i++)
 			{
-				App.Core.t tCurr = this.columns[i];
-				Dictionary<Type, int> map = tCurr.a();
+				App.Core.t column = this.columns[i];
+				Dictionary<Type, int> map = column.a();
 				bool first = true;
 				foreach (KeyValuePair<Type, int> keyValuePair in map)
 				{
 					Type key = keyValuePair.Key;
-					dThis.SetData(first ? tCurr.dgn : UiText.BQ(), num, 0);
+					header.SetData(first ? column.dgn : UiText.BQ(), row, 0);
 					first = false;
-					dThis.SetData(key, num, 1);
-					num++;
+					header.SetData(key, row, 1);
+					row++;
 				}
 			}
-			dThis.Dispose();
+			header.Dispose();
 		}
 
 		public void Truncate()
@@ -479,24 +477,24 @@ namespace Analysis
 		public void Reload()
 		{
 			this.IsDirty = false;
-			DataCache dThis = new DataCache(this.folder, this.HeaderName);
-			dThis.AddColumn(UiText.EV());
-			dThis.AddColumn(UiText.abE());
-			dThis.recordCount = (int)dThis.indexStream.Length / (this.slotSize * dThis.ColumnCount);
-			dThis.slotCount = (int)dThis.indexStream.Length / this.slotSize;
+			DataCache header = new DataCache(this.folder, this.HeaderName);
+			header.AddColumn(UiText.EV());
+			header.AddColumn(UiText.abE());
+			header.recordCount = (int)header.indexStream.Length / (this.slotSize * header.ColumnCount);
+			header.slotCount = (int)header.indexStream.Length / this.slotSize;
 			string emptyName = UiText.BQ();
 			App.Core.t currentColumn = null;
-			for (int i = 0; i < dThis.RecordCount; i++)
+			for (int i = 0; i < header.RecordCount; i++)
 			{
-				string text = Convert.ToString(dThis.GetData(i, 0));
+				string text = Convert.ToString(header.GetData(i, 0));
 				if (text != emptyName)
 				{
 					currentColumn = this.AddColumn(text);
 				}
-				Type fieldType = (Type)dThis.ReadData(i, 1, false);
+				Type fieldType = (Type)header.ReadData(i, 1, false);
 				currentColumn.A(fieldType);
 			}
-			dThis.Dispose();
+			header.Dispose();
 			this.recordCount = this.ColumnCount == 0 ? 0 : (int)this.indexStream.Length / (this.slotSize * this.ColumnCount);
 			this.slotCount = (int)this.indexStream.Length / this.slotSize;
 		}
