@@ -317,11 +317,7 @@ namespace Analysis
             // Rounded to two places, so a rate of 0.4567 shows as 46% under the percent format.
             this.AddPoint(series, UiText.aDa(), Math.Round(rate, 2));
             matchRateChart.Series.Add(series);
-            // The palette must be registered before PaletteName points to it; naming an
-            // unregistered palette would not find it.
-            if (Array.IndexOf(matchRateChart.PaletteRepository.PaletteNames, palette.Name) < 0)
-                matchRateChart.PaletteRepository.RegisterPalette(palette);
-            matchRateChart.PaletteName = palette.Name;
+            UsePalette(matchRateChart, palette);
         }
 
         private void FillDistributionChart()
@@ -361,9 +357,18 @@ namespace Analysis
                     ((System.Collections.CollectionBase)(palette)).RemoveAt(0);
                 }
             }
-            if (Array.IndexOf(distributionChart.PaletteRepository.PaletteNames, palette.Name) < 0)
-                distributionChart.PaletteRepository.RegisterPalette(palette);
-            distributionChart.PaletteName = palette.Name;
+            UsePalette(distributionChart, palette);
+        }
+
+        /// <summary>
+        /// The palette must be registered before PaletteName points to it; naming an unregistered
+        /// palette would not find it. A later refresh finds the name already registered.
+        /// </summary>
+        private static void UsePalette(XRChart chart, DevExpress.XtraCharts.Palette palette)
+        {
+            if (Array.IndexOf(chart.PaletteRepository.PaletteNames, palette.Name) < 0)
+                chart.PaletteRepository.RegisterPalette(palette);
+            chart.PaletteName = palette.Name;
         }
 
         /// <summary>
