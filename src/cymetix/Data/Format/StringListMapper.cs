@@ -221,11 +221,8 @@ namespace cymetix.Data.Format
             }
 
 			// The list is updated even when the old word was not a key.
-			stringList[rowIndex] = ((string)obj).ToLower();
-            if (newString != oldString)
-            {
-                Saved = false;
-            }
+			stringList[rowIndex] = newString;
+            Saved = false;
 		}
 
 		public int RecordCount
