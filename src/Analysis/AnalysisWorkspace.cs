@@ -422,8 +422,8 @@ namespace Analysis
                     GetSession().Recalculate();
                     GetSession().FindDuplicates();
                     project.Session(new ColumnCatalog(session));
-                    // Each DoEvents lets the UI repaint between the slow binding steps on this
-                    // thread.
+                    // DoEvents lets the UI repaint before ShowResults binds the result grids on
+                    // this thread.
                     Application.DoEvents();
                     ShowResults();
                     // Merge progress can come from another thread. OnMergeProgress marshals back
