@@ -691,7 +691,7 @@ namespace cymetix.Data.Format
                 FieldFormatMapper mapper = this;
                 // A mapper that does not use its parent, or has no parent list, resolves to
                 // itself.
-                if (useParentMapper && mapper.parentList != null && mapper.parentList.ParentFieldFormatMappersList != null)
+                if (useParentMapper)
                 {
                     // Walks up the chain of parent lists, always taking the first mapper of each
                     // parent list, and stops at the first mapper that keeps its own fields
