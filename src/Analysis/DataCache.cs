@@ -250,9 +250,10 @@ namespace Analysis
 			}
 			else
 			{
-				if (this.indexStream.Position != (long)this.slotCount * this.slotSize)
+				long end = (long)this.slotCount * this.slotSize;
+				if (this.indexStream.Position != end)
 				{
-					this.indexStream.Position = (long)this.slotCount * this.slotSize;
+					this.indexStream.Position = end;
 				}
 				while (slot > this.slotCount)
 				{
