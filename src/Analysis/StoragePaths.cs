@@ -225,8 +225,7 @@ namespace Analysis
 
         /// <summary>
         /// Probes write access by creating and then deleting a file. Returns false without trying
-        /// when the folder is absent; a failed write throws to the caller, since only the delete is
-        /// guarded.
+        /// when the folder is absent, and false when the write fails.
         /// </summary>
         private static bool CanWriteFile(string filePath)
         {
@@ -238,6 +237,9 @@ namespace Analysis
                 {
                     File.WriteAllText(filePath, UiText.aDV());
                     flag = true;
+                }
+                catch
+                {
                 }
                 finally
                 {
