@@ -143,7 +143,8 @@ namespace Dialogs
 			{
 				MatchField field = GetFields()[index];
 				// Count - 1 is the last position, so the bottom field cannot move further down.
-				if (field.GetCheckpoint() < GetFields().Count - 1)
+				// The position is the index, as checkpoints skip the fields that are not pending.
+				if (index < GetFields().Count - 1)
 				{
 					MatchField next = GetFields()[index + 1];
 					next.SetGroupCheckpoint(field.GetCheckpoint());

@@ -268,6 +268,13 @@ namespace App.Tests
             QueryBuilderPanel panel = new QueryBuilderPanel(host);
             host.Controls.Add(panel);
             host.Show();
+            // Each option sums up its own rule, and a length typed in picks the option it belongs to.
+            Field<RadioButton>(panel, "rbRuleAll").Checked = true;
+            Assert.Equal("整个匹配值作为匹配关键词", panel.ResultText.Text);
+            Field<DevExpress.XtraEditors.SpinEdit>(panel, "seRuleNameLeftLen").Value = 3;
+            Assert.Equal("取匹配值的前面“3”位作为匹配关键词", panel.ResultText.Text);
+            Field<DevExpress.XtraEditors.TextEdit>(panel, "edtRuleNameEqualSignate").Controls[0].Text = "4";
+            Assert.Equal("只匹配长度小于“4”的匹配关键词", panel.ResultText.Text);
             panel.ResultText.Text = "rule";
             panel.GetType().GetMethod("OnOkClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { null, EventArgs.Empty });
             Assert.Equal(DialogResult.OK, host.DialogResult);
@@ -286,14 +293,19 @@ namespace App.Tests
         [Fact]
         public void MergerWindowListsTheMergeFieldsOfTheDocument()
         {
-            ProjectDocument doc = Project("Name,City\nAnn,Oslo\n");
+            ProjectDocument doc = Project("Name,City,Zip\nAnn,Oslo,0150\n");
             doc.Host.Refresh();
+            // Only City and Zip are merge fields; City moves down below Zip.
+            doc.Host.SetData(true, 1, (int)ColumnOption.Selected);
+            doc.Host.SetData(true, 2, (int)ColumnOption.Selected);
             EditorForm form = new EditorForm(doc);
             form.Show();
             Dialogs.ItemMerger merger = Field<Dialogs.ItemMerger>(form, "merger");
             Assert.Same(doc, merger.GetDocument());
             GridControl grid = (GridControl)merger.Controls[0];
             Assert.Equal(doc.Navigator().RecordCount, ((ColumnView)grid.MainView).RowCount);
+            Assert.True(doc.Navigator().MoveDown(0));
+            Assert.Equal("Zip", doc.Navigator()[0].Name);
             form.Close();
         }
 

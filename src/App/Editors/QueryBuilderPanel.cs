@@ -363,13 +363,13 @@ namespace App.Editors
 			switch (radioButton.Name)
 			{
 			case "rbRuleAll":
-				text = "取匹配值的前面“" + this.seRuleNameLeftLen.Value.ToString();
+				text = "整个匹配值作为匹配关键词";
 				break;
 			case "rbRuleNameLeftMatch":
-				text = "只匹配长度小于“" + this.edtRuleNameEqualSignate.Text + "”的匹配关键词";
+				text = "取匹配值的前面“" + this.seRuleNameLeftLen.Value.ToString() + "”位作为匹配关键词";
 				break;
 			case "rbRuleShortStrMatch":
-				text = "”关键词的数据，匹配近似类型为“";
+				text = "只匹配长度小于“" + this.edtRuleNameEqualSignate.Text + "”的匹配关键词";
 				break;
 			case "rbRuleStrPattern":
 				text = "匹配字符串中“" + this.edtRuleNameStrFirstCharNum.Text;
@@ -500,13 +500,13 @@ namespace App.Editors
 
 		private void OnEqualSignChanged(object sender, EventArgs e)
 		{
-			this.rbRuleNameLeftMatch.Checked = true;
+			this.rbRuleShortStrMatch.Checked = true;
 		}
 
 		private void OnLeftLengthChanged(object sender, EventArgs e)
 		{
 			// The spin edit is limited to 1 through 999, so Value is never below 1 here.
-			this.rbRuleAll.Checked = true;
+			this.rbRuleNameLeftMatch.Checked = true;
 		}
 
 		private void SaveRule()
