@@ -671,6 +671,7 @@ namespace App.Grid
 				if (this.CancelRequested())
 				{
 					this.AbortProcessing();
+					this.Duplicates.EndLoadData();
 					return;
 				}
 				this.Pages.FirstPage();
