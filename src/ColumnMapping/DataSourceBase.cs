@@ -60,7 +60,7 @@ namespace ColumnMapping
 
 		/// <summary>
 		/// Reloads only when the name changes and the file exists: an export target may not exist
-		/// yet. fields and styleFlags are appended to, not cleared.
+		/// yet.
 		/// </summary>
 		public virtual string SourceName
 		{
@@ -80,6 +80,11 @@ namespace ColumnMapping
 
 		public void Reload()
 		{
+			// What an earlier source loaded is dropped, so the lists hold this source's alone.
+			this.fields.Clear();
+			this.styleFlags.Clear();
+			this.content.Clear();
+			this.isLoaded = false;
 			this.LoadFields();
 			this.LoadHeadings();
 		}
@@ -277,8 +282,12 @@ namespace ColumnMapping
 						StringBuilder stringBuilder = new StringBuilder();
 						while (!xmlReader.EOF)
 						{
-							xmlReader.MoveToContent();
-							xmlReader.Read();
+							// Reading a text element's content already moves on to the next node,
+							// which is read here only when it is not the next text element.
+							if (xmlReader.MoveToContent() != XmlNodeType.Element || xmlReader.Name != UiText.arA())
+							{
+								xmlReader.Read();
+							}
 							bool flag3 = xmlReader.Depth == 1 && stringBuilder.Length > 0;
 							if (flag3)
 							{

@@ -174,6 +174,16 @@ namespace App.Tests
             SpreadsheetDataReader reread = new SpreadsheetDataReader(file);
             Assert.Equal(2, reread.GetTables().Rows.Count);
             Assert.Equal(2, ReadAll(reread, "Second", out names).Count);
+
+            // Pointed at another workbook, the reader lists and reads that one's sheet alone.
+            string other = PathOf("other.xlsx");
+            writer = new WorkbookWriter(other, () => new NPOI.XSSF.UserModel.XSSFWorkbook(), s => new NPOI.XSSF.UserModel.XSSFWorkbook(s));
+            writer.Open("Others", fields, true, true);
+            writer.Write(new List<object> { "Cy", 7 });
+            writer.Save();
+            reread.SourceName = other;
+            Assert.Equal(1, reread.GetTables().Rows.Count);
+            Assert.Equal(new[] { "Cy", "7" }, Assert.Single(ReadAll(reread, "Others", out names)));
         }
 
         [Fact]
