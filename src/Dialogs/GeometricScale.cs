@@ -173,15 +173,14 @@ namespace Dialogs
         }
 
         /// <summary>
-        /// Keeps only the low 8 bits of each 16-bit shift into three chars, so different indexes
-        /// can yield the same label.
+        /// Puts each 16 bits of the index into one of three chars, so each index has its own label.
         /// </summary>
         private String Encode(int value)
         {
             char[] e = new char[(int)3];
             for (int g = 0; g < (int)3; g++)
             {
-                char m = (char)(value & 0xFF);
+                char m = (char)(value & 0xFFFF);
                 value >>= 16;
                 e[g] = (char)m;
             }

@@ -87,6 +87,8 @@ namespace App.Tests
             Assert.Equal(3, a.Count);
             Assert.Contains(a[0], b);
             Assert.DoesNotContain(a[0], far);
+            // Numbers 256 steps of the scale apart share no label.
+            Assert.Empty(a.Intersect(scale.GetNeighbourLabels(100.0 * Math.Pow(1.05, 256))));
             Assert.NotEqual(scale.GetNeighbourLabels(-100.0)[0], a[0]);
         }
     }
