@@ -232,6 +232,8 @@ namespace Matching
                         errMsg.AppendLine(UiText.MergeFieldErrViewInMatchingForm());
                     }
                 }
+                // Past the block, missing names give null again.
+                mergeDataFormat.ThrowNotFoundExceptions = false;
             }            
 
             errText = errMsg.ToString();

@@ -1396,8 +1396,8 @@ namespace Matching
 			{
 				if (SourceAt(i).IsIncluded)
 				{
-					OpenSource(SourceAt(i));
 					CurrentIndex = i;
+					OpenSource(SourceAt(i));
 					break;
 				}
 			}

@@ -132,6 +132,12 @@ namespace App.Tests
                 count++;
             }
             Assert.Equal(3, count);
+
+            // With the first source left out, the first record read is said to come from the second.
+            doc.Catalog().ele = new[] { false, true };
+            doc.ExecuteReader(string.Empty, false);
+            Assert.True(doc.Read());
+            Assert.Equal(1, doc.DataSourceId);
         }
 
         [Fact]
@@ -162,6 +168,8 @@ namespace App.Tests
             extra.MergeFormat.OutputFieldsList.MapMergeInFieldToOuterFieldName(extra.MergeFormat.OutputFieldsList[0], "Nowhere");
             Assert.False(host.Validate(out err));
             Assert.Contains(UiText.MergeFieldErrPleaseReview(), err);
+            // After validating, a name the primary source lacks looks up as none again.
+            Assert.Null(primary.MergeFormat.OutputFieldsList["Nowhere"]);
         }
     }
 }

@@ -416,7 +416,7 @@ namespace App.Index
 		}
 
 		/// <summary>
-		/// Editing the match definitions ends the strict lookups a validation switched on.
+		/// Editing the match definitions ends any strict lookups.
 		/// </summary>
 		public void DisableClearCriteriaStatus()
 		{
