@@ -104,6 +104,21 @@ namespace App.Tests
         }
 
         [Fact]
+        public void AddressSplitsIntoPartsWithEachRowsOwnZip()
+        {
+            DataFormatter formatter = NewFormatter("Address,Zip\n12 Main Street,12345\n12 Main Street,67890\n");
+            formatter.FieldFormatMappersList["Zip"].SpecType = FieldFormatMapper.SpecTypes.Zip;
+            formatter.FieldFormatMappersList["Address"].SpecType = FieldFormatMapper.SpecTypes.Address;
+            formatter.Refresh();
+            int street = formatter.OutputFieldsList.GetIndexFromName("A Street");
+            int zip = formatter.OutputFieldsList.GetIndexFromName("A Zip");
+            Assert.Equal("Main Street", formatter.GetData(0, street));
+            Assert.Equal("12345", Convert.ToString(formatter.GetData(0, zip)));
+            // The same address on the next row takes that row's zip.
+            Assert.Equal("67890", Convert.ToString(formatter.GetData(1, zip)));
+        }
+
+        [Fact]
         public void CalculatedFieldsConcatenateFillAndShift()
         {
             DataFormatter formatter = NewFormatter("First,Last,Nick\nAnn,Lee,\nBen,,Bo\n");

@@ -54,8 +54,8 @@ namespace cymetix.Data.Format {
         private StateField stateField;
 
         /// <summary>
-        /// Holds the inputs of the last parse so repeated calls for the same row reuse the
-        /// sub-field values.
+        /// Holds the inputs of the last parse so repeated calls with the same inputs reuse the
+        /// parse.
         /// </summary>
         private List<string> lastParsedString = new List<string>();
         public AddressField(FieldFormatMapper fieldFormatMapper, PredefinedStringTypes predefinedStringTypes)
@@ -267,11 +267,13 @@ namespace cymetix.Data.Format {
                     parse(rowIndex, mergedValues);
                 }
             } else {
-                // Without merging a null or DBNull value skips parsing, so the sub-fields keep the
-                // previous row's values.
+                // Without merging a null or DBNull value is parsed as one empty string, so the
+                // sub-fields are reset for this row.
                 if (v != null && v != System.DBNull.Value) {
                     string s = v.ToString();
                     parse(rowIndex, new List<string> {s});
+                } else {
+                    parse(rowIndex, new List<string> {""});
                 }
             }
             return v;
@@ -297,15 +299,16 @@ namespace cymetix.Data.Format {
         private void parse(int rowIndex, List<string> s) {
             
             // The parse is skipped when the inputs equal the last ones, even if the row index
-            // differs, so identical addresses reuse earlier sub-field values.
+            // differs, so identical addresses reuse the parser's result; the sub-field values are
+            // still taken for this row, as linked zip, state, city and country fields differ by row.
             if (!areStringListsSame(s, LastParsedString)) {
                 this.AddressParser.SetItems(s);
                 // Stores the list itself, not a copy; the callers build a new list on every call.
                 LastParsedString = s;
-                for (int i = 0; i < subFormattedFieldList.Count; i++) {
-                    SubFormattedField fld = subFormattedFieldList[i];
-                    fld.Value = getFormattedValue(rowIndex, InputFieldIndex, i);
-                }
+            }
+            for (int i = 0; i < subFormattedFieldList.Count; i++) {
+                SubFormattedField fld = subFormattedFieldList[i];
+                fld.Value = getFormattedValue(rowIndex, InputFieldIndex, i);
             }
         }
     }

@@ -36,9 +36,6 @@ namespace cymetix.Data.Format
             // While the row has already been processed, the cached value is reused instead of
             // formatting again.
             object val = this.CachedValue;
-            // isFormatted is never set true in this method, so callers in global mode get false
-            // from it.
-            isFormatted = false;
             
             if (this.FieldFormatMapper.LastProcessedRowIndex != rowIndex)
             {
@@ -54,6 +51,8 @@ namespace cymetix.Data.Format
                 }
             }
 
+            // A word of this field found in the value gives its replacement; no word leaves it empty.
+            isFormatted = !string.IsNullOrEmpty(val as string);
             return val;
         }
 
@@ -203,6 +202,11 @@ namespace cymetix.Data.Format
             else
             {
                 MarkSubFieldsNonFormatted();
+                // A row that no column formats leaves the part empty, not at the previous row's value.
+                if (subFormattedFieldList.Count > 0)
+                {
+                    subFormattedFieldList[0].Value = "";
+                }
 
                 for (int colIndex = 0; colIndex < this.InputData.ColumnCount; colIndex++)
                 {
