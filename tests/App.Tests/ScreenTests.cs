@@ -271,6 +271,7 @@ namespace App.Tests
             // Each option sums up its own rule, and a length typed in picks the option it belongs to.
             Field<RadioButton>(panel, "rbRuleAll").Checked = true;
             Assert.Equal("整个匹配值作为匹配关键词", panel.ResultText.Text);
+            Field<DevExpress.XtraEditors.SpinEdit>(panel, "seRuleNameLeftLen").Value = 2;
             Field<DevExpress.XtraEditors.SpinEdit>(panel, "seRuleNameLeftLen").Value = 3;
             Assert.Equal("取匹配值的前面“3”位作为匹配关键词", panel.ResultText.Text);
             Field<DevExpress.XtraEditors.TextEdit>(panel, "edtRuleNameEqualSignate").Controls[0].Text = "4";

@@ -484,29 +484,32 @@ namespace App.Editors
 		}
 
 		/// <summary>
-		/// These edit handlers only select the related option and leave the summary to
-		/// OnRuleCheckedChanged. If that button is already checked, no CheckedChanged fires and the
-		/// summary keeps its earlier text.
+		/// These edit handlers select the related option and write its summary again through
+		/// OnRuleCheckedChanged, since no CheckedChanged fires when that button is already checked.
 		/// </summary>
 		private void OnKeywordCountChanged(object sender, EventArgs e)
 		{
 			this.rbOtherNameMatch.Checked = true;
+			this.OnRuleCheckedChanged(this.rbOtherNameMatch, e);
 		}
 
 		private void OnMaxKeywordsChanged(object sender, EventArgs e)
 		{
 			this.rbOtherNameLeftMatch.Checked = true;
+			this.OnRuleCheckedChanged(this.rbOtherNameLeftMatch, e);
 		}
 
 		private void OnEqualSignChanged(object sender, EventArgs e)
 		{
 			this.rbRuleShortStrMatch.Checked = true;
+			this.OnRuleCheckedChanged(this.rbRuleShortStrMatch, e);
 		}
 
 		private void OnLeftLengthChanged(object sender, EventArgs e)
 		{
 			// The spin edit is limited to 1 through 999, so Value is never below 1 here.
 			this.rbRuleNameLeftMatch.Checked = true;
+			this.OnRuleCheckedChanged(this.rbRuleNameLeftMatch, e);
 		}
 
 		private void SaveRule()
